@@ -1,0 +1,9 @@
+/// <summary>
+/// Values follow declaration order from 0, so inserting a member renumbers the ones after it.
+/// </summary>
+public enum DataString
+{
+    PlayerName,
+    LastLeaderboard,
+    LastLeaderboardPass
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class NetworkTest : MonoBehaviour {
+
+	public void Start () {
+	
+	}
+	
+	private void Connect () {
+
+	}
+}

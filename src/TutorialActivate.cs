@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class TutorialActivate : MonoBehaviour 
+{
+    public UISprite _sprite;
+	// Use this for initialization
+	void Awake () {
+        // The sprite is hidden while the saved tutorial value is below 6.
+        if(UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) < 6)
+        {
+            _sprite.alpha = 0;
+        }
+        else
+        {
+            _sprite.alpha = 1f;
+        }
+	}
+}
