@@ -36,7 +36,7 @@ public class AudioSourceMusic
 
     private void OnPauseGm(bool pause)
     {
-        if (_lvl != Levels.MainMenu)
+        if (_lvl != Levels.Menu)
         {
             if (pause)
             {

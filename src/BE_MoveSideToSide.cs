@@ -1,5 +1,5 @@
 using UnityEngine;
-using BrataVex;
+using CustomMidevik;
 
 [RequireComponent(typeof(BE_ChangeDirOffScreen))]
 public class BE_MoveSideToSide : HitableBehaviour

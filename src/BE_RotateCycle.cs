@@ -1,5 +1,5 @@
 using UnityEngine;
-using BrataVex;
+using CustomMidevik;
 
 /// <summary>
 /// Rotates by _rotationOffset over a random time, in local or world space.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BrataVex;
+using CustomMidevik;
 
 /// <summary>
 /// Counts after a random delay, restarting with a new delay until the exit fires.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BrataVex;
+using CustomMidevik;
 
 /// <summary>
 /// Fades the enemy out to _targetAlpha or back in to 1, then starts the matching state.

@@ -1,18 +1,6 @@
 using UnityEngine;
 using CustomMidevik;
 
-/// <summary>
-/// Numbering starts at 0 for Frozen; None is -1 so it sits outside the valid range.
-/// </summary>
-public enum StatusEffect
-{
-    None = -1,
-    Frozen = 0,
-    Poison,
-    Cursed,
-    ElectricLimit
-}
-
 [RequireComponent(typeof(StatusAffector))]
 public class Status_Cursed : MonoBehaviour
 {

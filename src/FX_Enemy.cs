@@ -35,13 +35,13 @@ public class FX_Enemy : MonoBehaviour {
 		_enemy = GetComponent<Abstract_Enemy>();
 
 		#region Explode
-		if(_audioPop != SoundCommon.Null || _VfxExplode != null){
+		if(_audioPop != SoundCommon.None || _VfxExplode != null){
 			_enemy.OnEnemyExploded += OnEnemyExplode;
 		}
 		#endregion
 
 		#region Land
-		if(_audioLand != SoundCommon.Null || _vfxLand != null){
+		if(_audioLand != SoundCommon.None || _vfxLand != null){
 			_enemy.OnObjectLand += OnHitGround;
 		}
 		#endregion
@@ -64,13 +64,13 @@ public class FX_Enemy : MonoBehaviour {
 		#region Explode
 		// Unsubscription repeats the Awake conditions so both sides match, as long as the fields
 		// are not changed at runtime.
-		if(_audioPop != SoundCommon.Null || _VfxExplode != null){
+		if(_audioPop != SoundCommon.None || _VfxExplode != null){
 			_enemy.OnEnemyExploded -= OnEnemyExplode;
 		}
 		#endregion
 		
 		#region Land
-		if(_audioLand != SoundCommon.Null || _vfxLand != null) {
+		if(_audioLand != SoundCommon.None || _vfxLand != null) {
 			_enemy.OnObjectLand -= OnHitGround;
 		}
 		#endregion
@@ -125,7 +125,7 @@ public class FX_Enemy : MonoBehaviour {
 		// No sound before the enemy has appeared once, which covers the initial placement landing.
 		if(_enemy.HasAppearedOnce) {
 			if(_enemy.g_isAlive){
-				if(status == HitFloorStatus.Restitution){
+				if(status == HitFloorStatus.Landed){
 					SoundFactory.PlayCommonSound(_audioLand);
 				}
 			} else {

@@ -104,24 +104,24 @@ public class GameAds : MonoBehaviour
     void OnPlayerStats(PlayerGameStats stats)
     {
         int waves = stats.GetStat(GameStatType.Waves);
-        // Fewer than 5 waves gives no reward. From 5 waves it is Common 67% or Spell 33%; from 15,
-        // Ashes 20% or Spell; from 30, DragonEggs 20%, Uncommon 20%, otherwise
-        // ElementalDust_Common 10% or Ashes.
+        // Fewer than 5 waves gives no reward. From 5 waves it is Common 67% or Items 33%; from 15,
+        // Rare 20% or Items; from 30, DragonEggs 20%, Uncommon 20%, otherwise
+        // VeryRare 10% or Rare.
         if (waves >= 5)
         {
-            DropType newrewardType = UnityEngine.Random.value > 0.33f ? DropType.Common : DropType.Spell;
+            DropType newrewardType = UnityEngine.Random.value > 0.33f ? DropType.Common : DropType.Items;
             if (waves >= 30)
             {
                 float rand = UnityEngine.Random.value;
                 if (rand > 0.8f)
                     newrewardType = DropType.DragonEggs;
                 else if (rand > 0.2f)
-                    newrewardType = UnityEngine.Random.value > 0.9f ? DropType.ElementalDust_Common : DropType.Ashes;
+                    newrewardType = UnityEngine.Random.value > 0.9f ? DropType.VeryRare : DropType.Rare;
                 else
                     newrewardType = DropType.Uncommon;
             }
             else if (waves >= 15)
-                newrewardType = UnityEngine.Random.value > 0.8f ? DropType.Ashes : DropType.Spell;
+                newrewardType = UnityEngine.Random.value > 0.8f ? DropType.Rare : DropType.Items;
             SetReward(newrewardType, false);
         }
 		else

@@ -73,6 +73,9 @@ public abstract class GameObjectFactory     {
             ForceInitPooledObjects(obj, amount, parentOnLevelLoad);
         }
     }
+    public static void InitPooledObjectsPersist(GameObject obj) {
+        InitPooledObjectsPersist(obj, 1);
+    }
     public static void InitPooledObjectsPersist(GameObject obj, int amount) {
         InitPooledObjects(obj, amount, GetObjectPool());
     }
@@ -107,6 +110,9 @@ public abstract class GameObjectFactory     {
                 }
             }
         }
+    }
+    public static void ForceInitPooledObjects(GameObject obj, int amount) {
+        ForceInitPooledObjects(obj, amount, null);
     }
     public static void ForceInitPooledObjectsPersist(GameObject obj, int amount) {
         ForceInitPooledObjects(obj, amount, GetObjectPool());

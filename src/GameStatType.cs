@@ -22,5 +22,6 @@ public enum GameStatType
     Poisoned,
     Frozen,
     Cursed,
-    EmptyChestBought
+    EmptyChestBought,
+    KillsThisStreak
 }

@@ -15,11 +15,11 @@ public class HitableObjDamagePopup : MonoBehaviour {
 
 	//process plus and minus pops first
 	private static readonly int[] DAMAGE_INDICES = new int[] {
-		(int)PopTextType.Damage_Minus,
-		(int)PopTextType.Damage_Plus,
-		(int)PopTextType.Status_Plus,
-		(int)PopTextType.Status_Minus,
-		(int)PopTextType.Status_Extend
+		(int)PopTextType.Damage,
+		(int)PopTextType.Critical,
+		(int)PopTextType.Poison,
+		(int)PopTextType.Lethal,
+		(int)PopTextType.Amplified
 	};
 
 	private int[] _totalDamageTypes;

@@ -114,13 +114,13 @@ public class PlayerGameStats : MonoBehaviour
             // Folds the streak still running at the end into _bestStreak, or a streak never ended
             // by damage would be lost.
             UpdateKillStreak();
-            _stats.Stats[(int)GameStatType.HighestStreakThisGame] = _bestStreak;
+            _stats.Stats[(int)GameStatType.NoDmgKillStreak] = _bestStreak;
             _stats.Stats[(int)GameStatType.GamesPlayed] = UserData.GetDragonStat(GameStatType.GamesPlayed, UserData.StartingDragon) + 1;
 
             // Rounds to whole minutes: 89 seconds gives 1, 90 seconds gives 2.
-            _stats.Stats[(int)GameStatType.MinutesPlayed] = Mathf.RoundToInt(_gameTime / 60f);
+            _stats.Stats[(int)GameStatType.GameTime] = Mathf.RoundToInt(_gameTime / 60f);
             // A positive Retribution stat adds one wave, e.g. WaveNum 7 reports 8.
-            _stats.Stats[(int)GameStatType.WavesCompleted] = EnemyManager.WaveNum + (UserData.TotalAttributes.GetStat(StatType.Retribution).Value > 0 ? 1 : 0);
+            _stats.Stats[(int)GameStatType.Waves] = EnemyManager.WaveNum + (UserData.TotalAttributes.GetStat(StatType.Retribution).Value > 0 ? 1 : 0);
 
             if (OnPlayerStats != null)
             {
@@ -136,12 +136,12 @@ public class PlayerGameStats : MonoBehaviour
 
     private void OnBulletHit()
     {
-        ++_stats.Stats[(int)GameStatType.BulletsHit];
+        ++_stats.Stats[(int)GameStatType.BulletHit];
     }
 
     private void OnBulletFired()
     {
-        ++_stats.Stats[(int)GameStatType.BulletsFired];
+        ++_stats.Stats[(int)GameStatType.BulletFired];
     }
 
     private void GoldenEnemyKilled()
@@ -156,23 +156,23 @@ public class PlayerGameStats : MonoBehaviour
 
     private void OnKill(Abstract_Enemy e)
     {
-        ++_stats.Stats[(int)GameStatType.TotalKills];
+        ++_stats.Stats[(int)GameStatType.Kills];
         ++_stats.Stats[(int)GameStatType.KillsThisStreak];
     }
 
     private void OnEmptyChestBought()
     {
-        ++_stats.Stats[(int)GameStatType.EmptyChestsBought];
+        ++_stats.Stats[(int)GameStatType.EmptyChestBought];
     }
 
     private void OnCashPickup(int cash, Vector3 pos)
     {
-        _stats.Stats[(int)GameStatType.TotalCashEarned] += cash;
+        _stats.Stats[(int)GameStatType.Cash] += cash;
     }
 
     private void OnItemPickedUp(Drop_Spell ds, PickUpType item)
     {
-        ++_stats.Stats[(int)GameStatType.ItemsPickedUp];
+        ++_stats.Stats[(int)GameStatType.Items];
     }
 
     private void OnPlayerStart()
@@ -194,12 +194,12 @@ public class PlayerGameStats : MonoBehaviour
         UpdateKillStreak();
         _stats.Stats[(int)GameStatType.KillsThisStreak] = 0;
 
-        _stats.Stats[(int)GameStatType.TotalDamageDone] += dmg;
+        _stats.Stats[(int)GameStatType.DamageTaken] += dmg;
     }
 
     private void OnPowerShot()
     {
-        ++_stats.Stats[(int)GameStatType.PowerShotsUsed];
+        ++_stats.Stats[(int)GameStatType.PowerShots];
     }
 
     private void OnStatusAffect(StatusAffector obj)
@@ -208,20 +208,20 @@ public class PlayerGameStats : MonoBehaviour
         {
             case StatusEffect.Cursed:
                 // These counters go up by one per activation or refresh of the effect.
-                ++_stats.Stats[(int)GameStatType.HighestCurse];
+                ++_stats.Stats[(int)GameStatType.Cursed];
                 break;
             case StatusEffect.Frozen:
-                ++_stats.Stats[(int)GameStatType.HighestChill];
+                ++_stats.Stats[(int)GameStatType.Frozen];
                 break;
             case StatusEffect.Poison:
-                ++_stats.Stats[(int)GameStatType.HighestInfection];
+                ++_stats.Stats[(int)GameStatType.Poisoned];
                 break;
         }
     }
 
     private void OnFamiliarFound(int value, int id)
     {
-        ++_stats.Stats[(int)GameStatType.FamiliarsFound];
+        ++_stats.Stats[(int)GameStatType.DragonsFound];
     }
 
     /// <summary>

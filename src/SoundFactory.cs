@@ -80,7 +80,7 @@ public class SoundFactory : MonoBehaviour {
     /// </summary>
     private void OnLvlLoad(Levels lvl) {
         switch (lvl) {
-        case Levels.MainMenu:
+        case Levels.Menu:
             SoundManager.PlayMusic(_songMenus, true);
             break;
         default:

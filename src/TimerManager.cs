@@ -11,6 +11,10 @@ public static class TimerManager {
         return timer;
     }
 
+    public static TimeDelayPlayer AddTimerCallBack(Action callback, GameObject parent) {
+        return AddTimerCallBack<TimeDelayPlayer>(callback, parent);
+    }
+
     public static T AddTimer<T>(GameObject parent) where T : TimeDelay {
         return AddTimerCallBack<T>(null, parent);
     }

@@ -479,9 +479,9 @@ public class UserData : MonoBehaviour
                         SetGameStat(GSTSort.Best, stat, val, dragon);
                         _bestStatsDragonNum[i] = dragon;
 
-                        // Only a new best distance changes the saved best dragon and raises
+                        // Only a new best wave count changes the saved best dragon and raises
                         // OnNewHighStat.
-                        if (stat == GameStatType.Distance)
+                        if (stat == GameStatType.Waves)
                         {
                             SetPlayerDataInt(DataInt.BestDragon, dragon, true);
                             if (OnNewHighStat != null)

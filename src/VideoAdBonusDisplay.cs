@@ -1,4 +1,3 @@
-using Midevik;
 using CustomMidevik;
 using UnityEngine;
 
