@@ -288,7 +288,7 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (var pair in Values)
                 sb.Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value)).Append('\n');
-            File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
         }
 
         /// <summary>Drops what is in memory so the next read comes from the file (a restart, for tests).</summary>

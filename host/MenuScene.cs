@@ -1,0 +1,106 @@
+// Stand-in for the engine's missing Menu scene and the persistent Game prefab, built in code.
+using System.IO;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static GameObject _gamePrefab, _gamePrefabManager;
+
+    /// <summary>The persistent Game object: its load screen with the camera that shows it during fades.</summary>
+    public static GameObject GamePrefab()
+    {
+        return _gamePrefab ?? (_gamePrefab = Engine.BuildAsset(() =>
+        {
+            GameObject go = new GameObject("Game");
+            Camera cam = UICamera(go.transform, "LoadCamera");
+            GameObject load = Build.Obj("LoadScreen", go.transform);
+            Build.Add<BoxCollider>(load).size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 0f);
+            Build.Add<LoadScreen>(load,
+                "_background", Build.Sprite(load.transform, "Background"),
+                "_foreground", Build.Sprite(load.transform, "Foreground"),
+                "_blocker", load.GetComponent<BoxCollider>());
+            Build.Add<Game>(go,
+                "_camGame", cam,
+                "_loadScreen", load.GetComponent<LoadScreen>(),
+                "_playerObject", PlayerPrefab(),
+                "_cursor", new Texture2D { name = "Cursor" },
+                "_playerUI", PlayerUIPrefab());
+            return go;
+        }));
+    }
+
+    /// <summary>The pools the game keeps across levels: the enemies' floating health bars.</summary>
+    public static GameObject GamePrefabManager()
+    {
+        return _gamePrefabManager ?? (_gamePrefabManager = Engine.BuildAsset(() =>
+        {
+            GameObject bar = new GameObject("UIHealthBar");
+            Build.Add<UIHealthBar>(bar,
+                "_sliderHealth", HealthSlider(bar.transform, "Health"),
+                "_sliderDamage", HealthSlider(bar.transform, "Damage"));
+            GameObject go = new GameObject("GamePrefabManager");
+            Build.Add<UIGameObjectManager>(go, "_healthbar", bar.GetComponent<UIHealthBar>());
+            return go;
+        }));
+    }
+
+    static UISlider HealthSlider(Transform parent, string name)
+    {
+        GameObject go = Build.Obj(name, parent);
+        return Build.Add<UISlider>(go, "foregroundWidget", Build.Sprite(go.transform, "Foreground"));
+    }
+
+    static partial void RegisterMenu()
+    {
+        Engine.RegisterScene("Menu", BuildMenu);
+    }
+
+    static void BuildMenu()
+    {
+        GameObject spawner = Build.Obj("GameSpawner", null, 0f, 6000f);
+        Build.Add<GameSpawner>(spawner, "_game", GamePrefab().GetComponent<Game>(), "_gamePrefabManager", GamePrefabManager());
+
+        GameObject main = Build.Obj("Main Camera", null, 0f, 0f);
+        main.tag = "MainCamera";
+        Build.Add<Camera>(main);
+
+        GameObject logging = Build.Obj("ExceptionLogging");
+        Build.Add<ExceptionLogging>(logging, "_saveFile", Path.Combine(Application.persistentDataPath, "Log.txt"));
+
+        Transform ui = Build.Obj("UI Root", null, 0f, 0f, LayerMask.NameToLayer("GUI")).transform;
+        UICamera(ui);
+        for (int i = 0; i < 3; i++)
+            SaveSlot(ui, i);
+        Build.Add<LoadLevelButton>(Build.Button(ui, "Play", 0f, -40f, "Play").gameObject, "_levels", Levels.Game);
+        MenuButton<MiniMenuOpenButton>(ui, "Dragons", 0, "_miniMenu", MiniMenu.DragonMenu, "_offerTutorial", true);
+        MenuButton<MiniMenuOpenButton>(ui, "Skills", 1, "_miniMenu", MiniMenu.SkillMenu);
+        MenuButton<MiniMenuOpenButton>(ui, "Options", 2, "_miniMenu", MiniMenu.OptionsMenu);
+        MenuButton<MiniMenuOpenButton>(ui, "Stats", 3, "_miniMenu", MiniMenu.StatsMenu);
+        MenuButton<MiniMenuOpenLBButton>(ui, "Leaderboard", 4);
+        MenuButton<MiniMenuOpenButton>(ui, "Credits", 5, "_miniMenu", MiniMenu.CreditsMenu);
+        MenuButton<LoadLevelButton>(ui, "Items", 6, "_levels", Levels.ItemsMenu);
+        MenuButton<Button_Link>(ui, "Link", 7, "_link", "http://example.com/");
+        MenuButton<ButtonQuit>(ui, "Quit", 8);
+    }
+
+    static void MenuButton<T>(Transform ui, string name, int row, params object[] fields) where T : Component
+    {
+        Build.Add<T>(Build.Button(ui, name, 480f, 280f - row * 70f, name).gameObject, fields);
+    }
+
+    /// <summary>A save slot: name, level and best wave, tinted by the slot's best dragon.</summary>
+    static void SaveSlot(Transform ui, int player)
+    {
+        Button btn = Build.Button(ui, "Slot" + (player + 1), -400f + player * 400f, 200f, null, 300f, 140f);
+        Transform t = btn.transform;
+        Build.Add<PlayerSelectButton>(btn.gameObject,
+            "_selectSprites", new[] { Build.Sprite(t, "Selected") },
+            "_lbl", Build.Label(t, "Name", "", 0f, 40f),
+            "_level", Build.Label(t, "Level", "", -80f, -30f),
+            "_best", Build.Label(t, "Best", "", 80f, -30f),
+            "_spriteCol", btn.GetComponent<UISprite>(),
+            "_btn", btn,
+            "_player", player,
+            "_allSprites", new[] { btn.GetComponent<UISprite>() });
+    }
+}
