@@ -1,0 +1,57 @@
+// Test helpers: the start run as a user would (a separate process fed typed commands), and the
+// engine stand-in set up in this process with the host's own scenes and resources.
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class HostRun
+{
+    /// <summary>A fresh data folder for one test.</summary>
+    public static string NewData()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>Starts the host with the data folder and options, types the script, returns what it printed.</summary>
+    public static string Run(string data, string script, params string[] options)
+    {
+        string host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
+        ProcessStartInfo info = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+        };
+        info.ArgumentList.Add(host);
+        info.ArgumentList.Add("--data");
+        info.ArgumentList.Add(data);
+        foreach (string o in options)
+            info.ArgumentList.Add(o);
+        using (Process p = Process.Start(info))
+        {
+            p.StandardInput.Write(script.Replace("; ", "\n") + "\n");
+            p.StandardInput.Close();
+            var err = p.StandardError.ReadToEndAsync();
+            string output = p.StandardOutput.ReadToEnd();
+            Assert.True(p.WaitForExit(120000), "host did not exit");
+            Assert.Equal(0, p.ExitCode);
+            return output + err.Result;
+        }
+    }
+
+    /// <summary>The engine stand-in in this process, emptied, with the host's scenes and resources and a new data folder.</summary>
+    public static void InProcess()
+    {
+        Engine.Reset();
+        Application.persistentDataPath = NewData();
+        PlayerPrefs.Reload();
+        Scenes.Register();
+    }
+}
