@@ -39,6 +39,8 @@ public static class Program
         Application.persistentDataPath = Path.GetFullPath(data);
         Directory.CreateDirectory(Application.persistentDataPath);
         UnityEngine.Random.InitState(seed);
+        if (leaderboard != null)
+            LBManager.Server = leaderboard.TrimEnd('/');
         Scenes.Register();
         Engine.LoadFirstScene(scene);
     }

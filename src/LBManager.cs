@@ -19,8 +19,11 @@ public class LBManager : MonoBehaviour {
     public static event Action<string, List<GameStats>, int> OnLeaderboardFailed;
     public static event Action<int> OnAddLeaderboardFailed, OnAddLeaderboardConnect, OnAddPlayerToLBFailed, OnAddPlayerToLBConnect;
 
+    /// <summary>The leaderboard server's address, a setting; the host's --leaderboard sets it.</summary>
+    public static string Server = "http://leaderboard.example";
+
     //Post                   
-    private const string  URL_ADD               = "http://leaderboard.example/php/D_Game/DG_AddWeb.php";
+    private static string URL_ADD { get { return Server + "/php/D_Game/DG_AddWeb.php"; } }
     //Form Vars
     private const string  FORM_VERSION          = "FVersion";
     private const string  FORM_BOARD            = "FLeaderB";
@@ -34,10 +37,10 @@ public class LBManager : MonoBehaviour {
     private const string  FORM_SORT             = "FSort";
     
     //Get
-    private const string  URL_GET               = "http://leaderboard.example/php/D_Game/DG_GetWeb.php";
+    private static string URL_GET { get { return Server + "/php/D_Game/DG_GetWeb.php"; } }
 
     //Create
-    private const string  URL_CREATELB          = "http://leaderboard.example/php/D_Game/DG_CreateLB.php";
+    private static string URL_CREATELB { get { return Server + "/php/D_Game/DG_CreateLB.php"; } }
 
     private static bool _isConnectingLB;
     private static bool _isConnectingPlayer;
