@@ -39,6 +39,7 @@ public class GameAds : MonoBehaviour
             DontDestroyOnLoad(gameObject);
             UserData.OnDataLoaded += OnDataLoad;
 			PlayerBehaviour.OnPlayerInstanceSet += OnPlayerStart;
+            PlayerGameStats.OnPlayerStats += OnPlayerStats;
         }
     }
 
@@ -53,6 +54,7 @@ public class GameAds : MonoBehaviour
         {
             UserData.OnDataLoaded -= OnDataLoad;
 			PlayerBehaviour.OnPlayerInstanceSet -= OnPlayerStart;
+            PlayerGameStats.OnPlayerStats -= OnPlayerStats;
         }
     }
 
