@@ -12,7 +12,7 @@ public static partial class Scenes
         return _gamePrefab ?? (_gamePrefab = Engine.BuildAsset(() =>
         {
             GameObject go = new GameObject("Game");
-            Camera cam = UICamera(go.transform, "LoadCamera");
+            Camera cam = UICamera(go.transform, "LoadCamera", 3f);
             GameObject load = Build.Obj("LoadScreen", go.transform);
             Build.Add<BoxCollider>(load).size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 0f);
             Build.Add<LoadScreen>(load,
@@ -68,7 +68,7 @@ public static partial class Scenes
         Build.Add<ExceptionLogging>(logging, "_saveFile", Path.Combine(Application.persistentDataPath, "Log.txt"));
 
         Transform ui = Build.Obj("UI Root", null, 0f, 0f, LayerMask.NameToLayer("GUI")).transform;
-        UICamera(ui);
+        UICamera(ui, "Camera", 0f);
         for (int i = 0; i < 3; i++)
             SaveSlot(ui, i);
         Build.Add<LoadLevelButton>(Build.Button(ui, "Play", 0f, -40f, "Play").gameObject, "_levels", Levels.Game);

@@ -5,12 +5,16 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    /// <summary>A UI camera of its own: orthographic, half the screen high, so one unit is one pixel.</summary>
-    public static Camera UICamera(Transform parent, string name = "Camera")
+    /// <summary>
+    /// A UI camera of its own: orthographic, half the screen high, so one unit is one pixel. A touch
+    /// goes to the camera of greatest depth that has a collider under it.
+    /// </summary>
+    public static Camera UICamera(Transform parent, string name = "Camera", float depth = 1f)
     {
         GameObject go = Build.Obj(name, parent);
         Camera cam = Build.Add<Camera>(go);
         cam.orthographicSize = UnityEngine.Screen.height / 2f;
+        cam.depth = depth;
         Build.Add<UICamera>(go);
         return cam;
     }
@@ -77,7 +81,7 @@ public static partial class Scenes
     {
         GameObject go = new GameObject("ConfirmBox");
         go.transform.position = new Vector3(0f, 3000f, 0f);
-        UICamera(go.transform);
+        UICamera(go.transform, "Camera", 2f);
         Transform positioner = Build.Obj("Positioner", go.transform).transform;
         Build.Add<ConfirmBox>(go,
             "_title", Build.Label(positioner, "Title", "", 0f, 60f),

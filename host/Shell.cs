@@ -169,17 +169,15 @@ public class Shell
         Frames(1);
     }
 
-    /// <summary>The UI object whose collider lies under the mouse, seen by a UI camera, nearest first.</summary>
+    /// <summary>The UI object whose collider lies under the mouse: the camera of greatest depth first, then the nearest.</summary>
     GameObject UnderMouse()
     {
         Vector3 mouse = Input.mousePosition;
-        GameObject best = null;
-        float bestDepth = float.MaxValue;
-        foreach (UICamera uiCam in UnityEngine.Object.FindObjectsOfType<UICamera>())
+        foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<UICamera>().Select(u => u.GetComponent<Camera>())
+            .Where(c => c != null && c.isActiveAndEnabled).OrderByDescending(c => c.depth))
         {
-            Camera cam = uiCam.GetComponent<Camera>();
-            if (cam == null || !cam.isActiveAndEnabled)
-                continue;
+            GameObject best = null;
+            float bestDepth = float.MaxValue;
             foreach (BoxCollider box in UnityEngine.Object.FindObjectsOfType<BoxCollider>())
             {
                 if (!box.enabled || (cam.cullingMask & (1 << box.gameObject.layer)) == 0)
@@ -196,8 +194,10 @@ public class Shell
                     best = box.gameObject;
                 }
             }
+            if (best != null)
+                return best;
         }
-        return best;
+        return null;
     }
 
     static bool Visible(GameObject go)

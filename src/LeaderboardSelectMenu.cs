@@ -224,10 +224,6 @@ public class LeaderboardSelectMenu : MonoBehaviour
                 _infoLabel.text = "Name can't be empty";
                 _errLB.enabled = true;
                 break;
-            case 2:
-                _infoLabel.text = "Password can't be empty";
-                _errPW.enabled = true;
-                break;
             default:
                 _infoLabel.text = "Connection error";
                 break;

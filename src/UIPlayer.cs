@@ -168,6 +168,7 @@ public class UIPlayer : MonoBehaviour {
 
 		//Touch screen button activations. sends touch info to Player_Controller
 		_btnSky.PControler = _pc;
+		_shootSlider.Init(_pc);
 	}
 
 	//Health widget updates

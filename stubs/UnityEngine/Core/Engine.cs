@@ -171,6 +171,7 @@ namespace UnityEngine
         /// <summary>Runs one frame: starts, fixed steps and physics, updates, coroutines, late updates, destroys, scene loads.</summary>
         public static void RunFrame()
         {
+            ProcessSceneLoads();
             Time.BeginFrame();
             RunStarts();
             _fixedAccumulator += Time.deltaTime;
@@ -410,7 +411,7 @@ namespace UnityEngine
             if (w is Coroutine inner)
                 return inner._done;
             if (w is WWW www)
-                return www.isDone;
+                www.Wait();
             return true;
         }
 

@@ -28,16 +28,17 @@ namespace UnityEngine
     /// </summary>
     public class WWW : IDisposable
     {
-        private static readonly HttpClient Client = new HttpClient();
+        private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
+        private readonly Task _request;
         private volatile bool _isDone;
         private string _text = string.Empty;
         private string _error;
 
         public WWW(string url, WWWForm form)
         {
-            Task.Run(() => RunAsync(url, form));
+            _request = Task.Run(() => RunAsync(url, form));
         }
 
         public bool isDone
@@ -53,6 +54,12 @@ namespace UnityEngine
         public string error
         {
             get { return _error; }
+        }
+
+        /// <summary>Blocks until the request is done, so a run repeats whatever the network's speed.</summary>
+        internal void Wait()
+        {
+            _request.Wait();
         }
 
         public void Dispose()

@@ -7,6 +7,7 @@ namespace UnityEngine
         const float NearClip = 0.3f;
 
         public float orthographicSize = 5f;
+        public float depth;
         public float farClipPlane = 1000f;
         public int cullingMask = -1;
 
