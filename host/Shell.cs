@@ -229,8 +229,11 @@ public class Shell
         if (Visible(go))
         {
             UILabel label = go.GetComponent<UILabel>();
+            TextMesh mesh = go.GetComponent<TextMesh>();
             if (label != null && label.enabled)
                 _out.WriteLine("label " + go.Path() + ": " + label.text);
+            else if (mesh != null)
+                _out.WriteLine("label " + go.Path() + ": " + mesh.text);
             if (go.GetComponent<Button>() != null || go.GetComponent<UIButton>() != null)
                 _out.WriteLine("button " + go.Path());
         }
