@@ -32,6 +32,8 @@ public static partial class Scenes
 
     static readonly string[] DragonNames = { "Red Dragon", "Blue Dragon", "Green Dragon", "Gold Dragon" };
     static readonly Color[] DragonColors = { new Color(0.9f, 0.2f, 0.15f), new Color(0.2f, 0.45f, 0.95f), new Color(0.25f, 0.8f, 0.3f), new Color(0.95f, 0.8f, 0.2f) };
+    static readonly string[] DragonBolts = { "Fire", "Ice", "Poison", "Lightning" };
+    static readonly StatusEffect?[] DragonStatus = { null, StatusEffect.Frozen, StatusEffect.Poison, StatusEffect.Electric };
 
     #region Resources
     static GameObject BuildFamiliarHolder()
@@ -42,17 +44,39 @@ public static partial class Scenes
         return Build.Add<FamiliarHolder>(Build.Obj("FamiliarHolder"), "_familiars", dragons).gameObject;
     }
 
-    /// <summary>A loot table per DropType; All and Test hold every spell drop, coins come in three values.</summary>
+    /// <summary>A loot table per DropType (ids fixed: unlocks are saved by id); All and Test hold every spell drop, coins come in
+    /// three values, ascending as DropFactory needs. The enemies' alt table sometimes falls to the secondary one.</summary>
     static GameObject BuildDropHolder()
     {
-        Drop_Spell apple = SpellDrop(StatSpell(1, "Apple", new Color(0.9f, 0.1f, 0.1f), "Max health +5", StatType.MaxHealth, 5, 0f, 10, true));
-        Drop_Spell cherry = SpellDrop(StatSpell(2, "Cherry", new Color(0.8f, 0f, 0.3f), "Damage +2 for 10 s", StatType.Damage, 2, 10f, 0));
-        Drop_Spell grape = SpellDrop(StatSpell(3, "Grape", new Color(0.5f, 0.2f, 0.7f), "Fire rate +25% for 10 s", StatType.FireRate, 25, 10f, 0));
+        Drop_Spell apple = SpellDrop(Fruit(StatSpell(1, "Apple", new Color(0.9f, 0.1f, 0.1f), "Max health +5", StatType.MaxHealth, 5, 0f, 10, true)));
+        Drop_Spell cherry = SpellDrop(Fruit(StatSpell(2, "Cherry", new Color(0.8f, 0f, 0.3f), "Damage +2 for 10 s", StatType.Damage, 2, 10f, 0)));
+        Drop_Spell grape = SpellDrop(Fruit(StatSpell(3, "Grape", new Color(0.5f, 0.2f, 0.7f), "Fire rate +25% for 10 s", StatType.FireRate, 25, 10f, 0)));
         Drop_Spell heart = HeartDrop();
-        Drop_Spell[] items = { SpellDrop(BubbleSpell(5), PickUpType.UseableItem), SpellDrop(ShieldSpell(6, "Shield", 6f), PickUpType.UseableItem), SpellDrop(MagnetSpell(7), PickUpType.UseableItem), SpellDrop(BombSpell(8), PickUpType.UseableItem) };
-        Drop_Spell[] uncommon = { SpellDrop(KeySpell(9)), SpellDrop(ShrinkSpell(10)), SpellDrop(PowerMoneySpell(11)), SpellDrop(StatSpell(12, "Split Shot", new Color(0.9f, 0.6f, 0.2f), "Bullets split on hit for 10 s", StatType.BulletSplit, 2, 10f, 0)) };
-        Drop_Spell[] rare = { SpellDrop(StatSpell(13, "Fire Wall", new Color(1f, 0.4f, 0.1f), "A wall of bullets for 10 s", StatType.BulletWallBonus, 2, 10f, 0)), SpellDrop(StatSpell(14, "Bounce Shot", new Color(0.3f, 0.9f, 0.9f), "Bullets bounce for 10 s", StatType.BulletBounce, 2, 10f, 0)), SpellDrop(BoltSpell(15, "Storm Bolt", new Color(0.7f, 0.7f, 1f), Bolt("Storm", StatusEffect.Electric, true))) };
-        Drop_Spell[] veryRare = { SpellDrop(BagSpell(16, "Item Bag", new Color(0.6f, 0.45f, 0.2f), 3, 5)), SpellDrop(BoltSpell(17, "Curse Bolt", new Color(0.4f, 0f, 0.5f), Bolt("Curse", StatusEffect.Cursed))) };
+        Drop_Spell[] items =
+        {
+            SpellDrop(BubbleSpell(5), PickUpType.UseableItem),
+            SpellDrop(ShieldSpell(6, "Shield", 6f), PickUpType.UseableItem),
+            SpellDrop(MagnetSpell(7), PickUpType.UseableItem),
+            SpellDrop(BombSpell(8), PickUpType.UseableItem),
+        };
+        Drop_Spell[] uncommon =
+        {
+            SpellDrop(KeySpell(9)),
+            SpellDrop(ShrinkSpell(10)),
+            SpellDrop(PowerMoneySpell(11)),
+            SpellDrop(StatSpell(12, "Split Shot", new Color(0.9f, 0.6f, 0.2f), "Bullets split on hit for 10 s", StatType.BulletSplit, 2, 10f, 0)),
+        };
+        Drop_Spell[] rare =
+        {
+            SpellDrop(StatSpell(13, "Fire Wall", new Color(1f, 0.4f, 0.1f), "A wall of bullets for 10 s", StatType.BulletWallBonus, 2, 10f, 0)),
+            SpellDrop(StatSpell(14, "Bounce Shot", new Color(0.3f, 0.9f, 0.9f), "Bullets bounce for 10 s", StatType.BulletBounce, 2, 10f, 0)),
+            SpellDrop(BoltSpell(15, "Storm Bolt", new Color(0.7f, 0.7f, 1f), Bolt("Storm", StatusEffect.Electric, true))),
+        };
+        Drop_Spell[] veryRare =
+        {
+            SpellDrop(BagSpell(16, "Item Bag", new Color(0.6f, 0.45f, 0.2f), 3, 5)),
+            SpellDrop(BoltSpell(17, "Curse Bolt", new Color(0.4f, 0f, 0.5f), Bolt("Curse", StatusEffect.Cursed))),
+        };
         Drop_Spell[] bags = { SpellDrop(BagSpell(18, "Fruit Basket", new Color(0.8f, 0.6f, 0.3f), -1, -1)) };
         Drop_Spell[] eggs = new Drop_Spell[DragonNames.Length - 1];
         for (int i = 1; i < DragonNames.Length; i++)
@@ -60,6 +84,9 @@ public static partial class Scenes
         List<Drop_Spell> all = new List<Drop_Spell> { apple, cherry, grape, heart };
         foreach (Drop_Spell[] table in new[] { items, uncommon, rare, veryRare, bags, eggs })
             all.AddRange(table);
+        Loot enemyAlt = Loot(0.3f, cherry, grape, heart);
+        enemyAlt._altDropType = DropType.EnemySecondaryAlt;
+        enemyAlt._altDropChance = 0.1f;
 
         GameObject go = Build.Obj("DropHolder");
         Build.Add<Drop_Holder>(go,
@@ -71,7 +98,7 @@ public static partial class Scenes
             "_bags", Loot(0.05f, bags),
             "_dragonEggs", Loot(0.02f, eggs),
             "_health", Loot(0.2f, heart),
-            "_enemyAltLoot", Loot(0.3f, cherry, grape, heart),
+            "_enemyAltLoot", enemyAlt,
             "_enemySecondaryAltLoot", Loot(0.3f, apple),
             "_allDrops", Loot(1f, all.ToArray()),
             "_testDrops", Loot(1f, all.ToArray()),
@@ -142,7 +169,7 @@ public static partial class Scenes
             Build.Add<PlayerGun_SFX>(gunGo);
             Build.Add<Gun_VFX>(gunGo, "_fireVfx", Effect("Muzzle Flash"));
             Build.Add<BulletCommonSound>(go, "_audioHit", new[] { Sound("BulletHit") }, "_audioSpawn", new[] { Sound("BulletSpawn") }, "_audioSpawn2", new[] { Sound("BulletSpawn2") });
-            Spell shot = BoltSpell(-1, name + " Shot", col, Bolt(new[] { "Fire", "Ice", "Poison", "Lightning" }[num], new[] { StatusEffect.Weaken, StatusEffect.Frozen, StatusEffect.Poison, StatusEffect.Electric }[num], num == 3), 5f);
+            Spell shot = BoltSpell(-1, name + " Shot", col, Bolt(DragonBolts[num], DragonStatus[num], num == 3), 5f);
             PlayerSpell charged = Build.Add<PlayerSpell>(go, "_spell", shot);
             Build.Add<ComponentEnablerHitableObj>(go, "_components", new Behaviour[] { gun });
             PlayerFamiliar familiar = Build.Add<PlayerFamiliar>(go, "_gun", gun, "_chargedShot", charged,
@@ -193,13 +220,14 @@ public static partial class Scenes
         });
     }
 
-    /// <summary>A spell bolt: a bullet with its sounds, hit effect and rotation, carrying a status effect (Weaken: a piercing fire bolt) and lightning if asked.</summary>
-    public static Bullet Bolt(string name, StatusEffect status, bool lightning = false)
+    /// <summary>A spell bolt: a bullet with its sounds, hit effect and rotation, carrying a status effect (none: a piercing bolt
+    /// that shakes the camera) and lightning if asked.</summary>
+    public static Bullet Bolt(string name, StatusEffect? status, bool lightning = false)
     {
         return Prefab("Bolt " + name, () =>
         {
             GameObject go = Build.Obj(name + " Bolt");
-            bool pierce = status == StatusEffect.Weaken;
+            bool pierce = status == null;
             Bullet b = Build.Add<Bullet>(go, "_bulletLife", 3f, "_bDamage", pierce ? 15 : 3, "_stoppingPower", 3, "_bType", BulletType.Spell, "_bulletRadius", 0.5f, "_destroyOnContact", !pierce);
             Build.Add<BulletRotation>(go);
             Build.Add<BulletSFX>(go, "_audio", new[] { Sound(name + "BoltSpawn") });
@@ -212,7 +240,7 @@ public static partial class Scenes
             }
             else
             {
-                Build.Add<StatusAffectBullet>(go, "_statusAffector", Status(status));
+                Build.Add<StatusAffectBullet>(go, "_statusAffector", Status(status.Value));
             }
             if (lightning)
                 Build.Add<LightningOnHit>(go, "_bullet", b, "_lightning", Prefab("Lightning", () => Build.Add<Lightning>(Build.Obj("Lightning"))));
@@ -285,6 +313,12 @@ public static partial class Scenes
         });
     }
 
+    static Spell Fruit(Spell spell)
+    {
+        spell._uiItemSort = UIItemSort.Fruit;
+        return spell;
+    }
+
     /// <summary>A bolt cast at the target, as a dragon's charged shot (id -1, with a cooldown) or as a pickup.</summary>
     static Spell BoltSpell(int id, string name, Color col, Bullet bolt, float cooldown = 0f)
     {
@@ -321,6 +355,7 @@ public static partial class Scenes
     {
         return NewSpell("Magnet", id, new Color(0.8f, 0.8f, 0.8f), "Pulls coins to you", 10f, 0f, 0, go => Attach(go, "Magnet", e =>
         {
+            e.layer = LayerMask.NameToLayer("Ignore Raycast");
             Build.Add<Rigidbody2D>(e, "isKinematic", true, "gravityScale", 0f);
             Build.Add<CircleCollider2D>(e, "isTrigger", true, "radius", 1f);
             Build.Add<Magnet>(e, "_startSize", 6f, "_attractSpeed", 40);
@@ -414,8 +449,8 @@ public static partial class Scenes
 
     static Drop_Spell HeartDrop()
     {
-        return SpellDrop(NewSpell("Heart", 4, new Color(1f, 0.3f, 0.4f), "Heals 5", 0f, 0f, 0,
-            go => Attach(go, "Heal", e => Build.Add<AttachableHealth>(e, "_regenAmnt", 5))));
+        return SpellDrop(Fruit(NewSpell("Heart", 4, new Color(1f, 0.3f, 0.4f), "Heals 5", 0f, 0f, 0,
+            go => Attach(go, "Heal", e => Build.Add<AttachableHealth>(e, "_regenAmnt", 5)))));
     }
 
     /// <summary>A dragon egg: unlocks the dragon and counts a familiar found.</summary>

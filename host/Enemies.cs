@@ -97,7 +97,7 @@ static class Enemies
     {
         Abstract_Enemy e = Enemy("Dragon", 30, 150, 1.6f, true,
             Container(State.Default, Glide()), Container(State.Attack_1, Aim()), Container(State.Death, Fall()));
-        Gun(e, "Fireball", GameParts.Bullet("Fireball", 0.3f, 1, 4f, new Vector2(0f, -6f)), Quaternion.identity, 5f);
+        Gun(e, "IceShard", GameParts.Bullet("IceShard", 0.3f, 1, 4f, new Vector2(0f, -6f), StatusEffect.Frozen), Quaternion.identity, 5f);
         return e;
     }
 
@@ -119,7 +119,7 @@ static class Enemies
         Gun(e, "Bomb", GameParts.Bullet("Bomb", 0.4f, 2, 4f, new Vector2(0f, -10f)), Quaternion.LookRotation(Vector3.down), 1f);
         Build.Add<BubbleShieldOnReset>(e.gameObject, "_obj", e, "_shield", Bubble());
         Build.Add<HitableEventGas>(e.gameObject, "_event", HitableObjectEvent.HitableEvent.OnDisposed,
-            "_b", GameParts.Bullet("Gas", 0.5f, 1, 2f), "_offset", Vector3.zero);
+            "_b", GameParts.Bullet("Gas", 0.5f, 1, 2f, Vector2.zero, StatusEffect.Poison), "_offset", Vector3.zero);
         Build.Add<Rigidbody>(e.gameObject);
         Build.Add<BoxCollider>(e.gameObject).enabled = false;
         Build.Add<AnimationHitableObj>(e.gameObject);
@@ -132,9 +132,9 @@ static class Enemies
         Abstract_Enemy e = Enemy("StoneGolem", 400, 1000, 3f, false,
             Container(State.Default, Stomp()), Container(State.Attack_1, Barrage()), Container(State.Attack_2, Slam()), Container(State.Death, Fall()));
         GameObject go = e.gameObject;
-        Build.Set(e, "_bonusHealthScaling", 0.2f, "_instantExplode", true);
+        Build.Set(e, "_instantExplode", true);
         Build.Set(go.GetComponent<Rigidbody2D>(), "mass", 5f);
-        Gun(e, "Boulder", GameParts.Bullet("Boulder", 0.5f, 2, 5f, new Vector2(0f, -8f)), Quaternion.LookRotation(new Vector3(0f, 1f, 0f)), 8f, 3, 3f);
+        Gun(e, "Boulder", GameParts.Bullet("Boulder", 0.5f, 2, 5f, new Vector2(0f, -8f), StatusEffect.Cursed), Quaternion.LookRotation(new Vector3(0f, 1f, 0f)), 8f, 3, 3f);
         Build.Add<EnemyBoss>(go, "_name", "Stone Golem", "_uiColor", new Color(0.6f, 0.5f, 0.4f));
         Build.Add<HitableShakeCamera>(go, "_event", HitableObjectEvent.HitableEvent.OnDamaged);
         Build.Add<HitableEventFireGun>(go, "_event", HitableObjectEvent.HitableEvent.OnBounce, "_gun", e.Gun);

@@ -75,11 +75,17 @@ static class GameParts
         return Build.Add<UISlider>(go, "foregroundWidget", Build.Sprite(go.transform, "Fill"));
     }
 
-    /// <summary>A bullet: radius, damage, life, push and the world acceleration it flies under.</summary>
-    public static Bullet Bullet(string name, float radius, int damage, float life, Vector2 gravity = default(Vector2))
+    /// <summary>A bullet: radius, damage, life, the world acceleration it flies under, and a status it leaves on its target.</summary>
+    public static Bullet Bullet(string name, float radius, int damage, float life, Vector2 gravity = default(Vector2), StatusEffect? status = null)
     {
-        return Cached("Bullet " + name, () => Build.Add<Bullet>(new GameObject(name),
-            "_bulletRadius", radius, "_bDamage", damage, "_bulletLife", life, "_stoppingPower", 2, "_velocityWorld", gravity));
+        return Cached("Bullet " + name, () =>
+        {
+            GameObject go = new GameObject(name);
+            Bullet b = Build.Add<Bullet>(go, "_bulletRadius", radius, "_bDamage", damage, "_bulletLife", life, "_stoppingPower", 2, "_velocityWorld", gravity);
+            if (status.HasValue)
+                Build.Add<StatusAffectBullet>(go, "_statusAffector", Scenes.Status(status.Value));
+            return b;
+        });
     }
 
     /// <summary>A shard that flies off, falls and vanishes after its life.</summary>

@@ -57,7 +57,7 @@ public static partial class Scenes
 
     static void BuildMenu()
     {
-        GameObject spawner = Build.Obj("GameSpawner", null, 0f, 6000f);
+        GameObject spawner = Build.Obj("GameSpawner");
         Build.Add<GameSpawner>(spawner, "_game", GamePrefab().GetComponent<Game>(), "_gamePrefabManager", GamePrefabManager());
 
         GameObject main = Build.Obj("Main Camera", null, 0f, 0f);

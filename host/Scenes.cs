@@ -7,11 +7,26 @@ public static partial class Scenes
 {
     public static void Register()
     {
+        LayerCollisions();
         RegisterResources();
         RegisterAssets();
         RegisterMenu();
         RegisterMiniMenus();
         RegisterGame();
+    }
+
+    /// <summary>
+    /// The project's layer collision matrix: the search triggers meet only hitable objects, the
+    /// magnets (on Ignore Raycast) only drops.
+    /// </summary>
+    static void LayerCollisions()
+    {
+        int magnet = LayerMask.NameToLayer("Ignore Raycast");
+        for (int layer = 0; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(LayerManager._lEnemySearch, layer, layer != LayerManager._lHitable);
+            Physics2D.IgnoreLayerCollision(magnet, layer, layer != LayerManager._lDrop);
+        }
     }
 
     static partial void RegisterResources();

@@ -246,9 +246,9 @@ public class Shell
     {
         foreach (Hitable_Obj h in UnityEngine.Object.FindObjectsOfType<Hitable_Obj>())
             if (h.isActiveAndEnabled)
-                _out.WriteLine((h is PlayerBehaviour ? "player " : "enemy ") + h.name + " at " + Format(h.transform.position) + " health " + Mathf.CeilToInt(h.g_currentHealth) + "/" + h.g_maxHealth);
+                _out.WriteLine((h is PlayerBehaviour ? "player " : h is Abstract_Enemy ? "enemy " : "object ") + h.name + " at " + Format(h.transform.position) + " health " + Mathf.CeilToInt(h.g_currentHealth) + "/" + h.g_maxHealth);
         foreach (Drop d in UnityEngine.Object.FindObjectsOfType<Drop>())
-            if (d.isActiveAndEnabled)
+            if (d.gameObject.activeInHierarchy)
                 _out.WriteLine("drop " + d.name + " at " + Format(d.transform.position));
         _out.WriteLine("bullets: " + UnityEngine.Object.FindObjectsOfType<Bullet>().Count(b => b.isActiveAndEnabled));
     }

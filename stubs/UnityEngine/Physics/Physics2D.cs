@@ -24,6 +24,13 @@ namespace UnityEngine
         }
 
         public static Vector2 gravity = new Vector2(0f, -9.81f);
+        private static readonly bool[,] _ignoredLayers = new bool[32, 32];
+
+        /// <summary>The layer collision matrix: pairs of layers whose colliders never touch.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            _ignoredLayers[layer1, layer2] = _ignoredLayers[layer2, layer1] = ignore;
+        }
 
         private static Dictionary<long, Contact> _contacts = new Dictionary<long, Contact>();
 
@@ -156,7 +163,7 @@ namespace UnityEngine
                 {
                     Collider2D a = all[i], b = all[j];
                     Rigidbody2D ra = bodies[i], rb = bodies[j];
-                    if ((ra == null && rb == null) || ra == rb)
+                    if ((ra == null && rb == null) || ra == rb || _ignoredLayers[a.gameObject.layer, b.gameObject.layer])
                         continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic))
