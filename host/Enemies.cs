@@ -65,10 +65,9 @@ static class Enemies
 
     static EnemyFactory.EType[] Types()
     {
-        Abstract_Enemy zombie = Zombie();
         return new[]
         {
-            Type(EnemyType.Zombie, zombie), Type(EnemyType.Dragon, Dragon()), Type(EnemyType.Ghost, Ghost()),
+            Type(EnemyType.Zombie, Zombie()), Type(EnemyType.Dragon, Dragon()), Type(EnemyType.Ghost, Ghost()),
             Type(EnemyType.Orc_Bomber, Bomber()), Type(EnemyType.BossGolem, Golem()),
         };
     }
@@ -249,7 +248,7 @@ static class Enemies
             GameObject go = Build.Obj("Bubble", null, 0f, 0f, LayerManager._lHitable);
             Hitable_Obj h = Build.Add<Hitable_Obj>(go, "_maxHealth", 20, "_deathTimer", 0.2f);
             Build.Set(go.GetComponent<Rigidbody2D>(), "isKinematic", true, "gravityScale", 0f);
-            Build.Add<CircleCollider2D>(go, "isTrigger", true, "radius", 1.2f);
+            Build.Add<CircleCollider2D>(go, "isTrigger", true, "radius", 0.5f);
             Build.Add<Renderer>(go);
             go.transform.localScale = Vector3.one * 2.4f;
             Build.Add<HitableObjDamagePopup>(go);

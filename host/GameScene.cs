@@ -24,7 +24,7 @@ public static partial class Scenes
 
     static partial void RegisterGame()
     {
-        Engine.RegisterScene("Game", GameScene.Build);
+        Engine.RegisterScene("Game", GameScene.Scene);
     }
 }
 
@@ -98,54 +98,54 @@ static class GameParts
 /// <summary>The Game scene, the player and the HUD.</summary>
 static class GameScene
 {
-    public const float CameraSize = 8f, CameraHeight = 7f;
+    const float CameraSize = 8f, CameraHeight = 7f;
 
     /// <summary>The scene: cameras, play field, spawn point, waves, enemies, chests and environment.</summary>
-    public static void Build()
+    public static void Scene()
     {
-        GameObject view = global::Build.Obj("PlayerView");
-        global::Build.Add<PlayerView>(view);
-        GameObject camGo = global::Build.Obj("GameCamera", view.transform, 0f, CameraHeight);
+        GameObject view = Build.Obj("PlayerView");
+        Build.Add<PlayerView>(view);
+        GameObject camGo = Build.Obj("GameCamera", view.transform);
         camGo.transform.localPosition = new Vector3(0f, CameraHeight, -20f);
         camGo.tag = "MainCamera";
-        global::Build.Add<Camera>(camGo, "orthographicSize", CameraSize, "cullingMask", ~(1 << LayerManager._lGUI));
-        global::Build.Add<GameCamera>(camGo);
-        global::Build.Add<CameraShake>(camGo);
-        global::Build.Add<AudioListener>(camGo);
+        Build.Add<Camera>(camGo, "orthographicSize", CameraSize, "cullingMask", ~(1 << LayerManager._lGUI));
+        Build.Add<GameCamera>(camGo);
+        Build.Add<CameraShake>(camGo);
+        Build.Add<AudioListener>(camGo);
 
-        GameObject floor = global::Build.Obj("Floor", null, 0f, -0.5f, LayerManager._lFloor);
-        global::Build.Add<BoxCollider2D>(floor, "size", new Vector2(200f, 1f));
+        GameObject floor = Build.Obj("Floor", null, 0f, -0.5f, LayerManager._lFloor);
+        Build.Add<BoxCollider2D>(floor, "size", new Vector2(200f, 1f));
         for (int side = -1; side <= 1; side += 2)
         {
-            GameObject wall = global::Build.Obj(side < 0 ? "WallLeft" : "WallRight", null, side * 45f, 10f);
-            global::Build.Add<BoxCollider2D>(wall, "isTrigger", true, "size", new Vector2(2f, 40f));
-            global::Build.Add<Wall>(wall);
+            GameObject wall = Build.Obj(side < 0 ? "WallLeft" : "WallRight", null, side * 17f, 10f);
+            Build.Add<BoxCollider2D>(wall, "isTrigger", true, "size", new Vector2(2f, 40f));
+            Build.Add<Wall>(wall);
         }
-        GameObject killZone = global::Build.Obj("KillZone", null, 0f, -14f);
-        global::Build.Add<BoxCollider2D>(killZone, "isTrigger", true, "size", new Vector2(200f, 2f));
-        global::Build.Add<KillZone>(killZone);
+        GameObject killZone = Build.Obj("KillZone", null, 0f, -14f);
+        Build.Add<BoxCollider2D>(killZone, "isTrigger", true, "size", new Vector2(200f, 2f));
+        Build.Add<KillZone>(killZone);
 
-        global::Build.Obj("_SpawnPoint");
+        Build.Obj("_SpawnPoint");  // Game.SpawnPlayer then moves the player to Game's own place, the origin too
         Enemies.BuildFactory();
         Enemies.BuildManager();
         Chests();
         Environment();
-        global::Build.Add<GarbageCollectOnWaveStart>(global::Build.Obj("GarbageCollector"));
+        Build.Add<GarbageCollectOnWaveStart>(Build.Obj("GarbageCollector"));
     }
 
     /// <summary>The chests a boss wave drops: three rewards, two treasure-map bonuses, two chest droppers.</summary>
     static void Chests()
     {
-        GameObject go = global::Build.Obj("ChestRewardManager");
+        GameObject go = Build.Obj("ChestRewardManager");
         Func<string, float, ChestReward> reward = (name, x) =>
         {
-            GameObject r = global::Build.Obj(name, go.transform, x, 9f);
-            return global::Build.Add<ChestReward>(r, "_drop", Chest("Chest", DropType.Common, 25),
+            GameObject r = Build.Obj(name, go.transform, x, 9f);
+            return Build.Add<ChestReward>(r, "_drop", Chest("Chest", DropType.Common, 25),
                 "_uncommonDrop", Chest("UncommonChest", DropType.Uncommon, 60), "_rareDrop", Chest("RareChest", DropType.Rare, 120),
                 "_healthDrop", Chest("HealthChest", DropType.Health, 40), "_magicDrop", Chest("MagicChest", DropType.Items, 200),
-                "_dropTime", global::Build.Range(0.5f, 1.5f));
+                "_dropTime", Build.Range(0.5f, 1.5f));
         };
-        global::Build.Add<ChestRewardManager>(go,
+        Build.Add<ChestRewardManager>(go,
             "_rewards", new[] { reward("Reward1", -6f), reward("Reward2", 0f), reward("Reward3", 6f) },
             "_bonusRewards", new[] { reward("Bonus1", -9f), reward("Bonus2", -3f), reward("Bonus3", 3f), reward("Bonus4", 9f) },
             "_chestDropper", new[] { reward("Dropper1", -4f), reward("Dropper2", 4f) });
@@ -157,13 +157,13 @@ static class GameScene
         return GameParts.Cached("Chest " + name, () =>
         {
             GameObject go = new GameObject(name);
-            Renderer renderer = global::Build.Add<Renderer>(go);
-            global::Build.Add<Rigidbody2D>(go, "isKinematic", true, "gravityScale", 0f);
-            global::Build.Add<BoxCollider2D>(go, "isTrigger", true, "size", new Vector2(1.5f, 1f));
-            Drop drop = global::Build.Add<Drop>(go, "_pickUpType", PickUpType.None, "_lifeTime", -1f);
-            global::Build.Add<Drop_Chest>(go, "_audioOpen", GameParts.Sfx("ChestOpen"), "_audioItem", GameParts.Sfx("ChestItem"),
-                "_price", price, "_priceIncrement", price / 5, "_maxIncrements", 3, "_itemSpawnPoint", global::Build.Obj("ItemSpawn", go.transform, 0f, 1f).transform,
-                "_launchHeight", global::Build.Range(8f, 12f), "_dropType", type, "_animOpen", GameParts.Anim(go, "ChestOpen"),
+            Renderer renderer = Build.Add<Renderer>(go);
+            Build.Add<Rigidbody2D>(go, "isKinematic", true, "gravityScale", 0f);
+            Build.Add<BoxCollider2D>(go, "isTrigger", true, "size", new Vector2(1.5f, 1f));
+            Drop drop = Build.Add<Drop>(go, "_pickUpType", PickUpType.None, "_lifeTime", -1f);
+            Build.Add<Drop_Chest>(go, "_audioOpen", GameParts.Sfx("ChestOpen"), "_audioItem", GameParts.Sfx("ChestItem"),
+                "_price", price, "_priceIncrement", price / 5, "_maxIncrements", 3, "_itemSpawnPoint", Build.Obj("ItemSpawn", go.transform, 0f, 1f).transform,
+                "_launchHeight", Build.Range(8f, 12f), "_dropType", type, "_animOpen", GameParts.Anim(go, "ChestOpen"),
                 "_renderer", renderer, "_transparentMat", GameParts.Mat("ChestTransparent"));
             return drop;
         });
@@ -172,77 +172,72 @@ static class GameScene
     /// <summary>The scenery: generated rocks, the scrolling sky, the skybox and the fog.</summary>
     static void Environment()
     {
-        GameObject go = global::Build.Obj("Environment");
+        GameObject go = Build.Obj("Environment");
         Renderer[] rocks = new Renderer[2];
         for (int i = 0; i < rocks.Length; i++)
-            rocks[i] = GameParts.Cached("Rock" + i, () => global::Build.Add<Renderer>(new GameObject("Rock")));
+            rocks[i] = GameParts.Cached("Rock" + i, () => Build.Add<Renderer>(new GameObject("Rock")));
         EnvironmentGenerator[] generators = new EnvironmentGenerator[2];
         Transform[] segments = new Transform[generators.Length];
         for (int i = 0; i < generators.Length; i++)
         {
-            GameObject seg = global::Build.Obj("Segment" + i, go.transform);
+            GameObject seg = Build.Obj("Segment" + i, go.transform);
             segments[i] = seg.transform;
-            GameObject gen = global::Build.Obj("Generator", seg.transform, -20f, 0f);
+            GameObject gen = Build.Obj("Generator", seg.transform, -20f, 0f);
             gen.transform.localPosition = new Vector3(-20f, 0f, 15f);
-            GameObject end = global::Build.Obj("End", seg.transform, 20f, 0f);
+            GameObject end = Build.Obj("End", seg.transform, 20f, 0f);
             end.transform.localPosition = new Vector3(20f, 0f, 15f);
-            generators[i] = global::Build.Add<EnvironmentGenerator>(gen, "_distance", 0.3f * i, "_end", end.transform,
+            generators[i] = Build.Add<EnvironmentGenerator>(gen, "_distance", 0.3f * i, "_end", end.transform,
                 "_rocky", new EnvironmentGenerator.Environment { _objects = rocks, _distance = new Vector2(2f, 6f), _heightOffset = new Vector2(-0.5f, 0.5f) });
         }
-        EnvironmentController env = global::Build.Add<EnvironmentController>(go, "_environments", generators, "_mat", GameParts.Mat("Environment"),
+        EnvironmentController env = Build.Add<EnvironmentController>(go, "_environments", generators, "_mat", GameParts.Mat("Environment"),
             "_fogColor", new Color(0.6f, 0.7f, 0.8f));
-        global::Build.Add<RandomEnvironment>(go);
-        global::Build.Add<EnvironmentManager>(go, "_environments", segments, "_length", 40f);
+        Build.Add<RandomEnvironment>(go);
+        Build.Add<EnvironmentManager>(go, "_environments", segments, "_length", 40f);
 
-        GameObject sky = global::Build.Obj("Sky", null, 0f, 10f);
-        global::Build.Add<Skyscroll>(sky, "_renderer", global::Build.Add<Renderer>(sky), "_speed", new Vector2(0.01f, 0f));
-        global::Build.Add<SkyboxEnvironment>(sky, "_envController", env, "_sunnyMat", GameParts.Mat("SkySunny"), "_mountainsMat", GameParts.Mat("SkyMountains"),
-            "_animSkybox", GameParts.Anim(sky, "SkyCycle"), "_skyBox", global::Build.Add<Skybox>(sky), "_mountainEnvironments", new[] { EnvironmentType.Rocky });
+        GameObject sky = Build.Obj("Sky", null, 0f, 10f);
+        Build.Add<Skyscroll>(sky, "_renderer", Build.Add<Renderer>(sky), "_speed", new Vector2(0.01f, 0f));
+        Build.Add<SkyboxEnvironment>(sky, "_envController", env, "_sunnyMat", GameParts.Mat("SkySunny"), "_mountainsMat", GameParts.Mat("SkyMountains"),
+            "_animSkybox", GameParts.Anim(sky, "SkyCycle"), "_skyBox", Build.Add<Skybox>(sky), "_mountainEnvironments", new[] { EnvironmentType.Rocky });
 
-        GameObject fog = global::Build.Obj("Fog");
-        RenderSettingsComponent settings = global::Build.Add<RenderSettingsComponent>(fog, "fog", true, "fogColor", new Color(0.6f, 0.7f, 0.8f));
-        global::Build.Add<SceneFogSetter>(fog, "_editor", settings, "_mobile", settings, "_standalone", settings, "_webGL", settings, "_ios", settings, "_windowsPhone", settings);
+        GameObject fog = Build.Obj("Fog");
+        RenderSettingsComponent settings = Build.Add<RenderSettingsComponent>(fog, "fog", true, "fogColor", new Color(0.6f, 0.7f, 0.8f));
+        Build.Add<SceneFogSetter>(fog, "_editor", settings, "_mobile", settings, "_standalone", settings, "_webGL", settings, "_ios", settings, "_windowsPhone", settings);
     }
 
     /// <summary>The player: body, aiming limbs, the familiar's perch that looks at the cursor, shields and stats.</summary>
     public static PlayerBehaviour Player()
     {
-        GameObject go = global::Build.Obj("Player", null, 0f, 0f, LayerManager._lPlayer);
+        GameObject go = Build.Obj("Player", null, 0f, 0f, LayerManager._lPlayer);
         Transform t = go.transform;
-        PlayerBehaviour player = global::Build.Add<PlayerBehaviour>(go);
-        global::Build.Add<Rigidbody2D>(go, "isKinematic", true, "gravityScale", 0f);
-        global::Build.Add<CircleCollider2D>(go, "isTrigger", true, "radius", 1f, "offset", new Vector2(0f, 1f));
-        Transform container = global::Build.Obj("Container", t).transform;
-        GameObject body = global::Build.Obj("Body", container, 0f, 1f);
+        PlayerBehaviour player = Build.Add<PlayerBehaviour>(go);
+        Build.Add<Rigidbody2D>(go, "isKinematic", true, "gravityScale", 0f);
+        Build.Add<CircleCollider2D>(go, "isTrigger", true, "radius", 1f, "offset", new Vector2(0f, 1f));
+        Transform container = Build.Obj("Container", t).transform;
+        GameObject body = Build.Obj("Body", container, 0f, 1f);
         body.transform.localScale = new Vector3(1.5f, 2f, 1f);
-        global::Build.Add<SkinnedMeshRenderer>(body);
-        Transform spine = global::Build.Obj("Spine", container, 0f, 1.2f).transform;
-        Transform arm = global::Build.Obj("Arm", spine, 0.4f, 0.3f).transform;
-        GameObject head = global::Build.Obj("Head", spine, 0f, 0.9f, LayerManager._lBlocker);
-        global::Build.Add<CircleCollider2D>(head, "isTrigger", true, "radius", 0.4f);
-        GameObject root = global::Build.Obj("Root", t, 0f, 1f);
-        global::Build.Add<Rigidbody>(root);
-        global::Build.Add<BoxCollider>(root);
-        GameObject perch = global::Build.Obj("FamiliarPos", t, 0f, 2.8f);
+        Build.Add<SkinnedMeshRenderer>(body);
+        Transform spine = Build.Obj("Spine", container, 0f, 1.2f).transform;
+        Transform arm = Build.Obj("Arm", spine, 0.4f, 0.3f).transform;
+        GameObject head = Build.Obj("Head", spine, 0f, 0.9f, LayerManager._lBlocker);
+        Build.Add<CircleCollider2D>(head, "isTrigger", true, "radius", 0.4f);
+        GameObject root = Build.Obj("Root", t, 0f, 1f);
+        Build.Add<Rigidbody>(root);
+        Build.Add<BoxCollider>(root);
+        GameObject perch = Build.Obj("FamiliarPos", t, 0f, 2.8f);
 
-        PlayerController pc = global::Build.Add<PlayerController>(go, "_acceleration", 25f, "_decceleration", 40f, "_maxSpeed", 8f, "_spine", spine, "_head", head.transform, "_arm", arm,
-            "_foreArm", global::Build.Obj("ForeArm", arm, 0.3f).transform);
-        PlayerSpell item = global::Build.Add<PlayerSpell>(go);
-        global::Build.Add<PlayerInvincibleEffect>(go, "_normalShields", Shields("Shields", false), "_fireShields", Shields("FireShields", true), "_rootRenderer", container.gameObject);
-        global::Build.Set(player, "_transformContainer", container, "_objectCenter", new Vector3(0f, 1f, 0f), "_maxHealth", 20, "_deathTimer", 2f,
-            "_familiarPos", perch.transform, "_playerShield", HitShield(), "_playerItem", item, "_controller", pc);
-        global::Build.Add<LookAtMousePosition>(perch, "_player", player);
-        global::Build.Add<PlayerExp>(go, "_levelUpVFX", GameParts.Vfx("LevelUp"));
-        global::Build.Add<PlayerGameStats>(go);
-        global::Build.Add<PlayerRevive>(go, "_root", root.GetComponent<Rigidbody>(), "_vfxAura", GameParts.Vfx("ReviveAura"), "_vfxAuraReturn", GameParts.Vfx("ReviveReturn"));
-        global::Build.Add<PlayerResilience>(go, "_player", player, "_spell", HitShield());
+        PlayerController pc = Build.Add<PlayerController>(go, "_acceleration", 25f, "_decceleration", 40f, "_maxSpeed", 8f, "_spine", spine, "_head", head.transform, "_arm", arm,
+            "_foreArm", Build.Obj("ForeArm", arm, 0.3f).transform);
+        PlayerSpell item = Build.Add<PlayerSpell>(go);
+        Build.Add<PlayerInvincibleEffect>(go, "_normalShields", Shields("Shields", false), "_fireShields", Shields("FireShields", true), "_rootRenderer", container.gameObject);
+        Build.Set(player, "_transformContainer", container, "_objectCenter", new Vector3(0f, 1f, 0f), "_maxHealth", 20, "_deathTimer", 2f,
+            "_familiarPos", perch.transform, "_playerShield", Scenes.ShieldSpell(), "_playerItem", item, "_controller", pc);
+        Build.Add<LookAtMousePosition>(perch, "_player", player);
+        Build.Add<PlayerExp>(go, "_levelUpVFX", GameParts.Vfx("LevelUp"));
+        Build.Add<PlayerGameStats>(go);
+        Build.Add<PlayerRevive>(go, "_root", root.GetComponent<Rigidbody>(), "_vfxAura", GameParts.Vfx("ReviveAura"), "_vfxAuraReturn", GameParts.Vfx("ReviveReturn"));
+        Build.Add<PlayerResilience>(go, "_player", player, "_spell", GameParts.Cached("Resilience", () => Build.Add<Spell>(new GameObject("Resilience"),
+            "_uIDisplay", Scenes.SpellCard("Resilience", Color.green, "Heals a little as each wave starts"))));
         return player;
-    }
-
-    /// <summary>The short shield spell a hit gives the player while it flickers.</summary>
-    static Spell HitShield()
-    {
-        return GameParts.Cached("HitShield", () => global::Build.Add<Spell>(new GameObject("HitShield"), "_coolDown", 0f));
     }
 
     /// <summary>The shield bubbles a shield item raises: two halves that open, break into shards and explode.</summary>
@@ -253,210 +248,252 @@ static class GameScene
         Animation[] anims = new Animation[halves.Length];
         for (int i = 0; i < halves.Length; i++)
         {
-            GameObject half = global::Build.Obj("Half" + i, go.transform, i == 0 ? -0.6f : 0.6f, 0f);
+            GameObject half = Build.Obj("Half" + i, go.transform, i == 0 ? -0.6f : 0.6f, 0f);
             anims[i] = GameParts.Anim(half, "ShieldOpen");
-            halves[i] = global::Build.Add<PlayerShieldEffect>(half, "_debris", GameParts.Debris("ShieldShard"), "_anim", anims[i],
-                "_launchDir", new Vector3(i == 0 ? -1f : 1f, 1f, 0f), "_launchForce", global::Build.Range(4f, 6f));
+            halves[i] = Build.Add<PlayerShieldEffect>(half, "_debris", GameParts.Debris("ShieldShard"), "_anim", anims[i],
+                "_launchDir", new Vector3(i == 0 ? -1f : 1f, 1f, 0f), "_launchForce", Build.Range(4f, 6f));
         }
-        global::Build.Add<PlayerShields>(go, "_shields", halves, "_offset", new Vector3(0f, 1f, 0f), "_randomStartAnims", anims);
-        global::Build.Add<PlayerShieldAudio>(go, "_auBreak", GameParts.Sfx("ShieldBreak"), "_auSpawn", GameParts.Sfx("ShieldSpawn"), "_auDown", GameParts.Sfx("ShieldDown"));
-        global::Build.Add<PlayerShieldExplosion>(go, "_explosion", GameParts.Bullet("ShieldBlast", 0.1f, 1, 0.1f), "_size", fire ? 4f : 3f, "_damage", fire ? 10 : 5);
+        Build.Add<PlayerShields>(go, "_shields", halves, "_offset", new Vector3(0f, 1f, 0f), "_randomStartAnims", anims);
+        Build.Add<PlayerShieldAudio>(go, "_auBreak", GameParts.Sfx("ShieldBreak"), "_auSpawn", GameParts.Sfx("ShieldSpawn"), "_auDown", GameParts.Sfx("ShieldDown"));
+        Build.Add<PlayerShieldExplosion>(go, "_explosion", GameParts.Bullet("ShieldBlast", 0.1f, 1, 0.1f), "_size", fire ? 4f : 3f, "_damage", fire ? 10 : 5);
         return go;
     }
 
-    /// <summary>The HUD: health, XP, cash, spell bar, status and shield bars, boss bar, the play field's touch
-    /// area and aim slider, pause, death and level-up menus, chest buttons.</summary>
+    /// <summary>The HUD: top bar (health, XP, level, cash), the play field's touch area and aim slider, spell bar,
+    /// item buttons, status and shield bars, boss bar, level-up popup, wave and chest buttons; and, seen by a camera
+    /// of their own that stays on while the HUD's is off for a pause, the pause and death menus and the item bar.</summary>
     public static UIPlayer Hud()
     {
-        GameObject go = global::Build.Obj("PlayerUI", null, 0f, 0f, LayerManager._lGUI);
+        GameObject go = Build.Obj("PlayerUI", null, 0f, 0f, LayerManager._lGUI);
         Transform t = go.transform;
-        Camera cam = HudCamera(t, "HudCamera");
-        Transform menus = global::Build.Obj("Menus", t, 0f, 2000f).transform;
-        HudCamera(menus, "MenuCamera");
-
-        Transform top = global::Build.Obj("TopBar", t, 0f, 330f).transform;
-        UISprite topBkg = global::Build.Sprite(top, "Background");
-        UILabel healthLabel = global::Build.Label(top, "Health", "", -520f, 0f);
-        UIHealthBar healthBar = HealthBar(top, "HealthBar", -400f, 0f);
-        GameObject xp = global::Build.Obj("XP", top, -150f, 0f);
-        UIXPDisplay xpBar = global::Build.Add<UIXPDisplay>(xp, "_bar", global::Build.Add<UISprite>(xp));
-        DataLabel(top, "Level", DataInt.Level, -250f);
-        DataLabel(top, "Exp", DataInt.Exp, -60f);
-        DataLabel(top, "SkillPoints", DataInt.SkillPoints, 40f);
-        GameObject cashGo = global::Build.Obj("CashDisplay", top, 400f, 0f);
-        global::Build.Add<UICashDisplay>(cashGo, "_cash", global::Build.Label(cashGo.transform, "Cash", ""),
-            "_tweenScale", global::Build.Add<TweenScale>(cashGo, "from", Vector3.one * 1.3f, "duration", 0.2f));
-        GameObject maxLevel = global::Build.Obj("MaxLevel", top, -150f, -20f);
-        global::Build.Label(maxLevel.transform, "Label", "Max level");
-        GameObject curse = global::Build.Obj("Cursed", top, 150f, -40f);
-        global::Build.Label(curse.transform, "Label", "Cursed");
-        GameObject border = global::Build.Obj("HealthBorder", top, -400f, 0f);
-        global::Build.Add<UIHealthBarBorder>(border, "_borders", new[] { global::Build.Sprite(border.transform, "Border") },
-            "_startColor", Color.white, "_targetColor", Color.red);
-        GameObject shake = global::Build.Obj("HealthShake", top, -400f, 0f);
-        global::Build.Add<UIHealthBarShakeAnim>(shake, "_anim", GameParts.Anim(shake, "HealthShake"));
-        GameObject playerHealth = global::Build.Obj("PlayerHealth", top, -400f, -40f);
-        global::Build.Add<UIPlayerHealth>(playerHealth, "_healthSlider", GameParts.Slider(playerHealth.transform, "Slider", 0f, 0f),
-            "_healthLabel", global::Build.Label(playerHealth.transform, "Label", ""));
-
-        PlayField(t, out TouchClick sky, out ShootSlider slider);
-        Button pause = global::Build.Button(t, "PauseButton", 600f, 330f, "II", 60f, 60f);
-        global::Build.Add<PauseButton>(pause.gameObject);
-        PauseMenu(menus);
-        DeathMenu(menus);
+        Camera cam = HudCamera(t, "HudCamera", 0.5f);
+        Transform menus = Build.Obj("Menus", t, 0f, 2000f).transform;
+        HudCamera(menus, "MenuCamera", 1.5f);
+        Transform top = TopBar(t);
+        PlayField(t);
+        Build.Add<PauseButton>(Build.Button(t, "PauseButton", 600f, 330f, "II", 60f, 60f).gameObject);
         LevelUp(t);
         BossDisplay(t);
         WaveButtons(t);
-        GameObject chestButtons = global::Build.Obj("ChestButtons", t);
-        global::Build.Add<UIChestButtonManager>(chestButtons, "_cam", cam, "_buyButton", ChestButton(), "_discountTag", DiscountTag());
+        Build.Add<UIChestButtonManager>(Build.Obj("ChestButtons", t), "_cam", cam, "_buyButton", ChestButton(), "_discountTag", DiscountTag());
+        PauseMenu(menus);
+        DeathMenu(menus);
+        ItemBar(menus);
+        Build.Add<EnableOnPause>(go, "_objs", new[] { Build.Label(menus, "Paused", "Paused", 0f, 200f).gameObject });
+        return Build.Add<UIPlayer>(go, "_cam", cam, "_useItemManager", ItemButtons(t), "_healthUI", top.GetComponentInChildren<UIHealthBar>(),
+            "_healthBarBorder", top.GetComponentInChildren<UIHealthBarBorder>(), "_healthUIShake", top.GetComponentInChildren<UIHealthBarShakeAnim>(),
+            "_statusEffectUI", StatusBars(t, cam), "_shieldUI", ShieldsUI(t), "_healthLabel", top.Find("Health").GetComponent<UILabel>(),
+            "_spellBars", new[] { SpellBar(t) }, "_xpBar", top.GetComponentInChildren<UIXPDisplay>(), "_playerCurse", top.GetComponentInChildren<UIPlayerCurse>(),
+            "_btnSky", go.GetComponentInChildren<TouchClick>(), "_shootSlider", go.GetComponentInChildren<ShootSlider>(),
+            "_widgets", new[] { top.GetComponent<UISprite>() }, "_bkg", Build.Sprite(t, "Background"), "_maxLevelDisplay", top.Find("MaxLevel").GetComponent<UIWidget>());
+    }
 
-        GameObject spells = global::Build.Obj("SpellBar", t, 0f, -320f);
-        UITexture fill = global::Build.Add<UITexture>(global::Build.Obj("Cooldown", spells.transform));
-        UISpellBar spellBar = global::Build.Add<UISpellBar>(spells);
-        global::Build.Add<UISpellBarSpell>(spells, "_spellBarSlider", fill, "_readySprite", global::Build.Sprite(spells.transform, "Ready"));
-        global::Build.Add<UIInstantSpellEffect>(spells, "_spellBar", spellBar, "_sprite", global::Build.Sprite(spells.transform, "Flash"), "_vfx", GameParts.Vfx("SpellFlash"));
+    /// <summary>The top bar: health label and bars, XP bar, level, XP and skill points, cash, max-level and curse signs.</summary>
+    static Transform TopBar(Transform parent)
+    {
+        Transform top = Build.Obj("TopBar", parent, 0f, 330f).transform;
+        Build.Add<UISprite>(top.gameObject);
+        Build.Label(top, "Health", "", -520f, 0f);
+        HealthBar(top, "HealthBar", -400f, 0f);
+        GameObject border = Build.Obj("HealthBorder", top, -400f, 0f);
+        Build.Add<UIHealthBarBorder>(border, "_borders", new[] { Build.Sprite(border.transform, "Border") }, "_startColor", Color.white, "_targetColor", Color.red);
+        GameObject shake = Build.Obj("HealthShake", top, -400f, 0f);
+        Build.Add<UIHealthBarShakeAnim>(shake, "_anim", GameParts.Anim(shake, "HealthShake"));
+        GameObject health = Build.Obj("PlayerHealth", top, -400f, -40f);
+        Build.Add<UIPlayerHealth>(health, "_healthSlider", GameParts.Slider(health.transform, "Slider", 0f, 0f), "_healthLabel", Build.Label(health.transform, "Label", ""));
+        GameObject xp = Build.Obj("XP", top, -150f, 0f);
+        Build.Add<UIXPDisplay>(xp, "_bar", Build.Add<UISprite>(xp));
+        DataLabel(top, "Level", DataInt.Level, -250f);
+        DataLabel(top, "Exp", DataInt.Exp, -60f);
+        DataLabel(top, "SkillPoints", DataInt.SkillPoints, 40f);
+        GameObject cash = Build.Obj("CashDisplay", top, 400f, 0f);
+        Build.Add<UICashDisplay>(cash, "_cash", Build.Label(cash.transform, "Cash", ""), "_tweenScale", Build.Add<TweenScale>(cash, "from", Vector3.one * 1.3f, "duration", 0.2f));
+        GameObject maxLevel = Build.Obj("MaxLevel", top, -150f, -20f);
+        Build.Add<UIWidget>(maxLevel);
+        Build.Label(maxLevel.transform, "Label", "Max level");
+        GameObject curse = Build.Obj("Cursed", top, 150f, -40f);
+        Build.Add<UIPlayerCurse>(curse);
+        Build.Label(curse.transform, "Label", "Cursed");
+        return top;
+    }
 
-        GameObject items = global::Build.Obj("Items", t, 500f, -320f);
-        UseableItemButton[] itemButtons = new UseableItemButton[3];
-        for (int i = 0; i < itemButtons.Length; i++)
-            itemButtons[i] = ItemButton(items.transform, "Item" + (i + 1), -120f * i, KeyCode.Alpha1 + i);
-        GameObject status = global::Build.Obj("StatusEffects", t, 0f, -250f);
+    static UISpellBar SpellBar(Transform parent)
+    {
+        GameObject go = Build.Obj("SpellBar", parent, 0f, -320f);
+        UISpellBar bar = Build.Add<UISpellBar>(go);
+        Build.Add<UISpellBarSpell>(go, "_spellBarSlider", Build.Add<UITexture>(Build.Obj("Cooldown", go.transform)), "_readySprite", Build.Sprite(go.transform, "Ready"));
+        Build.Add<UIInstantSpellEffect>(go, "_spellBar", bar, "_sprite", Build.Sprite(go.transform, "Flash"), "_vfx", GameParts.Vfx("SpellFlash"));
+        return bar;
+    }
+
+    /// <summary>The useable item slots: three keyed 1 to 3 when the player has several, one keyed W otherwise.</summary>
+    static UseableItemManager ItemButtons(Transform parent)
+    {
+        Transform items = Build.Obj("Items", parent, 500f, -320f).transform;
+        UseableItemButton[] buttons = new UseableItemButton[3];
+        for (int i = 0; i < buttons.Length; i++)
+            buttons[i] = ItemButton(items, "Item" + (i + 1), -120f * i, KeyCode.Alpha1 + i);
+        return Build.Add<UseableItemManager>(items.gameObject, "_itemBtnsStandalone", buttons, "_itemBtnSingleStandalone", ItemButton(items, "Item", 0f, KeyCode.W));
+    }
+
+    /// <summary>A countdown bar for each status effect, stacked over the player.</summary>
+    static StatusEffectBarManager StatusBars(Transform parent, Camera cam)
+    {
+        GameObject go = Build.Obj("StatusEffects", parent, 0f, -250f);
         StatusEffectBar[] bars = new StatusEffectBar[Enum.GetValues(typeof(StatusEffect)).Length];
         for (int i = 0; i < bars.Length; i++)
         {
-            GameObject bar = global::Build.Obj(((StatusEffect)i).ToString(), status.transform);
-            global::Build.Label(bar.transform, "Label", ((StatusEffect)i).ToString(), 0f, 0f);
-            bars[i] = global::Build.Add<StatusEffectBar>(bar, "_effect", (StatusEffect)i, "_bar", global::Build.Sprite(bar.transform, "Bar"));
+            string effect = ((StatusEffect)i).ToString();
+            GameObject bar = Build.Obj(effect, go.transform);
+            Build.Label(bar.transform, "Label", effect);
+            bars[i] = Build.Add<StatusEffectBar>(bar, "_effect", (StatusEffect)i, "_bar", Build.Sprite(bar.transform, "Bar"));
         }
-
-        GameObject shields = global::Build.Obj("ShieldsUI", t, -400f, 260f);
-        GameObject shieldBox = global::Build.Obj("Shields", shields.transform);
-        global::Build.Label(shieldBox.transform, "Label", "Shield");
-        GameObject shieldIcons = global::Build.Obj("Icons", shieldBox.transform, 60f, 0f);
-        global::Build.Add<PlayerShieldsUIShields>(shieldIcons, "_colShield", new Color(0f, 1f, 1f), "_colShieldFire", new Color(1f, 0.5f, 0f),
-            "_progBar", global::Build.Sprite(shieldIcons.transform, "Bar"), "_fireShieldSprites", new[] { global::Build.Sprite(shieldIcons.transform, "Fire") },
-            "_shieldSprites", new[] { global::Build.Sprite(shieldIcons.transform, "Normal") },
-            "_shieldOne", global::Build.Sprite(shieldIcons.transform, "One"), "_shieldTwo", global::Build.Sprite(shieldIcons.transform, "Two"));
-        global::Build.Add<PlayerShieldsUI>(shields, "_container", shieldBox, "_countDownBar", GameParts.Slider(shieldBox.transform, "Countdown", 0f, -20f),
-            "_shieldSprite", shieldIcons.GetComponent<PlayerShieldsUIShields>());
-
-        global::Build.Add<EnableOnPause>(go, "_objs", new[] { global::Build.Label(menus, "Paused", "Paused", 0f, 200f).gameObject });
-        return global::Build.Add<UIPlayer>(go, "_cam", cam,
-            "_useItemManager", global::Build.Add<UseableItemManager>(items, "_itemBtnsStandalone", itemButtons, "_itemBtnSingleStandalone", ItemButton(items.transform, "Item", 0f, KeyCode.W)),
-            "_healthUI", healthBar, "_healthBarBorder", border.GetComponent<UIHealthBarBorder>(), "_healthUIShake", shake.GetComponent<UIHealthBarShakeAnim>(),
-            "_statusEffectUI", global::Build.Add<StatusEffectBarManager>(status, "_cam", cam, "_bar", bars, "_heightOffset", 30f),
-            "_shieldUI", shields.GetComponent<PlayerShieldsUI>(), "_healthLabel", healthLabel, "_spellBars", new[] { spellBar }, "_xpBar", xpBar,
-            "_playerCurse", global::Build.Add<UIPlayerCurse>(curse), "_btnSky", sky, "_shootSlider", slider,
-            "_widgets", new[] { topBkg }, "_bkg", global::Build.Sprite(t, "Background"), "_maxLevelDisplay", global::Build.Add<UIWidget>(maxLevel));
+        return Build.Add<StatusEffectBarManager>(go, "_cam", cam, "_bar", bars, "_heightOffset", 30f);
     }
 
-    /// <summary>A UI camera for the GUI layer: the HUD's, which the game turns off while paused, or the menus'.</summary>
-    static Camera HudCamera(Transform parent, string name)
+    /// <summary>The shield display: one or two shields, normal or fire, and the time they have left.</summary>
+    static PlayerShieldsUI ShieldsUI(Transform parent)
     {
-        GameObject go = global::Build.Obj(name, parent);
+        GameObject go = Build.Obj("ShieldsUI", parent, -400f, 260f);
+        GameObject box = Build.Obj("Shields", go.transform);
+        Build.Label(box.transform, "Label", "Shield");
+        Transform icons = Build.Obj("Icons", box.transform, 60f, 0f).transform;
+        PlayerShieldsUIShields shields = Build.Add<PlayerShieldsUIShields>(icons.gameObject, "_colShield", new Color(0f, 1f, 1f), "_colShieldFire", new Color(1f, 0.5f, 0f),
+            "_progBar", Build.Sprite(icons, "Bar"), "_fireShieldSprites", new[] { Build.Sprite(icons, "Fire") }, "_shieldSprites", new[] { Build.Sprite(icons, "Normal") },
+            "_shieldOne", Build.Sprite(icons, "One"), "_shieldTwo", Build.Sprite(icons, "Two"));
+        return Build.Add<PlayerShieldsUI>(go, "_container", box, "_countDownBar", GameParts.Slider(box.transform, "Countdown", 0f, -20f), "_shieldSprite", shields);
+    }
+
+    /// <summary>A UI camera for the GUI layer: the HUD's, which the game turns off while paused, or the menus' above it.</summary>
+    static Camera HudCamera(Transform parent, string name, float depth)
+    {
+        GameObject go = Build.Obj(name, parent);
         go.transform.localPosition = new Vector3(0f, 0f, -10f);
-        Camera cam = global::Build.Add<Camera>(go, "orthographicSize", UnityEngine.Screen.height / 2f, "cullingMask", 1 << LayerManager._lGUI);
-        global::Build.Add<UICamera>(go);
+        Camera cam = Build.Add<Camera>(go, "orthographicSize", UnityEngine.Screen.height / 2f, "cullingMask", 1 << LayerManager._lGUI, "depth", depth);
+        Build.Add<UICamera>(go);
         return cam;
     }
 
     static UIHealthBar HealthBar(Transform parent, string name, float x, float y)
     {
-        GameObject go = global::Build.Obj(name, parent, x, y);
-        UIHealthBar bar = global::Build.Add<UIHealthBar>(go, "_sliderHealth", GameParts.Slider(go.transform, "Health", 0f, 0f), "_sliderDamage", GameParts.Slider(go.transform, "Damage", 0f, 0f));
+        GameObject go = Build.Obj(name, parent, x, y);
+        UIHealthBar bar = Build.Add<UIHealthBar>(go, "_sliderHealth", GameParts.Slider(go.transform, "Health", 0f, 0f), "_sliderDamage", GameParts.Slider(go.transform, "Damage", 0f, 0f));
         go.GetComponent<ObjFollow>().enabled = false;
         return bar;
     }
 
     static void DataLabel(Transform parent, string name, DataInt data, float x)
     {
-        GameObject go = global::Build.Obj(name, parent, x, 0f);
-        global::Build.Add<UIDataOptionLabel>(go, "_option", data, "_lblLevel", global::Build.Label(go.transform, "Value", ""));
+        GameObject go = Build.Obj(name, parent, x, 0f);
+        Build.Add<UIDataOptionLabel>(go, "_option", data, "_lblLevel", Build.Label(go.transform, "Value", ""));
     }
 
     /// <summary>The play field's touch area (press to shoot, aim at the touch) and the aim slider with its fire button.</summary>
-    static void PlayField(Transform parent, out TouchClick touch, out ShootSlider slider)
+    static void PlayField(Transform parent)
     {
-        Button field = global::Build.Button(parent, "PlayField", 0f, 0f, null, UnityEngine.Screen.width, UnityEngine.Screen.height);
+        Button field = Build.Button(parent, "PlayField", 0f, 0f, null, UnityEngine.Screen.width, UnityEngine.Screen.height);
         field.transform.localPosition = new Vector3(0f, 0f, 1f);
         field.GetComponent<BoxCollider>().size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1f);
-        touch = global::Build.Add<TouchClick>(field.gameObject);
+        Build.Add<TouchClick>(field.gameObject);
 
-        GameObject aim = global::Build.Obj("ShootSlider", parent, -400f, -300f);
+        GameObject aim = Build.Obj("ShootSlider", parent, -400f, -300f);
         UISlider bar = GameParts.Slider(aim.transform, "AimSlider", 0f, 0f);
         bar.value = 0.5f;
-        global::Build.Add<BoxCollider>(bar.gameObject).size = new Vector3(300f, 40f, 0f);
-        global::Build.Add<Button>(aim);
-        slider = global::Build.Add<ShootSlider>(aim, "_slider", bar, "_shootButton", global::Build.Button(aim.transform, "FireButton", 220f, 0f, "Fire", 100f, 60f), "_heightAdjust", 1f);
+        Build.Add<BoxCollider>(bar.gameObject).size = new Vector3(300f, 40f, 0f);
+        Build.Add<ShootSlider>(aim, "_slider", bar, "_shootButton", Build.Button(aim.transform, "FireButton", 220f, 0f, "Fire", 100f, 60f), "_heightAdjust", 1f);
     }
 
     static void PauseMenu(Transform parent)
     {
-        GameObject go = global::Build.Obj("PauseMenu", parent);
+        GameObject go = Build.Obj("PauseMenu", parent);
         Transform t = go.transform;
-        global::Build.Add<MenuPause>(go, "_continue", global::Build.Button(t, "PauseContinue", 0f, 100f, "Continue"),
-            "_restart", global::Build.Button(t, "PauseRestart", 0f, 30f, "Restart"), "_settings", global::Build.Button(t, "PauseSettings", 0f, -40f, "Settings"),
-            "_quit", global::Build.Button(t, "PauseQuit", 0f, -110f, "Quit"), "_sound", SoundCommon.MenuButtonConfirm);
+        Build.Add<MenuPause>(go, "_continue", Build.Button(t, "PauseContinue", 0f, 100f, "Continue"),
+            "_restart", Build.Button(t, "PauseRestart", 0f, 30f, "Restart"), "_settings", Build.Button(t, "PauseSettings", 0f, -40f, "Settings"),
+            "_quit", Build.Button(t, "PauseQuit", 0f, -110f, "Quit"), "_sound", SoundCommon.MenuButtonConfirm);
     }
 
     static void DeathMenu(Transform parent)
     {
-        GameObject go = global::Build.Obj("DeathMenu", parent);
+        GameObject go = Build.Obj("DeathMenu", parent);
         Transform t = go.transform;
-        global::Build.Label(t, "Title", "You died", 0f, 150f);
-        global::Build.Add<MenuDeath>(go, "_restart", global::Build.Button(t, "DeathRestart", 0f, 60f, "Restart"),
-            "_btnSkillMenu", global::Build.Button(t, "DeathSkills", 0f, -10f, "Skills"), "_quit", global::Build.Button(t, "DeathQuit", 0f, -80f, "Quit"),
+        Build.Label(t, "Title", "You died", 0f, 150f);
+        Build.Add<MenuDeath>(go, "_restart", Build.Button(t, "DeathRestart", 0f, 60f, "Restart"),
+            "_btnSkillMenu", Build.Button(t, "DeathSkills", 0f, -10f, "Skills"), "_quit", Build.Button(t, "DeathQuit", 0f, -80f, "Quit"),
             "_anim", GameParts.Anim(go, "MenuDrop"));
+    }
+
+    /// <summary>The items in use, shown while paused or dead: a slot each, and the one hovered described.</summary>
+    static void ItemBar(Transform parent)
+    {
+        GameObject shown = Build.Obj("SelectedItem", parent, 0f, -200f);
+        Build.Add<SelectedItemDisplay>(shown, "_spell", Build.Add<UISpellDisplay>(Build.Obj("Spell", shown.transform, -200f, 0f)),
+            "_title", Build.Label(shown.transform, "Title", "", 0f, 20f), "_description", Build.Label(shown.transform, "Description", "", 0f, -20f),
+            "_coloredSprites", new[] { Build.Sprite(shown.transform, "Background") }, "_targetPosMax", Build.Obj("Lowest", parent, 0f, -330f).transform,
+            "_moffsetTransform", Build.Add<MenuOffsetTransform>(shown));
+        GameObject bar = Build.Obj("ItemBar", parent, 0f, -120f);
+        Build.Add<UIItemBarManager>(bar, "_itemPrefab", ItemSlot(), "_seperation", 80f, "_verticalSeperation", 80f,
+            "_itemHolder", Build.Obj("Items", bar.transform).transform, "_itemDisplay", shown.GetComponent<SelectedItemDisplay>());
+    }
+
+    static UIItemBar ItemSlot()
+    {
+        return GameParts.Cached("ItemSlot", () =>
+        {
+            GameObject go = Build.Obj("ItemSlot", null, 0f, 0f, LayerManager._lGUI);
+            Build.Add<BoxCollider>(go).size = new Vector3(70f, 70f, 0f);
+            return Build.Add<UIItemBar>(go, "_label", Build.Label(go.transform, "Stacks", "", 0f, -30f), "_progressBar", Build.Sprite(go.transform, "Bar"),
+                "_display", Build.Add<UISpellDisplay>(Build.Obj("Spell", go.transform)), "_btn", Build.Add<Button>(go), "_highlightAnim", GameParts.Anim(go, "Highlight"));
+        });
     }
 
     static void LevelUp(Transform parent)
     {
-        GameObject go = global::Build.Obj("LevelUp", parent, 0f, 150f);
-        global::Build.Label(go.transform, "Title", "Level up!", 0f, 30f);
-        VFX vfx = global::Build.Add<VFX>(global::Build.Obj("Stars", go.transform));
-        global::Build.Add<ParticleSystem>(vfx.gameObject);
-        global::Build.Add<LevelupPopUp>(go, "_label", global::Build.Label(go.transform, "SkillPoints", ""), "_anim", GameParts.Anim(go, "LevelUp"),
+        GameObject go = Build.Obj("LevelUp", parent, 0f, 150f);
+        Build.Label(go.transform, "Title", "Level up!", 0f, 30f);
+        VFX vfx = Build.Add<VFX>(Build.Obj("Stars", go.transform));
+        Build.Add<ParticleSystem>(vfx.gameObject);
+        Build.Add<LevelupPopUp>(go, "_label", Build.Label(go.transform, "SkillPoints", ""), "_anim", GameParts.Anim(go, "LevelUp"),
             "_vfx", vfx, "_audio", GameParts.Sfx("LevelUp"));
     }
 
     static void BossDisplay(Transform parent)
     {
-        GameObject go = global::Build.Obj("BossDisplay", parent, 0f, 270f);
-        GameObject box = global::Build.Obj("Boss", go.transform);
-        global::Build.Add<UIBossDisplay>(go, "_anim", GameParts.Anim(go, "BossFade"), "_label", global::Build.Label(box.transform, "Name", ""),
-            "_txtBkg", global::Build.Sprite(box.transform, "NameBackground"), "_healthBar", HealthBar(box.transform, "BossHealth", 0f, -30f), "_bossContainer", box);
+        GameObject go = Build.Obj("BossDisplay", parent, 0f, 270f);
+        GameObject box = Build.Obj("Boss", go.transform);
+        Build.Add<UIBossDisplay>(go, "_anim", GameParts.Anim(go, "BossFade"), "_label", Build.Label(box.transform, "Name", ""),
+            "_txtBkg", Build.Sprite(box.transform, "NameBackground"), "_healthBar", HealthBar(box.transform, "BossHealth", 0f, -30f), "_bossContainer", box);
     }
 
     /// <summary>The boss wave's "next wave" button and the reroll button a Reroll stat shows.</summary>
     static void WaveButtons(Transform parent)
     {
-        GameObject go = global::Build.Obj("WaveCounter", parent, 0f, 220f);
-        global::Build.Add<WaveCounterGo>(go, "_button", global::Build.Button(go.transform, "NextWave", 0f, 0f, "Next wave"));
-        GameObject reroll = global::Build.Obj("Reroll", go.transform, 200f, 0f);
-        global::Build.Add<WaveCounterReroll>(go, "_holder", reroll, "_btn", global::Build.Button(reroll.transform, "RerollButton", 0f, 0f, "Reroll"));
+        GameObject go = Build.Obj("WaveCounter", parent, 0f, 220f);
+        Build.Add<WaveCounterGo>(go, "_button", Build.Button(go.transform, "NextWave", 0f, 0f, "Next wave"));
+        GameObject reroll = Build.Obj("Reroll", go.transform, 200f, 0f);
+        Build.Add<WaveCounterReroll>(go, "_holder", reroll, "_btn", Build.Button(reroll.transform, "RerollButton", 0f, 0f, "Reroll"));
     }
 
     static UseableItemButton ItemButton(Transform parent, string name, float x, KeyCode key)
     {
-        GameObject go = global::Build.Obj(name, parent, x, 0f);
-        global::Build.Sprite(go.transform, "Background");
-        return global::Build.Add<UseableItemButton>(go, "_UISpellPos", global::Build.Obj("Spell", go.transform).transform,
-            "_labelKey", global::Build.Label(go.transform, "Key", ""), "_keyUse", key);
+        GameObject go = Build.Obj(name, parent, x, 0f);
+        Build.Sprite(go.transform, "Background");
+        return Build.Add<UseableItemButton>(go, "_UISpellPos", Build.Obj("Spell", go.transform).transform,
+            "_labelKey", Build.Label(go.transform, "Key", ""), "_keyUse", key);
     }
 
     static Button_Chest ChestButton()
     {
         return GameParts.Cached("ChestButton", () =>
         {
-            GameObject go = global::Build.Obj("BuyChest", null, 0f, 0f, LayerManager._lGUI);
-            global::Build.Add<BoxCollider>(go).size = new Vector3(120f, 50f, 0f);
-            return global::Build.Add<Button_Chest>(go, "_label", global::Build.Label(go.transform, "Price", ""), "_labelMessage", global::Build.Label(go.transform, "Message", "", 0f, 20f),
-                "_buyBtn", global::Build.Add<UISprite>(go), "_colBuy", Color.green, "_colUnlock", new Color(1f, 0.92f, 0.016f), "_colLocked", Color.gray);
+            GameObject go = Build.Obj("BuyChest", null, 0f, 0f, LayerManager._lGUI);
+            Build.Add<BoxCollider>(go).size = new Vector3(120f, 50f, 0f);
+            return Build.Add<Button_Chest>(go, "_label", Build.Label(go.transform, "Price", ""), "_labelMessage", Build.Label(go.transform, "Message", "", 0f, 20f),
+                "_buyBtn", Build.Add<UISprite>(go), "_colBuy", Color.green, "_colUnlock", new Color(1f, 0.92f, 0.016f), "_colLocked", Color.gray);
         });
     }
 
     static UILabel DiscountTag()
     {
-        return GameParts.Cached("DiscountTag", () => global::Build.Add<UILabel>(global::Build.Obj("Discount", null, 0f, 0f, LayerManager._lGUI)));
+        return GameParts.Cached("DiscountTag", () => Build.Add<UILabel>(Build.Obj("Discount", null, 0f, 0f, LayerManager._lGUI)));
     }
 }

@@ -71,16 +71,15 @@ public static partial class Scenes
         UICamera(ui, "Camera", 0f);
         for (int i = 0; i < 3; i++)
             SaveSlot(ui, i);
-        Build.Add<LoadLevelButton>(Build.Button(ui, "Play", 0f, -40f, "Play").gameObject, "_levels", Levels.Game);
-        MenuButton<MiniMenuOpenButton>(ui, "Dragons", 0, "_miniMenu", MiniMenu.DragonMenu, "_offerTutorial", true);
-        MenuButton<MiniMenuOpenButton>(ui, "Skills", 1, "_miniMenu", MiniMenu.SkillMenu);
-        MenuButton<MiniMenuOpenButton>(ui, "Options", 2, "_miniMenu", MiniMenu.OptionsMenu);
-        MenuButton<MiniMenuOpenButton>(ui, "Stats", 3, "_miniMenu", MiniMenu.StatsMenu);
-        MenuButton<MiniMenuOpenLBButton>(ui, "Leaderboard", 4);
-        MenuButton<MiniMenuOpenButton>(ui, "Credits", 5, "_miniMenu", MiniMenu.CreditsMenu);
-        MenuButton<LoadLevelButton>(ui, "Items", 6, "_levels", Levels.ItemsMenu);
-        MenuButton<Button_Link>(ui, "Link", 7, "_link", "http://example.com/");
-        MenuButton<ButtonQuit>(ui, "Quit", 8);
+        Build.Add<MiniMenuOpenButton>(Build.Button(ui, "Play", 0f, -40f, "Play").gameObject, "_miniMenu", MiniMenu.DragonMenu, "_offerTutorial", true);
+        MenuButton<MiniMenuOpenButton>(ui, "Skills", 0, "_miniMenu", MiniMenu.SkillMenu);
+        MenuButton<MiniMenuOpenButton>(ui, "Options", 1, "_miniMenu", MiniMenu.OptionsMenu);
+        MenuButton<MiniMenuOpenButton>(ui, "Stats", 2, "_miniMenu", MiniMenu.StatsMenu);
+        MenuButton<MiniMenuOpenLBButton>(ui, "Leaderboard", 3);
+        MenuButton<MiniMenuOpenButton>(ui, "Credits", 4, "_miniMenu", MiniMenu.CreditsMenu);
+        MenuButton<LoadLevelButton>(ui, "Items", 5, "_levels", Levels.ItemsMenu);
+        MenuButton<Button_Link>(ui, "Link", 6, "_link", "http://example.com/");
+        MenuButton<ButtonQuit>(ui, "Quit", 7);
     }
 
     static void MenuButton<T>(Transform ui, string name, int row, params object[] fields) where T : Component

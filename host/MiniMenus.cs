@@ -204,11 +204,13 @@ public static partial class Scenes
         return Build.Add<MenuSkillMinMax>(Build.Obj(name, parent, x, 0f));
     }
 
-    /// <summary>The starting dragon picker: a button per dragon, the name of the selected one, and OK while it is unlocked.</summary>
+    /// <summary>The starting dragon picker: a button per dragon, the name of the selected one, and Play while it is unlocked.</summary>
     static void BuildDragonMenu()
     {
-        MenuSkill menu = MenuRoot(MiniMenu.DragonMenu, "Dragons", "DragonOK", "OK");
+        MenuSkill menu = MenuRoot(MiniMenu.DragonMenu, "Dragons", "DragonBack");
         Transform root = menu.transform;
+        Button play = Build.Button(root, "DragonPlay", 0f, -220f, "Play");
+        Build.Add<LoadLevelButton>(play.gameObject, "_levels", Levels.Game);
         int count = UserData.FamiliarHolder.Familiars.Length;
         for (int i = 0; i < count; i++)
         {
@@ -224,7 +226,7 @@ public static partial class Scenes
                 "_highlight", Build.Add<FlickerSprite>(highlight.gameObject, "_sprite", highlight));
         }
         Build.Add<MenuDragons>(root.gameObject,
-            "_btnDisable", menu._btnsBack[0],
+            "_btnDisable", play,
             "_btnNotAvailable", Build.Label(root, "DragonLocked", "Not available", 540f, 320f),
             "_name", Build.Label(root, "DragonName", "", 0f, -120f),
             "_bkgSprite", Build.Sprite(root, "Background"));

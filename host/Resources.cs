@@ -15,6 +15,7 @@ public static partial class Scenes
         Camera cam = Build.Add<Camera>(go);
         cam.orthographicSize = UnityEngine.Screen.height / 2f;
         cam.depth = depth;
+        cam.cullingMask = 1 << go.layer;
         Build.Add<UICamera>(go);
         return cam;
     }

@@ -338,8 +338,11 @@ namespace UnityEngine
                 bool active = go.activeInHierarchy;
                 foreach (Transform child in go._transform._children.ToArray())
                     DestroyNow(child._gameObject);
-                foreach (Component c in go._components.ToArray())
+                Component[] components = go._components.ToArray();
+                foreach (Component c in components)
                     DestroyComponent(c, active);
+                foreach (Component c in components)
+                    c._destroyed = true;
                 go._destroyed = true;
                 if (go._transform._parent != null)
                     go._transform._parent._children.Remove(go._transform);
@@ -350,6 +353,7 @@ namespace UnityEngine
                 if (c is Transform)
                     return;
                 DestroyComponent(c, c._gameObject.activeInHierarchy);
+                c._destroyed = true;
                 c._gameObject._components.Remove(c);
             }
             else
@@ -364,7 +368,6 @@ namespace UnityEngine
                 EnabledChanged(b, false);
             if (c._awoken && c is MonoBehaviour mb)
                 Call(mb, "OnDestroy", null, false);
-            c._destroyed = true;
             StopCoroutines(c as MonoBehaviour);
         }
 
