@@ -103,6 +103,7 @@ static class GameScene
     /// <summary>The scene: cameras, play field, spawn point, waves, enemies, chests and environment.</summary>
     public static void Scene()
     {
+        Scenes.Spawner();
         GameObject view = Build.Obj("PlayerView");
         Build.Add<PlayerView>(view);
         GameObject camGo = Build.Obj("GameCamera", view.transform);

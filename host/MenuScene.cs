@@ -55,10 +55,15 @@ public static partial class Scenes
         Engine.RegisterScene("Menu", BuildMenu);
     }
 
+    /// <summary>Each level's spawner of the persistent Game objects: the first one in a session makes them.</summary>
+    public static void Spawner()
+    {
+        Build.Add<GameSpawner>(Build.Obj("GameSpawner"), "_game", GamePrefab().GetComponent<Game>(), "_gamePrefabManager", GamePrefabManager());
+    }
+
     static void BuildMenu()
     {
-        GameObject spawner = Build.Obj("GameSpawner");
-        Build.Add<GameSpawner>(spawner, "_game", GamePrefab().GetComponent<Game>(), "_gamePrefabManager", GamePrefabManager());
+        Spawner();
 
         GameObject main = Build.Obj("Main Camera", null, 0f, 0f);
         main.tag = "MainCamera";

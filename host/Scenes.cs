@@ -13,6 +13,7 @@ public static partial class Scenes
         RegisterMenu();
         RegisterMiniMenus();
         RegisterGame();
+        RegisterWorkScene();
     }
 
     /// <summary>
@@ -34,4 +35,5 @@ public static partial class Scenes
     static partial void RegisterMenu();
     static partial void RegisterMiniMenus();
     static partial void RegisterGame();
+    static partial void RegisterWorkScene();
 }

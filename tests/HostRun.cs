@@ -10,11 +10,16 @@ using Xunit;
 
 public static class HostRun
 {
-    /// <summary>A fresh data folder for one test.</summary>
-    public static string NewData()
+    /// <summary>Typed commands that make player Bob and start a run from the dragon menu, declining the tutorial.</summary>
+    public const string NewRun = "wait 3; click Slot1; wait 2; type NameInput Bob; wait 1; click Yes; wait 2; click Play; wait 2; click No; wait 2; click DragonPlay; wait 4";
+
+    /// <summary>A fresh data folder for one test; with playedBefore, the first-play flag is set, so Play offers the tutorial.</summary>
+    public static string NewData(bool playedBefore = false)
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
+        if (playedBefore)
+            File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), "FirstPT\ti1\n");
         return dir;
     }
 

@@ -83,11 +83,12 @@ namespace UnityEngine
             return o;
         }
 
-        /// <summary>Forgets every object, scene, resource, queued work and the clock (for tests).</summary>
+        /// <summary>Destroys every object and forgets every scene, resource, queued work and the clock (for tests).</summary>
         public static void Reset()
         {
             foreach (GameObject go in _live.ToArray())
-                go._destroyed = true;
+                if (!go._destroyed && go._transform._parent == null)
+                    DestroyNow(go);
             _live.Clear();
             _pendingStart.Clear();
             _coroutines.Clear();
