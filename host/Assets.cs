@@ -368,10 +368,11 @@ public static partial class Scenes
             go => Attach(go, "Shrink", e => Build.Add<AttachableChangeSize>(e, "_shrinkSize", 0.7f)));
     }
 
-    /// <summary>Damage grows with cash: the stat it needs is added first, then the effect attached.</summary>
+    /// <summary>Damage grows with cash for the rest of the run (AttachablePowerMoney keeps what it added): the stat it needs is
+    /// added first, then the effect attached.</summary>
     static Spell PowerMoneySpell(int id)
     {
-        return NewSpell("Power Money", id, new Color(1f, 0.85f, 0.1f), "Damage +1 per 100 cash", 20f, 0f, 0, go =>
+        return NewSpell("Power Money", id, new Color(1f, 0.85f, 0.1f), "Damage +1 per 100 cash", 0f, 0f, 0, go =>
         {
             Build.Add<AttachableStatAdd>(go, "_stat", StatType.PowerMoneyAmnt, "_amnt", 100, "_displayPopup", false, "_id", 200);
             Attach(go, "Power Money", e => Build.Add<AttachablePowerMoney>(e));

@@ -91,11 +91,12 @@ static class Enemies
         return e;
     }
 
-    /// <summary>A flyer that glides across, then stops to aim and shoot at the player.</summary>
+    /// <summary>A flyer that glides across, then stops to aim and shoot at the player; it may carry a dragon egg.</summary>
     static Abstract_Enemy Dragon()
     {
         Abstract_Enemy e = Enemy("Dragon", 30, 150, 1.6f, true,
             Container(State.Default, Glide()), Container(State.Attack_1, Aim()), Container(State.Death, Fall()));
+        e.GetComponent<HitableObjDropLoot>()._dropType = DropType.DragonEggs;
         Gun(e, "IceShard", GameParts.Bullet("IceShard", 0.3f, 1, 4f, new Vector2(0f, -6f), StatusEffect.Frozen), Quaternion.identity, 5f);
         return e;
     }
@@ -110,11 +111,12 @@ static class Enemies
         return e;
     }
 
-    /// <summary>A shielded flyer that patrols, drops bombs over the player and flees when hurt; it leaves gas.</summary>
+    /// <summary>A shielded flyer that patrols, drops bombs over the player and flees when hurt; it leaves gas and drops useable items.</summary>
     static Abstract_Enemy Bomber()
     {
         Abstract_Enemy e = Enemy("OrcBomber", 40, 200, 1.8f, true,
             Container(State.Default, Patrol()), Container(State.Attack_1, Bomb()), Container(State.Attack_2, Flee()), Container(State.Death, Fall()));
+        e.GetComponent<HitableObjDropLoot>()._dropType = DropType.Items;
         Gun(e, "Bomb", GameParts.Bullet("Bomb", 0.4f, 2, 4f, new Vector2(0f, -10f)), Quaternion.LookRotation(Vector3.down), 1f);
         Build.Add<BubbleShieldOnReset>(e.gameObject, "_obj", e, "_shield", Bubble());
         Build.Add<HitableEventGas>(e.gameObject, "_event", HitableObjectEvent.HitableEvent.OnDisposed,
@@ -156,7 +158,7 @@ static class Enemies
     /// <summary>An enemy: a round body of the given width on the hitable layer, its behaviour states, and the
     /// add-ons every enemy has (floor ray and squash, touch damage, effects, sounds, health bar, damage numbers,
     /// loot, hit flash, golden chance, animator).</summary>
-    static Abstract_Enemy Enemy(string name, int health, int exp, float width, bool flyer, params HitableBehaviourContainer[] states)
+    public static Abstract_Enemy Enemy(string name, int health, int exp, float width, bool flyer, params HitableBehaviourContainer[] states)
     {
         GameObject go = Build.Obj(name, null, 0f, 0f, LayerManager._lHitable);
         Abstract_Enemy e = Build.Add<Abstract_Enemy>(go);
@@ -173,7 +175,7 @@ static class Enemies
         RaycastFloor floor = Build.Add<RaycastFloor>(ray, "_enemy", e, "_rayLength", width * 0.5f, "_maxVelDown", -15f);
         Build.Add<SqueezeBounce>(container.gameObject, "_rayCastCheck", floor, "_squishTime", 0.1f, "_stretchTime", 0.15f,
             "_maxSquishScale", new Vector3(1.3f, 0.7f, 1f), "_maxStrechScale", new Vector3(0.85f, 1.2f, 1f));
-        Build.Add<EnemyTouchDamage>(go, "_damage", 1);
+        Build.Add<EnemyTouchDamage>(go, "_damage", 2);  // scaled by size and truncated: 1 would leave a smaller enemy harmless
         Build.Add<FX_Enemy>(go, "_VfxExplode", Scaled("Explode"), "_vfxSpawn", Scaled("Spawn"), "_vfxLand", Scaled("Land"),
             "_auDeath", new[] { new AudioClip { name = name + "Death" } }, "_audioLand", flyer ? SoundCommon.None : SoundCommon.EnemyLandLight);
         Build.Add<FX_Hitable>(go, "_vfxDisposed", GameParts.Vfx("Poof"), "_vfxDestroy", GameParts.Vfx("Vanish"), "_vfxHit", GameParts.Vfx("Hit"),
@@ -191,7 +193,7 @@ static class Enemies
         return e;
     }
 
-    static HitableBehaviourContainer Container(State state, params HitableBehaviourRoot[] behaviours)
+    public static HitableBehaviourContainer Container(State state, params HitableBehaviourRoot[] behaviours)
     {
         return new HitableBehaviourContainer { _state = state, _pBehaviours = behaviours };
     }
@@ -259,7 +261,7 @@ static class Enemies
     // ---- Behaviours ----------------------------------------------------------------------------
 
     /// <summary>A behaviour prefab: a root and the behaviours that run together while it is the state's pick.</summary>
-    static HitableBehaviourRoot Be(string name, Action<GameObject> add)
+    public static HitableBehaviourRoot Be(string name, Action<GameObject> add)
     {
         return GameParts.Cached("Be " + name, () =>
         {

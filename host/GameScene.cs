@@ -103,6 +103,12 @@ static class GameScene
     /// <summary>The scene: cameras, play field, spawn point, waves, enemies, chests and environment.</summary>
     public static void Scene()
     {
+        Scene(true);
+    }
+
+    /// <summary>The scene; without waves (the tutorial's levels) no enemy factory, wave manager or chests.</summary>
+    public static void Scene(bool waves)
+    {
         Scenes.Spawner();
         GameObject view = Build.Obj("PlayerView");
         Build.Add<PlayerView>(view);
@@ -127,11 +133,15 @@ static class GameScene
         Build.Add<KillZone>(killZone);
 
         Build.Obj("_SpawnPoint");  // Game.SpawnPlayer then moves the player to Game's own place, the origin too
-        Enemies.BuildFactory();
-        Enemies.BuildManager();
-        Chests();
+        if (waves)
+        {
+            Enemies.BuildFactory();
+            Enemies.BuildManager();
+            Chests();
+        }
         Environment();
         Build.Add<GarbageCollectOnWaveStart>(Build.Obj("GarbageCollector"));
+        Build.Add<GameAds>(Build.Obj("GameAds", null, 0f, 9f));  // the first one persists; an earned reward drops from here
     }
 
     /// <summary>The chests a boss wave drops: three rewards, two treasure-map bonuses, two chest droppers.</summary>
@@ -280,6 +290,7 @@ static class GameScene
         PauseMenu(menus);
         DeathMenu(menus);
         ItemBar(menus);
+        TutorialScenes.HudParts(t);
         Build.Add<EnableOnPause>(go, "_objs", new[] { Build.Label(menus, "Paused", "Paused", 0f, 200f).gameObject });
         return Build.Add<UIPlayer>(go, "_cam", cam, "_useItemManager", ItemButtons(t), "_healthUI", top.GetComponentInChildren<UIHealthBar>(),
             "_healthBarBorder", top.GetComponentInChildren<UIHealthBarBorder>(), "_healthUIShake", top.GetComponentInChildren<UIHealthBarShakeAnim>(),
@@ -300,8 +311,6 @@ static class GameScene
         Build.Add<UIHealthBarBorder>(border, "_borders", new[] { Build.Sprite(border.transform, "Border") }, "_startColor", Color.white, "_targetColor", Color.red);
         GameObject shake = Build.Obj("HealthShake", top, -400f, 0f);
         Build.Add<UIHealthBarShakeAnim>(shake, "_anim", GameParts.Anim(shake, "HealthShake"));
-        GameObject health = Build.Obj("PlayerHealth", top, -400f, -40f);
-        Build.Add<UIPlayerHealth>(health, "_healthSlider", GameParts.Slider(health.transform, "Slider", 0f, 0f), "_healthLabel", Build.Label(health.transform, "Label", ""));
         GameObject xp = Build.Obj("XP", top, -150f, 0f);
         Build.Add<UIXPDisplay>(xp, "_bar", Build.Add<UISprite>(xp));
         DataLabel(top, "Level", DataInt.Level, -250f);
@@ -406,11 +415,12 @@ static class GameScene
 
     static void PauseMenu(Transform parent)
     {
-        GameObject go = Build.Obj("PauseMenu", parent);
+        // Low in its panel, so the Quit box that MenuPause opens 385 above it sits in the middle of the screen.
+        GameObject go = Build.Obj("PauseMenu", parent, 0f, -385f);
         Transform t = go.transform;
-        Build.Add<MenuPause>(go, "_continue", Build.Button(t, "PauseContinue", 0f, 100f, "Continue"),
-            "_restart", Build.Button(t, "PauseRestart", 0f, 30f, "Restart"), "_settings", Build.Button(t, "PauseSettings", 0f, -40f, "Settings"),
-            "_quit", Build.Button(t, "PauseQuit", 0f, -110f, "Quit"), "_sound", SoundCommon.MenuButtonConfirm);
+        Build.Add<MenuPause>(go, "_continue", Build.Button(t, "PauseContinue", 0f, 485f, "Continue"),
+            "_restart", Build.Button(t, "PauseRestart", 0f, 415f, "Restart"), "_settings", Build.Button(t, "PauseSettings", 0f, 345f, "Settings"),
+            "_quit", Build.Button(t, "PauseQuit", 0f, 275f, "Quit"), "_sound", SoundCommon.MenuButtonConfirm);
     }
 
     static void DeathMenu(Transform parent)
@@ -418,9 +428,23 @@ static class GameScene
         GameObject go = Build.Obj("DeathMenu", parent);
         Transform t = go.transform;
         Build.Label(t, "Title", "You died", 0f, 150f);
+        AdBonus(t);
         Build.Add<MenuDeath>(go, "_restart", Build.Button(t, "DeathRestart", 0f, 60f, "Restart"),
             "_btnSkillMenu", Build.Button(t, "DeathSkills", 0f, -10f, "Skills"), "_quit", Build.Button(t, "DeathQuit", 0f, -80f, "Quit"),
             "_anim", GameParts.Anim(go, "MenuDrop"));
+    }
+
+    /// <summary>The end-of-run reward offer under the death menu: shown when earned, or while an ad is ready to earn it.</summary>
+    static void AdBonus(Transform menu)
+    {
+        GameObject go = Build.Obj("AdBonus", menu, 0f, -170f);
+        GameObject bonus = Build.Obj("Bonus", go.transform);
+        Build.Add<UIWidget>(bonus);
+        Build.Add<VideoAdBonusDisplay>(go, "_bonusDisplay", bonus.GetComponent<UIWidget>(), "_bkg", Build.Sprite(menu, "Background"),
+            "_bkgBonusDisplay", Build.Sprite(bonus.transform, "Background"), "_bkgHeightBonus", 520, "_bkgHeightNoBonus", 380,
+            "_rewardText", Build.Label(bonus.transform, "RewardText", "Watch a video for a reward", 0f, 30f), "_btnReward", Build.Button(bonus.transform, "WatchAd", 0f, -30f, "Watch"),
+            "_display", Build.Add<UISpellDisplay>(Build.Obj("Reward", bonus.transform, -200f, 0f)),
+            "_rewardFg", Build.Sprite(bonus.transform, "RewardFg"), "_rewardBkg", Build.Sprite(bonus.transform, "RewardBkg"));
     }
 
     /// <summary>The items in use, shown while paused or dead: a slot each, and the one hovered described.</summary>

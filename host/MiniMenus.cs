@@ -341,7 +341,9 @@ public static partial class Scenes
             Transform row = Build.Obj(stats[i].ToString(), page, 0f, 130f - i * 36f).transform;
             Build.Label(row, "Caption", stats[i] == GameStatType.BulletHit ? "Accuracy" : stats[i].ToString(), -240f, 0f);
             StatDisplay(row, "Best", stats[i], GSTSort.Best, 60f);
-            StatDisplay(row, "Total", stats[i], GSTSort.Total, 260f);
+            // A run reports games and deaths as the dragon's count so far: their total is the sum over dragons.
+            bool count = stats[i] == GameStatType.GamesPlayed || stats[i] == GameStatType.Deaths;
+            StatDisplay(row, "Total", stats[i], count ? GSTSort.CumulBestDragons : GSTSort.Total, 260f);
         }
         return page;
     }

@@ -14,6 +14,8 @@ public static partial class Scenes
         RegisterMiniMenus();
         RegisterGame();
         RegisterWorkScene();
+        RegisterTutorials();
+        RegisterItemsMenu();
     }
 
     /// <summary>
@@ -35,5 +37,7 @@ public static partial class Scenes
     static partial void RegisterMenu();
     static partial void RegisterMiniMenus();
     static partial void RegisterGame();
+    static partial void RegisterTutorials();
+    static partial void RegisterItemsMenu();
     static partial void RegisterWorkScene();
 }

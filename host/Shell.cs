@@ -200,6 +200,19 @@ public class Shell
         return null;
     }
 
+    /// <summary>A widget's alpha as NGUI draws it: its own times that of each widget and panel above it.</summary>
+    static float Alpha(Transform t)
+    {
+        float alpha = 1f;
+        for (; t != null; t = t.parent)
+        {
+            UIWidget w = t.GetComponent<UIWidget>();
+            UIPanel p = t.GetComponent<UIPanel>();
+            alpha *= (w != null ? w.alpha : 1f) * (p != null ? p.alpha : 1f);
+        }
+        return alpha;
+    }
+
     static bool Visible(GameObject go)
     {
         foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>())
@@ -230,7 +243,7 @@ public class Shell
         {
             UILabel label = go.GetComponent<UILabel>();
             TextMesh mesh = go.GetComponent<TextMesh>();
-            if (label != null && label.enabled)
+            if (label != null && label.enabled && Alpha(go.transform) > 0f)
                 _out.WriteLine("label " + go.Path() + ": " + label.text);
             else if (mesh != null)
                 _out.WriteLine("label " + go.Path() + ": " + mesh.text);

@@ -35,7 +35,7 @@ public class EnemyWaveManager : MonoBehaviour, IWaveListener {
 	void OnEnable() {
 		_state = WaveState.Enemy;
 		_currentWaveNum = 0;
-		_canSkip = true;
+		_canSkip = false;
 		if(_finalWave.Length > 0) {
 			Messenger.AddListener(Messages.END_BOSS_CONTINUE, SkipCountdown);
 		}

@@ -104,6 +104,14 @@ namespace UnityEngine
             Input.Reset();
         }
 
+        /// <summary>Destroys every object at once (OnDisable, then OnDestroy), as the engine does when the application quits.</summary>
+        internal static void DestroyAll()
+        {
+            foreach (GameObject go in _live.ToArray())
+                if (!go._destroyed && go._transform._parent == null)
+                    DestroyNow(go);
+        }
+
         internal static IEnumerable<GameObject> Live()
         {
             return _live.ToArray();

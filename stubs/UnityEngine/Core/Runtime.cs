@@ -153,13 +153,14 @@ namespace UnityEngine
             Console.WriteLine("OpenURL: " + url);
         }
 
-        /// <summary>Sends OnApplicationQuit, saves PlayerPrefs and ends the host's loop.</summary>
+        /// <summary>Sends OnApplicationQuit, destroys every object, saves PlayerPrefs and ends the host's loop.</summary>
         public static void Quit()
         {
             if (Engine.QuitRequested)
                 return;
             Engine.QuitRequested = true;
             Engine.Broadcast("OnApplicationQuit");
+            Engine.DestroyAll();
             PlayerPrefs.Save();
         }
 

@@ -1,0 +1,102 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    static int Last(string output, string label)
+    {
+        return Regex.Matches(output, Regex.Escape(label) + @": (\d+)").Select(m => int.Parse(m.Groups[1].Value)).Last();
+    }
+
+    static string[] Enemies(string world)
+    {
+        return world.Split('\n').Where(l => l.StartsWith("enemy ")).ToArray();
+    }
+
+    /// <summary>A run from the dragon menu: enemies come and move, holding the mouse on the play field shoots them,
+    /// kills raise XP and cash, and leaving through the pause menu keeps the waves reached as the slot's best.</summary>
+    [Fact]
+    public void ShootingKillsWavesOfEnemiesForXpCashAndABestWave()
+    {
+        string output = HostRun.Run(HostRun.NewData(true), HostRun.NewRun + "; world; mouse 640 500; mousedown; wait 1; world; wait 20; screen; "
+            + "key Escape; click PauseQuit; wait 1; click Yes; wait 6; screen", "--seed", "1");
+        string[] worlds = output.Split("bullets: ");
+        Assert.NotEmpty(Enemies(worlds[0]));
+        Assert.NotEqual(Enemies(worlds[0]), Enemies(worlds[1]));
+        Assert.Matches("^[1-9]", worlds[2]);
+        string run = output.Split("scenes:")[1];
+        Assert.True(Last(run, "TopBar/Exp/Value") > 0);
+        Assert.True(Last(run, "TopBar/CashDisplay/Cash") > 0);
+        Assert.True(Last(output, "label UI Root/Slot1/Best") >= 2);
+    }
+
+    [Fact]
+    public void BulletDamageAddsTheDamageStatThenCritOrLethalMultiplies()
+    {
+        HostRun.InProcess();
+        Bullet bullet = new GameObject("Bullet").AddComponent<Bullet>();
+        bullet.SetCustomBullet(0.1f, 10, 1);
+        StatBonus stats = new StatBonus();
+        stats.AddItemAttribute(StatType.Damage, 2);
+        stats.AddItemAttribute(StatType.CritMultiplier, 50);
+        bullet.BonusStats = stats;
+        bullet.Spawn(Vector2.zero, new Vector2(0f, 1f), BulletShooter.Player);
+        Assert.Equal(12, bullet.g_bulletDamage);
+        stats.AddItemAttribute(StatType.CritChance, 1000);
+        bullet.Spawn(Vector2.zero, new Vector2(0f, 1f), BulletShooter.Player);
+        Assert.Equal(18, bullet.g_bulletDamage);
+        stats.AddItemAttribute(StatType.LethalShot, 1000);
+        bullet.Spawn(Vector2.zero, new Vector2(0f, 1f), BulletShooter.Player);
+        Assert.Equal(60, bullet.g_bulletDamage);
+    }
+
+    [Fact]
+    public void DifficultyAndEnemyCountRiseWithEachWavePastThirtyThree()
+    {
+        EnemySpawner spawner = new EnemySpawner { _numEnemies = 20 };
+        EnemyManager.WaveNum = 33;
+        float difficulty = EnemyManager.WaveDifficultyMultiplier, spawns = EnemyManager.EnemySpawnMultiplier;
+        int enemies = spawner.TotalEnemies;
+        EnemyManager.WaveNum++;
+        EnemyManager.WaveNum++;
+        Assert.Equal(difficulty + 0.15f, EnemyManager.WaveDifficultyMultiplier, 4);
+        Assert.Equal(spawns + 0.1f, EnemyManager.EnemySpawnMultiplier, 4);
+        Assert.True(spawner.TotalEnemies > enemies);
+    }
+
+    [Fact]
+    public void ExperienceLevelsUpAtRisingThresholdsWithCarryOver()
+    {
+        HostRun.InProcess();
+        UserData.MaxLevel = 100;
+        UserData.SetPlayerDataInt(DataInt.Level, 0);
+        UserData.SetPlayerDataInt(DataInt.Exp, 0);
+        UserData.SetPlayerDataInt(DataInt.SkillPoints, 0);
+        PlayerExp exp = new GameObject("Player").AddComponent<PlayerExp>();
+        exp._levelUpVFX = new GameObject("LevelUp").AddComponent<VFX>();
+        Engine.RunFrame();
+        UserData.AddPlayerDataInt(DataInt.Exp, 999);
+        Assert.Equal(0, UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Level));
+        UserData.AddPlayerDataInt(DataInt.Exp, 1);
+        Assert.Equal(1, UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Level));
+        Assert.Equal(1, UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.SkillPoints));
+        UserData.AddPlayerDataInt(DataInt.Exp, 5500);
+        Assert.Equal(3, UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Level));
+        Assert.Equal(500, UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Exp));
+    }
+
+    [Fact]
+    public void CoinsSplitIntoTheFewestCoinsLargestFirst()
+    {
+        HostRun.InProcess();
+        GameObject cam = new GameObject("Camera");
+        cam.AddComponent<Camera>();
+        cam.AddComponent<GameCamera>();
+        DropFactory.Init();
+        DropFactory.DropCoins(37, Vector3.zero, Vector2.zero, Vector2.zero, false, StatType.None);
+        int[] values = UnityEngine.Object.FindObjectsOfType<Drop_Coin>().Where(c => c.gameObject.activeInHierarchy).Select(c => c.Value).OrderBy(v => v).ToArray();
+        Assert.Equal(new[] { 1, 1, 5, 5, 25 }, values);
+    }
+}
