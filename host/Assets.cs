@@ -45,7 +45,8 @@ public static partial class Scenes
     }
 
     /// <summary>A loot table per DropType (ids fixed: unlocks are saved by id); All and Test hold every spell drop, coins come in
-    /// three values, ascending as DropFactory needs. The enemies' alt table sometimes falls to the secondary one.</summary>
+    /// three values, ascending as DropFactory needs. The enemies' alt table sometimes falls to the secondary one. Enemy dragons
+    /// carry the eggs, one in four.</summary>
     static GameObject BuildDropHolder()
     {
         Drop_Spell apple = SpellDrop(Fruit(StatSpell(1, "Apple", new Color(0.9f, 0.1f, 0.1f), "Max health +5", StatType.MaxHealth, 5, 0f, 10, true)));
@@ -96,7 +97,7 @@ public static partial class Scenes
             "_rareLoot", Loot(0.05f, rare),
             "_veryRaryLoot", Loot(0.05f, veryRare),
             "_bags", Loot(0.05f, bags),
-            "_dragonEggs", Loot(0.02f, eggs),
+            "_dragonEggs", Loot(0.25f, eggs),
             "_health", Loot(0.2f, heart),
             "_enemyAltLoot", enemyAlt,
             "_enemySecondaryAltLoot", Loot(0.3f, apple),
