@@ -30,6 +30,15 @@ public class BootTests
     }
 
     [Fact]
+    public void CreditsOpenAndClose()
+    {
+        string output = HostRun.Run(HostRun.NewData(), "wait 3; click Slot1; wait 2; type NameInput Bob; wait 1; click Yes; wait 2; click Credits; wait 3; screen; click CreditsBack; wait 3; screen");
+        string[] screens = output.Split("scenes:");
+        Assert.Contains("button CreditsMenu/CreditsBack", screens[1]);
+        Assert.DoesNotContain("CreditsMenu", screens[2].Substring(screens[2].IndexOf('\n')));
+    }
+
+    [Fact]
     public void LoggedErrorsGoToLogFile()
     {
         HostRun.InProcess();

@@ -86,9 +86,7 @@ namespace UnityEngine
         /// <summary>Destroys every object and forgets every scene, resource, queued work and the clock (for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in _live.ToArray())
-                if (!go._destroyed && go._transform._parent == null)
-                    DestroyNow(go);
+            DestroyAll();
             _live.Clear();
             _pendingStart.Clear();
             _coroutines.Clear();
