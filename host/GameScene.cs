@@ -162,7 +162,7 @@ static class GameScene
             "_chestDropper", new[] { reward("Dropper1", -4f), reward("Dropper2", 4f) });
     }
 
-    /// <summary>A reward chest: a drop that lands, shows its buy button and opens into loot.</summary>
+    /// <summary>A reward chest: a drop that lands, shows its buy button (with a discount tag under the Discount stat) and opens into loot.</summary>
     static Drop Chest(string name, DropType type, int price)
     {
         return GameParts.Cached("Chest " + name, () =>
@@ -176,6 +176,7 @@ static class GameScene
                 "_price", price, "_priceIncrement", price / 5, "_maxIncrements", 3, "_itemSpawnPoint", Build.Obj("ItemSpawn", go.transform, 0f, 1f).transform,
                 "_launchHeight", Build.Range(8f, 12f), "_dropType", type, "_animOpen", GameParts.Anim(go, "ChestOpen"),
                 "_renderer", renderer, "_transparentMat", GameParts.Mat("ChestTransparent"));
+            Build.Add<DropChest_Discount>(go);
             return drop;
         });
     }
