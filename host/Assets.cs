@@ -19,7 +19,7 @@ public static partial class Scenes
     }
 
     /// <summary>The prefab made under this key, built once as an asset.</summary>
-    static T Prefab<T>(string key, Func<T> build) where T : UnityEngine.Object
+    public static T Prefab<T>(string key, Func<T> build) where T : UnityEngine.Object
     {
         UnityEngine.Object o;
         if (!_prefabs.TryGetValue(key, out o))
@@ -140,13 +140,6 @@ public static partial class Scenes
             Build.Add<Renderer>(Build.Obj("Icon", go.transform));
             return Build.Add<UISpell>(go, "_col", col, "_name", name, "_description", description);
         });
-    }
-
-    static Animation Anim(GameObject go, string clip)
-    {
-        Animation anim = Build.Add<Animation>(go);
-        anim.clip = new AnimationClip { name = clip };
-        return anim;
     }
     #endregion
 
@@ -413,7 +406,7 @@ public static partial class Scenes
             Build.Add<ItemBag>(go, "_itemsToDrop", new CustomMidevik.MinMaxIntValue { Min = min, Max = max }, "_launchLength", Build.Range(-4f, 4f),
                 "_launchHeight", Build.Range(8f, 12f), "_spawnPoint", Build.Obj("Spawn", go.transform, 0f, 1f).transform, "_frequency", 0.5f,
                 "_canDropLowerTier", true, "_disappearDelay", 1f, "_audioGive", Sound("BagGive"));
-            Build.Add<ItemBagAnimation>(go, "_anim", Anim(go, "BagGive"));
+            Build.Add<ItemBagAnimation>(go, "_anim", GameParts.Anim(go, "BagGive"));
             return go;
         });
         return NewSpell(name, id, col, "Pays out loot", 0f, 0f, 0, go => Build.Add<SpellObjectSpawn>(go, "_object", bag));
@@ -474,43 +467,6 @@ public static partial class Scenes
             Build.Add<FlickerVFXCoin>(go);
             return Build.Add<Drop_Coin>(go, "_value", value, "_initAmount", 10);
         });
-    }
-
-    /// <summary>A chest of a loot type, for ChestReward: bought with cash or a key, it spills an item or coins (magic: sold again and again).</summary>
-    public static Drop ChestDrop(DropType type, bool magic = false)
-    {
-        string name = (magic ? "Magic" : type.ToString()) + " Chest";
-        return Prefab(name, () =>
-        {
-            GameObject go = Build.Obj(name);
-            Drop drop = NewDrop(go, PickUpType.None, LayerManager._lDefault);
-            drop._lifeTime = 12f;
-            Transform spawn = Build.Obj("Item Spawn", go.transform, 0f, 1f).transform;
-            Build.Add<Drop_Chest>(go, "_audioOpen", Sound("ChestOpen"), "_audioItem", Sound("ChestItem"), "_price", type == DropType.Rare ? 100 : type == DropType.Common ? 20 : 50,
-                "_priceIncrement", 10, "_maxIncrements", 3, "_itemSpawnPoint", spawn, "_oneTimePurchase", !magic, "_launchHeight", Build.Range(8f, 12f),
-                "_dropType", type, "_animOpen", Anim(go, "ChestOpen"), "_renderer", go.GetComponentInChildren<Renderer>(), "_transparentMat", new Material((Shader)null) { name = "ChestXRay" });
-            Build.Add<DropChest_Discount>(go);
-            return drop;
-        });
-    }
-
-    /// <summary>The buy button UIChestButtonManager places over a landed chest: price, message and a coloured sprite.</summary>
-    public static Button_Chest ChestButtonPrefab()
-    {
-        return Prefab("Chest Button", () =>
-        {
-            GameObject go = Build.Obj("ChestButton", null, 0f, 0f, LayerManager._lGUI);
-            UISprite sprite = Build.Add<UISprite>(go);
-            Build.Add<BoxCollider>(go).size = new Vector3(120f, 60f, 0f);
-            return Build.Add<Button_Chest>(go, "_label", Build.Label(go.transform, "Price", ""), "_labelMessage", Build.Label(go.transform, "Message", "", 0f, 24f),
-                "_buyBtn", sprite, "_colBuy", Color.green, "_colUnlock", new Color(1f, 0.92f, 0.016f), "_colLocked", Color.red);
-        });
-    }
-
-    /// <summary>The discount tag UIChestButtonManager shows under a discounted chest's button.</summary>
-    public static UILabel DiscountTagPrefab()
-    {
-        return Prefab("Discount Tag", () => Build.Add<UILabel>(Build.Obj("DiscountTag", null, 0f, 0f, LayerManager._lGUI)));
     }
 
     /// <summary>Gives an enemy a hidden heart that it lets fall with its loot while the player has GoldenHeartPlus.</summary>

@@ -107,7 +107,7 @@ static class Enemies
         Abstract_Enemy e = Enemy("Ghost", 20, 150, 1.4f, true,
             Container(State.Default, Drift()), Container(State.Movement_1, Vanish()), Container(State.Movement_2, Haunt()),
             Container(State.Attack_2, Dash()), Container(State.Death, Fall()));
-        Build.Add<VFXHitableFollow>(e.gameObject, "_target", e, "_vfx", GameParts.Vfx("GhostTrail", true));
+        Build.Add<VFXHitableFollow>(e.gameObject, "_target", e, "_vfx", Scenes.Effect("GhostTrail", true));
         return e;
     }
 
@@ -150,7 +150,7 @@ static class Enemies
         FreeFallDebris rock = Rock();
         Build.Add<GolemDisposeParts>(go, "_obj", e, "_head", rock, "_body", rock, "_leftHand", rock, "_rightHand", rock,
             "_headPos", parts[0], "_bodyPos", parts[1], "_leftHandPos", parts[2], "_rightHandPos", parts[3]);
-        Build.Add<CreateOnHitableDispose>(go, "_objCreate", GameParts.Vfx("Rubble").gameObject, "_hitableObj", e, "_target", e.TransformContainer);
+        Build.Add<CreateOnHitableDispose>(go, "_objCreate", Scenes.Effect("Rubble").gameObject, "_hitableObj", e, "_target", e.TransformContainer);
         Build.Add<DropOnStatAndDispose>(go, "_stat", StatType.ChestDropper, "_minValue", 0, "_drop", GoldenDrops()[0], "_targetSpawn", parts[1], "_obj", e);
         return e;
     }
@@ -178,17 +178,17 @@ static class Enemies
         Build.Add<EnemyTouchDamage>(go, "_damage", 2);  // scaled by size and truncated: 1 would leave a smaller enemy harmless
         Build.Add<FX_Enemy>(go, "_VfxExplode", Scaled("Explode"), "_vfxSpawn", Scaled("Spawn"), "_vfxLand", Scaled("Land"),
             "_auDeath", new[] { new AudioClip { name = name + "Death" } }, "_audioLand", flyer ? SoundCommon.None : SoundCommon.EnemyLandLight);
-        Build.Add<FX_Hitable>(go, "_vfxDisposed", GameParts.Vfx("Poof"), "_vfxDestroy", GameParts.Vfx("Vanish"), "_vfxHit", GameParts.Vfx("Hit"),
+        Build.Add<FX_Hitable>(go, "_vfxDisposed", Scenes.Effect("Poof"), "_vfxDestroy", Scenes.Effect("Vanish"), "_vfxHit", Scenes.Effect("Hit"),
             "_objSpawnOnDispose", new GameObject[0]);
         Build.Add<HealthBar>(go, "_uiHealthbar", Scenes.GamePrefabManager().GetComponent<UIGameObjectManager>()._healthbar, "_offset", new Vector3(0f, width * 0.8f, 0f));
         Build.Add<HitableObjDamagePopup>(go);
         Build.Add<HitableObjDropLoot>(go, "_coinDropsAmount", new MinMaxIntValue { Min = exp / 20, Max = exp / 10 }, "_dropType", DropType.Common);
         Build.Add<HitableObjHitVFX>(go, "_renderers", new Renderer[] { renderer });
-        Build.Add<Hitable_ObjSFX>(go, "_auSpawn", new[] { GameParts.Sfx(name + "Spawn") }, "_auDispose", new[] { GameParts.Sfx(name + "Dispose") },
-            "_auDmg", new[] { GameParts.Sfx(name + "Hurt") });
-        Build.Add<Hitable_ObjSFXCollide>(go, "_audioClips", new[] { GameParts.Sfx(name + "Bump") });
+        Build.Add<Hitable_ObjSFX>(go, "_auSpawn", new[] { Scenes.Sound(name + "Spawn") }, "_auDispose", new[] { Scenes.Sound(name + "Dispose") },
+            "_auDmg", new[] { Scenes.Sound(name + "Hurt") });
+        Build.Add<Hitable_ObjSFXCollide>(go, "_audioClips", new[] { Scenes.Sound(name + "Bump") });
         Build.Add<GoldenEnemy>(go, "_enemy", e, "_renderer", renderer, "_matGolden", GameParts.Mat("Golden"), "_drops", GoldenDrops(),
-            "_vfxObject", GameParts.Vfx("GoldenSparkle", true));
+            "_vfxObject", Scenes.Effect("GoldenSparkle", true));
         Build.Add<EnemyAnimator>(go, "_anim", Build.Add<Animator>(container.gameObject));
         return e;
     }
@@ -210,7 +210,7 @@ static class Enemies
 
     static VFX_Scaled Scaled(string vfx)
     {
-        return new VFX_Scaled { _vfx = GameParts.Vfx(vfx), _scaleAdjust = 1f };
+        return new VFX_Scaled { _vfx = Scenes.Effect(vfx), _scaleAdjust = 1f };
     }
 
     /// <summary>The loot a golden enemy drops: the rare items of the DropHolder, or its coins.</summary>
@@ -223,7 +223,7 @@ static class Enemies
 
     static VFX Splat()
     {
-        return GameParts.Cached("Vfx Splat", () =>
+        return Scenes.Prefab("Vfx Splat", () =>
         {
             GameObject go = new GameObject("VFX Splat");
             Build.Add<ParticleSystem>(go);
@@ -234,7 +234,7 @@ static class Enemies
 
     static FreeFallDebris Rock()
     {
-        return GameParts.Cached("GolemRock", () =>
+        return Scenes.Prefab("GolemRock", () =>
         {
             GameObject go = new GameObject("GolemRock");
             Build.Add<Renderer>(go);
@@ -245,7 +245,7 @@ static class Enemies
     /// <summary>The bubble a shielded enemy spawns with: a hitable that soaks shots until it bursts.</summary>
     static BubbleShield Bubble()
     {
-        return GameParts.Cached("Bubble", () =>
+        return Scenes.Prefab("Bubble", () =>
         {
             GameObject go = Build.Obj("Bubble", null, 0f, 0f, LayerManager._lHitable);
             Hitable_Obj h = Build.Add<Hitable_Obj>(go, "_maxHealth", 20, "_deathTimer", 0.2f);
@@ -263,7 +263,7 @@ static class Enemies
     /// <summary>A behaviour prefab: a root and the behaviours that run together while it is the state's pick.</summary>
     public static HitableBehaviourRoot Be(string name, Action<GameObject> add)
     {
-        return GameParts.Cached("Be " + name, () =>
+        return Scenes.Prefab("Be " + name, () =>
         {
             GameObject go = new GameObject(name);
             HitableBehaviourRoot root = Build.Add<HitableBehaviourRoot>(go);
@@ -304,7 +304,7 @@ static class Enemies
             Build.Add<BE_BounceOnPlayer>(go, "_timeToHitPlayer", Build.Range(0.9f, 1.2f), "_offset", 1f);
             Build.Add<BE_ChangeDirTowardsPlayer>(go, "_turnAtBounce", true);
             Build.Add<BE_CameraShakeHitGround>(go, "_duration", 0.2f, "_speed", 10f, "_magnitude", 0.1f);
-            Build.Add<BE_HitableParticles>(go, "_vfx", GameParts.Vfx("Dust"));
+            Build.Add<BE_HitableParticles>(go, "_vfx", Scenes.Effect("Dust"));
             Build.Add<BE_AnimationTouchHitableObj>(go, "_animation", "Bite");
             Exit<BE_S_Bounce>(go, 2, 3, State.Default);
         });

@@ -31,37 +31,9 @@ public static partial class Scenes
 /// <summary>Small pieces the game's prefabs share: blank art, clips, effects, sounds and sliders.</summary>
 static class GameParts
 {
-    static readonly Dictionary<string, UnityEngine.Object> _cache = new Dictionary<string, UnityEngine.Object>();
-
-    /// <summary>The asset made under this key, built once.</summary>
-    public static T Cached<T>(string key, Func<T> build) where T : UnityEngine.Object
-    {
-        UnityEngine.Object o;
-        if (!_cache.TryGetValue(key, out o))
-            _cache[key] = o = Engine.BuildAsset(build);
-        return (T)o;
-    }
-
-    /// <summary>A particle effect: the VFX and one short particle system.</summary>
-    public static VFX Vfx(string name, bool loop = false)
-    {
-        return Cached("Vfx " + name, () =>
-        {
-            GameObject go = new GameObject("VFX " + name);
-            ParticleSystem.MainModule main = Build.Add<ParticleSystem>(Build.Obj("Particles", go.transform)).main;
-            main.loop = loop;
-            return Build.Add<VFX>(go);
-        });
-    }
-
     public static Animation Anim(GameObject go, string clip)
     {
         return Build.Add<Animation>(go, "clip", new AnimationClip { name = clip });
-    }
-
-    public static AudioClipMidevik Sfx(string name)
-    {
-        return new AudioClipMidevik { _clip = new AudioClip { name = name }, _volume = 1f, _initPitch = 1f };
     }
 
     public static Material Mat(string name)
@@ -78,7 +50,7 @@ static class GameParts
     /// <summary>A bullet: radius, damage, life, the world acceleration it flies under, and a status it leaves on its target.</summary>
     public static Bullet Bullet(string name, float radius, int damage, float life, Vector2 gravity = default(Vector2), StatusEffect? status = null)
     {
-        return Cached("Bullet " + name, () =>
+        return Scenes.Prefab("Bullet " + name, () =>
         {
             GameObject go = new GameObject(name);
             Bullet b = Build.Add<Bullet>(go, "_bulletRadius", radius, "_bDamage", damage, "_bulletLife", life, "_stoppingPower", 2, "_velocityWorld", gravity);
@@ -91,7 +63,7 @@ static class GameParts
     /// <summary>A shard that flies off, falls and vanishes after its life.</summary>
     public static FlyingDebris Debris(string name)
     {
-        return Cached("Debris " + name, () => Build.Add<FlyingDebris>(new GameObject(name), "_randomRotation", Build.Range(-90f, 90f), "_life", 1.5f));
+        return Scenes.Prefab("Debris " + name, () => Build.Add<FlyingDebris>(new GameObject(name), "_randomRotation", Build.Range(-90f, 90f), "_life", 1.5f));
     }
 }
 
@@ -163,16 +135,16 @@ static class GameScene
     }
 
     /// <summary>A reward chest: a drop that lands, shows its buy button (with a discount tag under the Discount stat) and opens into loot.</summary>
-    static Drop Chest(string name, DropType type, int price)
+    internal static Drop Chest(string name, DropType type, int price)
     {
-        return GameParts.Cached("Chest " + name, () =>
+        return Scenes.Prefab("Chest " + name, () =>
         {
             GameObject go = new GameObject(name);
             Renderer renderer = Build.Add<Renderer>(go);
             Build.Add<Rigidbody2D>(go, "isKinematic", true, "gravityScale", 0f);
             Build.Add<BoxCollider2D>(go, "isTrigger", true, "size", new Vector2(1.5f, 1f));
             Drop drop = Build.Add<Drop>(go, "_pickUpType", PickUpType.None, "_lifeTime", -1f);
-            Build.Add<Drop_Chest>(go, "_audioOpen", GameParts.Sfx("ChestOpen"), "_audioItem", GameParts.Sfx("ChestItem"),
+            Build.Add<Drop_Chest>(go, "_audioOpen", Scenes.Sound("ChestOpen"), "_audioItem", Scenes.Sound("ChestItem"),
                 "_price", price, "_priceIncrement", price / 5, "_maxIncrements", 3, "_itemSpawnPoint", Build.Obj("ItemSpawn", go.transform, 0f, 1f).transform,
                 "_launchHeight", Build.Range(8f, 12f), "_dropType", type, "_animOpen", GameParts.Anim(go, "ChestOpen"),
                 "_renderer", renderer, "_transparentMat", GameParts.Mat("ChestTransparent"));
@@ -187,7 +159,7 @@ static class GameScene
         GameObject go = Build.Obj("Environment");
         Renderer[] rocks = new Renderer[2];
         for (int i = 0; i < rocks.Length; i++)
-            rocks[i] = GameParts.Cached("Rock" + i, () => Build.Add<Renderer>(new GameObject("Rock")));
+            rocks[i] = Scenes.Prefab("Rock" + i, () => Build.Add<Renderer>(new GameObject("Rock")));
         EnvironmentGenerator[] generators = new EnvironmentGenerator[2];
         Transform[] segments = new Transform[generators.Length];
         for (int i = 0; i < generators.Length; i++)
@@ -244,10 +216,10 @@ static class GameScene
         Build.Set(player, "_transformContainer", container, "_objectCenter", new Vector3(0f, 1f, 0f), "_maxHealth", 20, "_deathTimer", 2f,
             "_familiarPos", perch.transform, "_playerShield", Scenes.ShieldSpell(), "_playerItem", item, "_controller", pc);
         Build.Add<LookAtMousePosition>(perch, "_player", player);
-        Build.Add<PlayerExp>(go, "_levelUpVFX", GameParts.Vfx("LevelUp"));
+        Build.Add<PlayerExp>(go, "_levelUpVFX", Scenes.Effect("LevelUp"));
         Build.Add<PlayerGameStats>(go);
-        Build.Add<PlayerRevive>(go, "_root", root.GetComponent<Rigidbody>(), "_vfxAura", GameParts.Vfx("ReviveAura"), "_vfxAuraReturn", GameParts.Vfx("ReviveReturn"));
-        Build.Add<PlayerResilience>(go, "_player", player, "_spell", GameParts.Cached("Resilience", () => Build.Add<Spell>(new GameObject("Resilience"),
+        Build.Add<PlayerRevive>(go, "_root", root.GetComponent<Rigidbody>(), "_vfxAura", Scenes.Effect("ReviveAura"), "_vfxAuraReturn", Scenes.Effect("ReviveReturn"));
+        Build.Add<PlayerResilience>(go, "_player", player, "_spell", Scenes.Prefab("Resilience", () => Build.Add<Spell>(new GameObject("Resilience"),
             "_uIDisplay", Scenes.SpellCard("Resilience", Color.green, "Heals a little as each wave starts"))));
         return player;
     }
@@ -266,7 +238,7 @@ static class GameScene
                 "_launchDir", new Vector3(i == 0 ? -1f : 1f, 1f, 0f), "_launchForce", Build.Range(4f, 6f));
         }
         Build.Add<PlayerShields>(go, "_shields", halves, "_offset", new Vector3(0f, 1f, 0f), "_randomStartAnims", anims);
-        Build.Add<PlayerShieldAudio>(go, "_auBreak", GameParts.Sfx("ShieldBreak"), "_auSpawn", GameParts.Sfx("ShieldSpawn"), "_auDown", GameParts.Sfx("ShieldDown"));
+        Build.Add<PlayerShieldAudio>(go, "_auBreak", Scenes.Sound("ShieldBreak"), "_auSpawn", Scenes.Sound("ShieldSpawn"), "_auDown", Scenes.Sound("ShieldDown"));
         Build.Add<PlayerShieldExplosion>(go, "_explosion", GameParts.Bullet("ShieldBlast", 0.1f, 1, 0.1f), "_size", fire ? 4f : 3f, "_damage", fire ? 10 : 5);
         return go;
     }
@@ -333,7 +305,7 @@ static class GameScene
         GameObject go = Build.Obj("SpellBar", parent, 0f, -320f);
         UISpellBar bar = Build.Add<UISpellBar>(go);
         Build.Add<UISpellBarSpell>(go, "_spellBarSlider", Build.Add<UITexture>(Build.Obj("Cooldown", go.transform)), "_readySprite", Build.Sprite(go.transform, "Ready"));
-        Build.Add<UIInstantSpellEffect>(go, "_spellBar", bar, "_sprite", Build.Sprite(go.transform, "Flash"), "_vfx", GameParts.Vfx("SpellFlash"));
+        Build.Add<UIInstantSpellEffect>(go, "_spellBar", bar, "_sprite", Build.Sprite(go.transform, "Flash"), "_vfx", Scenes.Effect("SpellFlash"));
         return bar;
     }
 
@@ -463,7 +435,7 @@ static class GameScene
 
     static UIItemBar ItemSlot()
     {
-        return GameParts.Cached("ItemSlot", () =>
+        return Scenes.Prefab("ItemSlot", () =>
         {
             GameObject go = Build.Obj("ItemSlot", null, 0f, 0f, LayerManager._lGUI);
             Build.Add<BoxCollider>(go).size = new Vector3(70f, 70f, 0f);
@@ -479,7 +451,7 @@ static class GameScene
         VFX vfx = Build.Add<VFX>(Build.Obj("Stars", go.transform));
         Build.Add<ParticleSystem>(vfx.gameObject);
         Build.Add<LevelupPopUp>(go, "_label", Build.Label(go.transform, "SkillPoints", ""), "_anim", GameParts.Anim(go, "LevelUp"),
-            "_vfx", vfx, "_audio", GameParts.Sfx("LevelUp"));
+            "_vfx", vfx, "_audio", Scenes.Sound("LevelUp"));
     }
 
     static void BossDisplay(Transform parent)
@@ -509,7 +481,7 @@ static class GameScene
 
     static Button_Chest ChestButton()
     {
-        return GameParts.Cached("ChestButton", () =>
+        return Scenes.Prefab("ChestButton", () =>
         {
             GameObject go = Build.Obj("BuyChest", null, 0f, 0f, LayerManager._lGUI);
             Build.Add<BoxCollider>(go).size = new Vector3(120f, 50f, 0f);
@@ -520,6 +492,6 @@ static class GameScene
 
     static UILabel DiscountTag()
     {
-        return GameParts.Cached("DiscountTag", () => Build.Add<UILabel>(Build.Obj("Discount", null, 0f, 0f, LayerManager._lGUI)));
+        return Scenes.Prefab("DiscountTag", () => Build.Add<UILabel>(Build.Obj("Discount", null, 0f, 0f, LayerManager._lGUI)));
     }
 }

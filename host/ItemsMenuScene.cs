@@ -54,6 +54,6 @@ public static partial class Scenes
             "_lockedDisplay", Build.Label(t, "Locked", "Locked"),
             "_display", Build.Add<UISpellDisplay>(Build.Obj("Card", t)),
             "_progressBar", btn.GetComponent<UISprite>(),
-            "_highlightAnim", Anim(Build.Obj("Highlight", t), "Highlight"));
+            "_highlightAnim", GameParts.Anim(Build.Obj("Highlight", t), "Highlight"));
     }
 }

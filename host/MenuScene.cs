@@ -36,18 +36,12 @@ public static partial class Scenes
         {
             GameObject bar = new GameObject("UIHealthBar");
             Build.Add<UIHealthBar>(bar,
-                "_sliderHealth", HealthSlider(bar.transform, "Health"),
-                "_sliderDamage", HealthSlider(bar.transform, "Damage"));
+                "_sliderHealth", GameParts.Slider(bar.transform, "Health", 0f, 0f),
+                "_sliderDamage", GameParts.Slider(bar.transform, "Damage", 0f, 0f));
             GameObject go = new GameObject("GamePrefabManager");
             Build.Add<UIGameObjectManager>(go, "_healthbar", bar.GetComponent<UIHealthBar>());
             return go;
         }));
-    }
-
-    static UISlider HealthSlider(Transform parent, string name)
-    {
-        GameObject go = Build.Obj(name, parent);
-        return Build.Add<UISlider>(go, "foregroundWidget", Build.Sprite(go.transform, "Foreground"));
     }
 
     static partial void RegisterMenu()

@@ -35,7 +35,8 @@ public static partial class Scenes
         Engine.RegisterResource("ConfirmBox", ConfirmBoxPrefab);
     }
 
-    static AudioClipMidevik Sound(string name)
+    /// <summary>A sound: a blank clip at full volume.</summary>
+    public static AudioClipMidevik Sound(string name)
     {
         return new AudioClipMidevik { _clip = new AudioClip { name = name } };
     }

@@ -18,7 +18,7 @@ public static partial class Scenes
     /// <summary>The first dragon the tutorial's dragon drops: a pickup that never expires and raises its step.</summary>
     public static Drop FirstDragonDrop()
     {
-        return GameParts.Cached("Drop FirstDragon", () =>
+        return Scenes.Prefab("Drop FirstDragon", () =>
         {
             GameObject go = new GameObject("FirstDragon");
             Drop drop = NewDrop(go, PickUpType.InstantSpell, LayerManager._lDrop);

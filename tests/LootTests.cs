@@ -276,7 +276,7 @@ public class LootTests
         UserData.LoadTotalAttributes();
         try
         {
-            Drop_Chest chest = UnityEngine.Object.Instantiate(Scenes.ChestDrop(DropType.Common).gameObject).GetComponent<Drop_Chest>();
+            Drop_Chest chest = UnityEngine.Object.Instantiate(GameScene.Chest("Chest", DropType.Common, 25).gameObject).GetComponent<Drop_Chest>();
             chest._audioOpen = chest._audioItem = null;
             Func<int[]> paid = () => Enumerable.Range(0, 40).Select(i =>
             {
@@ -285,7 +285,7 @@ public class LootTests
                 chest.Buy();
                 return 500 - UserData.Cash;
             }).Distinct().OrderBy(p => p).ToArray();
-            Assert.Equal(new[] { 20, 30, 40, 50 }, paid());
+            Assert.Equal(new[] { 25, 30, 35, 40 }, paid());
 
             chest._price = 75;
             chest._maxIncrements = 0;
