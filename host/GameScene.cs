@@ -7,19 +7,16 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static PlayerBehaviour _gamePlayer;
-    static UIPlayer _gameHud;
-
     /// <summary>The player prefab that Game spawns at "_SpawnPoint".</summary>
     public static PlayerBehaviour PlayerPrefab()
     {
-        return _gamePlayer ?? (_gamePlayer = Engine.BuildAsset(GameScene.Player));
+        return Prefab("Player", GameScene.Player);
     }
 
     /// <summary>The HUD prefab that Game instantiates and binds to the player.</summary>
     public static UIPlayer PlayerUIPrefab()
     {
-        return _gameHud ?? (_gameHud = Engine.BuildAsset(GameScene.Hud));
+        return Prefab("PlayerUI", GameScene.Hud);
     }
 
     static partial void RegisterGame()

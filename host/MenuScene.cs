@@ -4,12 +4,10 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static GameObject _gamePrefab, _gamePrefabManager;
-
     /// <summary>The persistent Game object: its load screen with the camera that shows it during fades.</summary>
     public static GameObject GamePrefab()
     {
-        return _gamePrefab ?? (_gamePrefab = Engine.BuildAsset(() =>
+        return Prefab("Game", () =>
         {
             GameObject go = new GameObject("Game");
             Camera cam = UICamera(go.transform, "LoadCamera", 3f);
@@ -26,13 +24,13 @@ public static partial class Scenes
                 "_cursor", new Texture2D { name = "Cursor" },
                 "_playerUI", PlayerUIPrefab());
             return go;
-        }));
+        });
     }
 
     /// <summary>The pools the game keeps across levels: the enemies' floating health bars.</summary>
     public static GameObject GamePrefabManager()
     {
-        return _gamePrefabManager ?? (_gamePrefabManager = Engine.BuildAsset(() =>
+        return Prefab("GamePrefabManager", () =>
         {
             GameObject bar = new GameObject("UIHealthBar");
             Build.Add<UIHealthBar>(bar,
@@ -41,7 +39,7 @@ public static partial class Scenes
             GameObject go = new GameObject("GamePrefabManager");
             Build.Add<UIGameObjectManager>(go, "_healthbar", bar.GetComponent<UIHealthBar>());
             return go;
-        }));
+        });
     }
 
     static partial void RegisterMenu()

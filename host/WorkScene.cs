@@ -4,8 +4,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static RockAttack _rockAttack;
-
     static partial void RegisterWorkScene()
     {
         Engine.RegisterScene("Game_Workscene", BuildWorkScene);
@@ -30,7 +28,7 @@ public static partial class Scenes
     /// <summary>A rock that rises from the floor, hurting the player and blockers while it rises.</summary>
     public static RockAttack RockAttackPrefab()
     {
-        return _rockAttack ?? (_rockAttack = Engine.BuildAsset(() =>
+        return Prefab("RockAttack", () =>
         {
             GameObject go = new GameObject("RockAttack");
             Build.Add<Rigidbody2D>(go, "isKinematic", true, "gravityScale", 0f);
@@ -41,6 +39,6 @@ public static partial class Scenes
             Build.Add<RockAttackSFX>(go, "_audioRising", new[] { Sound("RockRising") }, "_audioRiseStart", new[] { Sound("RockRiseStart") },
                 "_audioSink", new[] { Sound("RockSink") });
             return rock;
-        }));
+        });
     }
 }
