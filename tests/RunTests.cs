@@ -16,12 +16,14 @@ public class RunTests
     }
 
     /// <summary>A run from the dragon menu: enemies come and move, holding the mouse on the play field shoots them,
-    /// kills raise XP and cash, and leaving through the pause menu keeps the waves reached as the slot's best.</summary>
+    /// kills raise XP and cash, enemies reused from the pool stay above the floor for the whole minute, and leaving
+    /// through the pause menu keeps the waves reached as the slot's best.</summary>
     [Fact]
     public void ShootingKillsWavesOfEnemiesForXpCashAndABestWave()
     {
         string output = HostRun.Run(HostRun.NewData(true), HostRun.NewRun + "; world; mouse 640 500; mousedown; wait 1; world; wait 20; screen; "
-            + "key Escape; click PauseQuit; wait 1; click Yes; wait 6; screen", "--seed", "1");
+            + string.Concat(Enumerable.Repeat("frames 5; world; ", 400)) + "key Escape; click PauseQuit; wait 1; click Yes; wait 6; screen", "--seed", "1");
+        Assert.DoesNotContain(Regex.Matches(output, @"enemy \S+ at \([-\d.]+, ([-\d.]+)\)"), m => float.Parse(m.Groups[1].Value) < -1f);
         string[] worlds = output.Split("bullets: ");
         Assert.NotEmpty(Enemies(worlds[0]));
         Assert.NotEqual(Enemies(worlds[0]), Enemies(worlds[1]));

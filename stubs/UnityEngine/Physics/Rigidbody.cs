@@ -61,6 +61,8 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
+            if (isKinematic)
+                return;
             if (mode == ForceMode2D.Impulse)
                 _impulse += force;
             else
@@ -69,6 +71,8 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode mode)
         {
+            if (isKinematic)
+                return;
             switch (mode)
             {
                 case ForceMode.Force: _force += force; break;
@@ -87,6 +91,8 @@ namespace UnityEngine
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
+            if (isKinematic)
+                return;
             if (mode == ForceMode2D.Impulse)
                 _angularImpulse += torque;
             else
