@@ -162,7 +162,6 @@ public static partial class Scenes
             Build.Add<BulletWall>(gunGo);
             Build.Add<PlayerGun_SFX>(gunGo);
             Build.Add<Gun_VFX>(gunGo, "_fireVfx", Effect("Muzzle Flash"));
-            Build.Add<BulletCommonSound>(go, "_audioHit", new[] { Sound("BulletHit") }, "_audioSpawn", new[] { Sound("BulletSpawn") }, "_audioSpawn2", new[] { Sound("BulletSpawn2") });
             Spell shot = BoltSpell(-1, name + " Shot", col, Bolt(DragonBolts[num], DragonStatus[num], num == 3), 5f);
             PlayerSpell charged = Build.Add<PlayerSpell>(go, "_spell", shot);
             Build.Add<ComponentEnablerHitableObj>(go, "_components", new Behaviour[] { gun });

@@ -4,7 +4,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    /// <summary>The persistent Game object: its load screen with the camera that shows it during fades.</summary>
+    /// <summary>The persistent Game object: its load screen with the camera that shows it during fades, the error log
+    /// and the bullets' common sounds, kept through every scene.</summary>
     public static GameObject GamePrefab()
     {
         return Prefab("Game", () =>
@@ -23,6 +24,8 @@ public static partial class Scenes
                 "_playerObject", PlayerPrefab(),
                 "_cursor", new Texture2D { name = "Cursor" },
                 "_playerUI", PlayerUIPrefab());
+            Build.Add<ExceptionLogging>(go, "_saveFile", Path.Combine(Application.persistentDataPath, "Log.txt"));
+            Build.Add<BulletCommonSound>(go, "_audioHit", new[] { Sound("BulletHit") }, "_audioSpawn", new[] { Sound("BulletSpawn") }, "_audioSpawn2", new[] { Sound("BulletSpawn2") });
             return go;
         });
     }
@@ -60,9 +63,6 @@ public static partial class Scenes
         GameObject main = Build.Obj("Main Camera", null, 0f, 0f);
         main.tag = "MainCamera";
         Build.Add<Camera>(main);
-
-        GameObject logging = Build.Obj("ExceptionLogging");
-        Build.Add<ExceptionLogging>(logging, "_saveFile", Path.Combine(Application.persistentDataPath, "Log.txt"));
 
         Transform ui = Build.Obj("UI Root", null, 0f, 0f, LayerMask.NameToLayer("GUI")).transform;
         UICamera(ui, "Camera", 0f);

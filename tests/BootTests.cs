@@ -42,7 +42,7 @@ public class BootTests
     public void LoggedErrorsGoToLogFile()
     {
         HostRun.InProcess();
-        Engine.LoadFirstScene("Menu");
+        Engine.LoadFirstScene("Game");
         Debug.LogError("something broke");
         Assert.Contains("something broke", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Log.txt")));
     }

@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -51,10 +52,13 @@ public static class HostRun
         }
     }
 
-    /// <summary>The engine stand-in in this process, emptied, with the host's scenes and resources and a new data folder.</summary>
+    /// <summary>The engine stand-in in this process, emptied, with the host's scenes and resources and a new data folder;
+    /// the next level's GameSpawner makes the persistent Game objects again, as at a new start.</summary>
     public static void InProcess()
     {
         Engine.Reset();
+        foreach (string flag in new[] { "_gameSpawned", "_gamePrefabMgrSpawned" })
+            typeof(GameSpawner).GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Application.persistentDataPath = NewData();
         PlayerPrefs.Reload();
         Scenes.Register();

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +12,10 @@ public class WorkSceneTests
         string[] worlds = output.Split("player Player");
         Assert.Contains("bullets: 0", worlds[1]);
         Assert.Contains("bullets: 1", worlds[2]);
-        Assert.Contains("label TestHelpers/EnemyCount", HostRun.Run(HostRun.NewData(), "wait 3; screen", "--scene", "Game_Workscene"));
+        string hits = HostRun.Run(HostRun.NewData(), "wait 3; screen; " + string.Concat(Enumerable.Repeat("key H; wait 0.5; world; ", 14)), "--scene", "Game_Workscene");
+        Assert.Contains("label TestHelpers/EnemyCount", hits);
+        Assert.DoesNotContain("Exception", hits);
+        Assert.Contains(Regex.Matches(hits, @"enemy .* health (\d+)/(\d+)"), m => int.Parse(m.Groups[1].Value) < int.Parse(m.Groups[2].Value));
     }
 
     [Fact]
