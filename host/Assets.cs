@@ -66,6 +66,7 @@ public static partial class Scenes
             SpellDrop(ShrinkSpell(10)),
             SpellDrop(PowerMoneySpell(11)),
             SpellDrop(StatSpell(12, "Split Shot", new Color(0.9f, 0.6f, 0.2f), "Bullets split on hit for 10 s", StatType.BulletSplit, 2, 10f, 0)),
+            SpellDrop(BagSpell(16, "Item Bag", new Color(0.6f, 0.45f, 0.2f), 3, 5)),
         };
         Drop_Spell[] rare =
         {
@@ -75,7 +76,6 @@ public static partial class Scenes
         };
         Drop_Spell[] veryRare =
         {
-            SpellDrop(BagSpell(16, "Item Bag", new Color(0.6f, 0.45f, 0.2f), 3, 5)),
             SpellDrop(BoltSpell(17, "Curse Bolt", new Color(0.4f, 0f, 0.5f), Bolt("Curse", StatusEffect.Cursed))),
         };
         Drop_Spell[] bags = { SpellDrop(BagSpell(18, "Fruit Basket", new Color(0.8f, 0.6f, 0.3f), -1, -1)) };

@@ -52,6 +52,7 @@ public static partial class Scenes
             new Skill(StatType.StoppingPower, "Knockback", "Bullets push harder", 10, "%"),
             new Skill(StatType.SpellCooldown, "Focus", "Spells recharge faster", 500, "%", 100),
             new Skill(StatType.CoinStartBonus, "Savings", "Start each run with coins", 10),
+            new Skill(StatType.Discount, "Bargain", "Chests may cost less", 10, "%"),
         },
         new[]
         {
@@ -60,6 +61,7 @@ public static partial class Scenes
             new Skill(StatType.Revive, "Second Life", "Chance to revive", 10, "%"),
             new Skill(StatType.ExtraBulletChance, "Double Shot", "Chance of an extra bullet", 5, "%"),
             new Skill(StatType.ItemLifetime, "Lingering Loot", "Drops stay longer", 1, "s"),
+            new Skill(StatType.Reroll, "Reroll", "Reroll a boss's chests", 1),
         },
     };
 

@@ -176,6 +176,47 @@ public class LootTests
         }
     }
 
+    /// <summary>An uncommon chest may hold the item bag: bought and picked up, the bag lands and pays out its items one by one.</summary>
+    [Fact]
+    public void AnItemBagFromAChestPaysOutItsItems()
+    {
+        using (Pilot pilot = new Pilot(HostRun.NewData(true), 17))
+        {
+            pilot.Do(HostRun.NewRun);
+            pilot.Play(w => w.Contains("Chest(Clone)"), name => false);
+            Func<string, bool> coin = name => name.EndsWith("Coin(Clone)");
+            string world = pilot.Play(w => !Pilot.Things(w, "drop").Any(d => coin(d.Name) && Math.Abs(d.X) < 13f), coin);
+            var chest = Pilot.Things(world, "drop").First(d => d.Name.StartsWith("UncommonChest"));
+            world = pilot.Do(Pilot.Mouse(chest.X, chest.Y + 3.5f) + "; mousedown; mouseup; wait 1.5");
+            string bag = Pilot.Things(world, "drop").Single(d => d.Name.StartsWith("Item Bag") && d.Y > 0.2f).Name;
+            pilot.Play(w => !w.Contains("drop " + bag + " "), name => name == bag);
+            string payout = string.Concat(Enumerable.Range(0, 12).Select(i => pilot.Do("wait 0.25")));
+            Assert.True(Pilot.Things(payout, "drop").Count(d => d.Y > 1f) >= 3);
+        }
+    }
+
+    /// <summary>With the Bargain and Reroll skills, the boss's chests show their discount tags, and Reroll drops new chests in
+    /// their place once.</summary>
+    [Fact]
+    public void DiscountTagsTheBossChestsAndRerollDropsNewOnesOnce()
+    {
+        string data = HostRun.NewData(true);
+        HostRun.Run(data, "wait 3; click Slot1; wait 2; type NameInput Bob; wait 1; click Yes; wait 2");
+        File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), Prefs(data).Replace("SkillDiscountLvlAtt0\ti0", "SkillDiscountLvlAtt0\ti5").Replace("SkillRerollLvlAtt0\ti0", "SkillRerollLvlAtt0\ti1"));
+        Func<string, string> chests = screen => string.Join(" ", Pilot.Things(screen, "drop").Where(d => d.Name.Contains("Chest")).Select(d => d.Name).Concat(ChestPrices(screen).Select(p => p.ToString())));
+        using (Pilot pilot = new Pilot(data, 1))
+        {
+            pilot.Do("wait 3; click Play; wait 2; click No; wait 2; click DragonPlay; wait 4");
+            pilot.Play(w => w.Contains("Chest(Clone)"), name => false);
+            string before = pilot.Do("wait 2; screen"), after = pilot.Do("click RerollButton; wait 3; screen");
+            Assert.Equal(3, ChestPrices(before).Length);
+            Assert.Equal(3, Regex.Matches(before, @"Discount\(Clone\): -\d+%").Count);
+            Assert.Contains("button PlayerUI(Clone)/WaveCounter/Reroll/RerollButton", before);
+            Assert.DoesNotContain("RerollButton", after);
+            Assert.NotEqual(chests(before), chests(after));
+        }
+    }
+
     static Spell NewSpell(string name, int id, int maxStacks, float cooldown, float life)
     {
         return Engine.BuildAsset(() =>
