@@ -20,7 +20,7 @@ public class LBManager : MonoBehaviour {
     public static event Action<int> OnAddLeaderboardFailed, OnAddLeaderboardConnect, OnAddPlayerToLBFailed, OnAddPlayerToLBConnect;
 
     /// <summary>The leaderboard server's address, a setting; the host's --leaderboard sets it.</summary>
-    public static string Server = "http://leaderboard.example";
+    public static string Server = "https://leaderboard.example";
 
     //Post                   
     private static string URL_ADD { get { return Server + "/php/D_Game/DG_AddWeb.php"; } }

@@ -31,12 +31,15 @@ public class MaterialColorTween : MonoBehaviour {
 		},gameObject);
 
 		// Update stays off until the start delay completes, so the alpha holds its initial value
-		// until then.
+		// until then. Disabling here skips the first OnEnable, so the start delay begins here.
 		enabled = false;
+		_tDelayStart.StartDelay(_startDelay);
 	}
 
 	private void OnEnable(){
-		_tDelayStart.StartDelay(_startDelay);
+		// Enabled by the start delay itself while the fade runs: the delay must not start again.
+		if (!_tDelayDisappear.g_isRunning)
+			_tDelayStart.StartDelay(_startDelay);
 	}
 
 	private void Update(){

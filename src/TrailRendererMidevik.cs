@@ -69,7 +69,7 @@ public class TrailRendererMidevik : MonoBehaviour {
 		// Needs at least 3 points, since it writes indices count-2 and count-3.
 		if ( _clearStart ) {
 			cols[_numSegments-2] = new Color32(_startCol.r, _startCol.g, _startCol.b, 0);
-			cols[_numSegments-3] = new Color( _startCol.r, _startCol.g, _startCol.b, 1.0f/_numSegments );
+			cols[_numSegments-3] = new Color( _startCol.r/255f, _startCol.g/255f, _startCol.b/255f, 1.0f/_numSegments );
 		}
 
 		_vLine.layer = LayerManager._lDefault;
@@ -145,9 +145,9 @@ public class TrailRendererMidevik : MonoBehaviour {
 		
 		_widths[_numWidthSegments-1] = width;
 		for ( int i = 1; i < _numWidthSegments-1; i++ ) {
-			// Inner segments get width times (i/count - 1), which is negative; index 0 keeps its
+			// Inner segments widen towards the head, width times i/count; index 0 keeps its
 			// earlier value.
-			_widths[i] = width * ( (float)i/_numWidthSegments - 1 );
+			_widths[i] = width * ( (float)i/_numWidthSegments );
 		}
 
 		for ( int i = 0; i < _numSegments; i++ ) {

@@ -17,6 +17,7 @@ public class VFX : MonoBehaviour {
 	
 	private bool _hasLoopParticles;
 	private bool _isActive;
+	private bool _emissionStopped;
 	private float _longestLifetime;
 	private Transform _transform;
 	
@@ -103,8 +104,11 @@ public class VFX : MonoBehaviour {
 					}
 				} else {
 					for( int i = 0; i < _pController.Length; i++ ) {
-						// no need to worry, we havent turned off emission
+						// Play resumes the paused particles; emission stopped before the pause stays off.
 						_pController[i].Play();
+						if (_emissionStopped) {
+							_pController[i].Stop();
+						}
 					}
 				}
 			}
@@ -116,6 +120,7 @@ public class VFX : MonoBehaviour {
 	//-------------------
 	public void Play() {
 		_isActive = true;
+		_emissionStopped = false;
 		// With prewarm listeners, systems are cleared before the event and played only after it.
 		if( OnPreWarmEvent != null ) {
 			for (int i = 0; i < _pController.Length; i++) {
@@ -153,6 +158,7 @@ public class VFX : MonoBehaviour {
 
 	public void StopEmission() {
 		if (_isActive) {
+			_emissionStopped = true;
 			for( int i = 0; i < _pController.Length; i++ ) {
 				_pController[i].Stop();
 			}
@@ -180,8 +186,8 @@ public class VFX : MonoBehaviour {
 	private void ScaleParticles( float scale ) {
 		for( int i = 0; i < _pController.Length; i++ ) {
 			ParticleSystem.MainModule pmi = _pController[i].main;
-			pmi.startSize = _initScales[i]*scale;
-			pmi.startSpeed = _initSpeeds[i]*scale;
+			pmi.startSizeMultiplier = _initScales[i]*scale;
+			pmi.startSpeedMultiplier = _initSpeeds[i]*scale;
 		}
 	}
 

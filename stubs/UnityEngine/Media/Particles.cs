@@ -134,6 +134,7 @@ namespace UnityEngine
             public float startSizeMultiplier
             {
                 get { return _ps._startSize.constantMax; }
+                set { _ps._startSize.constantMax = value; }
             }
 
             public MinMaxCurve startSpeed
@@ -145,6 +146,7 @@ namespace UnityEngine
             public float startSpeedMultiplier
             {
                 get { return _ps._startSpeed.constantMax; }
+                set { _ps._startSpeed.constantMax = value; }
             }
         }
 
