@@ -36,8 +36,7 @@ public class AnimChangeSpeedOnLoop : MonoBehaviour
     void StartDelay()
     {
         _animState.speed							= _speedOffset.RandomValue;
-        // The delay is length times speed, not length divided by speed: a 2 s clip at speed 0.5
-        // waits 1 s, while one loop really takes 4 s.
-        _tdLoop.StartDelay(_animState.length * _animState.speed);
+        // One loop takes length divided by speed: a 2 s clip at speed 0.5 waits 4 s.
+        _tdLoop.StartDelay(_animState.length / _animState.speed);
     }
 }

@@ -91,6 +91,6 @@ public class BE_HoverUpDown : HitableBehaviour
 
 	void Accelerate()
 	{
-		_enemy.RigidBody.AddForce(new Vector2(0, _enemy.DirY * _currentAcceleration), ForceMode.Acceleration);
+		_enemy.RigidBody.AddForce(new Vector2(0, _enemy.DirY * _currentAcceleration) * _enemy.RigidBody.mass, ForceMode2D.Force);
 	}
 }

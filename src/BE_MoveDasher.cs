@@ -75,8 +75,6 @@ public class BE_MoveDasher : HitableBehaviour
 
         if (!frozen)
         {
-            // Always has no case here, so unfreezing leaves an Always dasher disabled until the
-            // next DirY change.
             switch (_dashWhile)
             {
                 case DashWhile.GoingDown:
@@ -86,6 +84,9 @@ public class BE_MoveDasher : HitableBehaviour
                 case DashWhile.GoingUp:
                     if (_enemy.DirY > 0)
                         shouldEnable = true;
+                    break;
+                default:
+                    shouldEnable = true;
                     break;
             }
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[RequireComponent(typeof(Collider))]
+[RequireComponent(typeof(Collider2D))]
 public class EnemySearchCollider : MonoBehaviour {
 	public event System.Action<Collider2D> OnTargetFound;
 

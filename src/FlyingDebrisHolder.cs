@@ -25,8 +25,9 @@ public class FlyingDebrisHolder : MonoBehaviour
     {
 		for( int i = 0; i < _flyingDebris.Length; i++ )
 		{
-			// Resets each piece to the holder's origin so reused debris starts from the same
-			// place.
+			// Reactivates each piece that ended its life and resets it to the holder's origin, so
+			// reused debris shows again from the same place.
+			_flyingDebris[i].gameObject.SetActive( true );
 			_flyingDebris[i].ResetTransform();
 			_flyingDebris[i].Launch( transform.rotation * _launchForce );
 		}

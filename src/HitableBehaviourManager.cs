@@ -81,7 +81,7 @@ public class HitableBehaviourManager : MonoBehaviour {
 	private void OnGamePaused(bool paused){
 		// Inactive enemies ignore pause so their behaviour's saved enabled state is not
 		// overwritten.
-		if(gameObject.activeSelf && _prevMainBehaviour != null){
+		if(gameObject.activeSelf && _prevMainBehaviour != null && _prevMainBehaviour.PreviousBehaviour != null){
 			_prevMainBehaviour.PreviousBehaviour.GamePaused(paused);
 		}
 	}
@@ -109,37 +109,37 @@ public class HitableBehaviourManager : MonoBehaviour {
 	}
 
 	private void OnObjFrozen(bool frozen){
-		if(_prevMainBehaviour != null){
+		if(_prevMainBehaviour != null && _prevMainBehaviour.PreviousBehaviour != null){
 			_prevMainBehaviour.PreviousBehaviour.ObjectFrozen(frozen);
 		}
 	}
 
 	private void OnObjHitFloor(){
-		if(_prevMainBehaviour != null){
+		if(_prevMainBehaviour != null && _prevMainBehaviour.PreviousBehaviour != null){
 			_prevMainBehaviour.PreviousBehaviour.ObjectHitFloor();
 		}
 	}
 
 	private void OnObjectLand(HitFloorStatus status){
-		if(_prevMainBehaviour != null){
+		if(_prevMainBehaviour != null && _prevMainBehaviour.PreviousBehaviour != null){
 			_prevMainBehaviour.PreviousBehaviour.ObjectLand(status);
 		}
 	}
 
 	private void OnObjectDirYChange(int dir){
-		if(_prevMainBehaviour != null){
+		if(_prevMainBehaviour != null && _prevMainBehaviour.PreviousBehaviour != null){
 			_prevMainBehaviour.PreviousBehaviour.ObjectDirYChange(dir);
 		}
 	}
 
 	private void OnObjectDirXChange(int dir){
-		if(_prevMainBehaviour != null){
+		if(_prevMainBehaviour != null && _prevMainBehaviour.PreviousBehaviour != null){
 			_prevMainBehaviour.PreviousBehaviour.ObjectDirXChange(dir);
 		}
 	}
 
 	private void OnObjectDamaged(int dmg, Vector3 pos, PopTextType pType){
-		if(_prevMainBehaviour != null){
+		if(_prevMainBehaviour != null && _prevMainBehaviour.PreviousBehaviour != null){
 			_prevMainBehaviour.PreviousBehaviour.ObjectDamaged(dmg, pos, pType);
 		}
 	}

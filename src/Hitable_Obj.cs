@@ -366,8 +366,7 @@ public class Hitable_Obj : MonoBehaviour
     protected virtual void OnEnable()
     {
         _transform.rotation = Quaternion.identity;
-        // Re-rolls the random size offset on each enable; it only sets the stored size and does
-        // not touch the transform scale.
+        // Re-rolls the random size offset on each enable, rescaling the transform to match.
         if (OnObjectScaled != null) OnObjectScaled();
     }
 
@@ -693,7 +692,7 @@ public class Hitable_Obj : MonoBehaviour
     protected virtual void OnObjScale()
     {
         _currentSizeOffset = UnityEngine.Random.Range(-_sizeOffset, _sizeOffset);
-        _currentSize = 1 + _currentSizeOffset;
+        CurrentSize = 1 + _currentSizeOffset;
     }
 
     #endregion

@@ -10,10 +10,11 @@ public class Hitable_ObjSFXCollide : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the first collision after each enable plays a clip; PlayOnce is not read here.
+    /// With PlayOnce only the first collision after each enable plays a clip; otherwise each
+    /// collision does.
     /// </summary>
     void OnCollisionEnter2D(Collision2D col) {
-        if(!_hasPlayed) {
+        if(!_hasPlayed || !PlayOnce) {
             _hasPlayed = true;
 		    SoundManager.PlaySound(_audioClips[Random.Range(0, _audioClips.Length)]);
         }

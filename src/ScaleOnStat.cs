@@ -17,6 +17,9 @@ public class ScaleOnStat : MonoBehaviour {
     public float _maxScale = 2.5f;
 
     private void Awake() {
+        // Base scale is taken before listening, so a stat change arriving before Start scales
+        // from it.
+        _initScale = transform.localScale;
         for (int i = 0; i < _stats.Length; i++) {
             StatBonus.AddStatChangeListener(_stats[i], OnStat);
         }
@@ -25,12 +28,6 @@ public class ScaleOnStat : MonoBehaviour {
         for (int i = 0; i < _stats.Length; i++) {
             StatBonus.RemoveStatChangeListener(_stats[i], OnStat);
         }
-    }
-
-    private void Start() {
-        // Base scale is taken in Start, so a stat change arriving before Start multiplies against
-        // zero.
-        _initScale = transform.localScale;
     }
 
     private void OnStat(int amnt, int id) {

@@ -101,4 +101,38 @@ public class RunTests
         int[] values = UnityEngine.Object.FindObjectsOfType<Drop_Coin>().Where(c => c.gameObject.activeInHierarchy).Select(c => c.Value).OrderBy(v => v).ToArray();
         Assert.Equal(new[] { 1, 1, 5, 5, 25 }, values);
     }
+
+    /// <summary>The work scene in this process, after its first frame.</summary>
+    static void WorkScene()
+    {
+        HostRun.InProcess();
+        Engine.LoadFirstScene("Game_Workscene");
+        Engine.RunFrame();
+    }
+
+    [Fact]
+    public void ADashingGhostDashesAgainWhenUnfrozen()
+    {
+        WorkScene();
+        Abstract_Enemy ghost = EnemyFactory.Instance.GetEnemy(EnemyType.Ghost);
+        ghost.ResetHitable();
+        ghost.GetComponent<HitableBehaviourManager>().StartBehaviour(HitableBehaviourState.Attack_2);
+        BE_MoveDasher dasher = Object.FindObjectsOfType<BE_MoveDasher>().Single(d => d.gameObject.activeInHierarchy);
+        ghost.Freeze(true);
+        ghost.Freeze(false);
+        Assert.True(dasher.enabled);
+    }
+
+    [Fact]
+    public void AnEnemyInAStateWithNoBehavioursCanBePausedFrozenAndHurt()
+    {
+        WorkScene();
+        Abstract_Enemy enemy = Object.Instantiate(Engine.BuildAsset(() => global::Enemies.Enemy("Still", 20, 100, 1f, true, global::Enemies.Container(HitableBehaviourState.Default))));
+        enemy.ResetHitable();
+        GameDelta.ForcePause(true);
+        GameDelta.ForcePause(false);
+        enemy.Freeze(true);
+        enemy.Damage(1, PopTextType.Damage);
+        Assert.True(enemy.g_isAlive);
+    }
 }

@@ -69,19 +69,6 @@ namespace UnityEngine
                 _force += force;
         }
 
-        public void AddForce(Vector2 force, ForceMode mode)
-        {
-            if (isKinematic)
-                return;
-            switch (mode)
-            {
-                case ForceMode.Force: _force += force; break;
-                case ForceMode.Impulse: _impulse += force; break;
-                case ForceMode.Acceleration: _force += force * mass; break;
-                case ForceMode.VelocityChange: _impulse += force * mass; break;
-            }
-        }
-
         public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
         {
             AddForce(force, mode);
