@@ -170,17 +170,15 @@ public class ConfirmBox : MonoBehaviour
     }
     private void OnConfirmClick()
     {
-        if (OnClickConfirm != null)
-        {
-            OnClickConfirm();
-            // Cleared after the call so a repeated click cannot fire the same confirm twice.
-            OnClickConfirm = null;
-        }
-
-        // Hide and mark closed after the callback, so a callback that calls Open again is still
-        // followed by this hide.
+        // Cleared, hidden and marked closed before the call, so a repeated click cannot fire the
+        // same confirm twice and a callback that calls Open again keeps its new box.
+        Action confirm = OnClickConfirm;
+        OnClickConfirm = null;
         NGUITools.SetActive(gameObject, false);
         _isOpen = false;
+
+        if (confirm != null)
+            confirm();
     }
     private void OnCancelPress(bool press)
     {
@@ -189,15 +187,14 @@ public class ConfirmBox : MonoBehaviour
     }
     private void OnCancelClick()
     {
-        if (OnClickCancel != null)
-        {
-            OnClickCancel();
-            OnClickCancel = null;
-        }
-
-        // Same ordering as confirm: callback, then hide and clear the open flag.
+        // Same ordering as confirm: clear, hide and clear the open flag, then the callback.
+        Action cancel = OnClickCancel;
+        OnClickCancel = null;
         NGUITools.SetActive(gameObject, false);
         _isOpen = false;
+
+        if (cancel != null)
+            cancel();
     }
     #endregion
 

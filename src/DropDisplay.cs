@@ -99,9 +99,10 @@ public class DropDisplay : MonoBehaviour
     }
 
 	public void OnBtnPressed(bool press){
-		if(press != _pressed)
+		// Only a hover onto a tile that is not yet highlighted acts; leaving it keeps the highlight.
+		if(press && press != _pressed)
 		{
-            press = _pressed;
+            _pressed = press;
 
 			// Calls the previously hovered tile's handler, which removes its highlight, before
 			// this tile registers itself as the next one to clear.

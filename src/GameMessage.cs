@@ -68,6 +68,8 @@ public class GameMessage : MonoBehaviour {
         // While any phase is running, the text is queued rather than replacing the label.
         if (!g_isRunning) {
             NGUITools.SetActive(gameObject, true);
+            // Re-enabled after a death stopped the messages, so Update fades this one in.
+            enabled = true;
             SetAlpha(0.0f);
             _label.text = text;
             _delayAppear.StartDelay(_appearTime);
@@ -84,6 +86,10 @@ public class GameMessage : MonoBehaviour {
         SetAlpha(0.0f);
         // Queued messages are dropped rather than shown after death.
         _lQueudMessages.Clear();
+        // The phase timers stop too, so a message posted later is not queued behind them.
+        _delayAppear.StopDelay();
+        _delayShow.StopDelay();
+        _delayDisappear.StopDelay();
         enabled = false;
         NGUITools.SetActive(gameObject, false);
     }

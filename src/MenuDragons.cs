@@ -66,8 +66,9 @@ public class MenuDragons : MonoBehaviour
      */
     void OnEnable()
     {
-        //deselect previous dragon
-        _dragonBtns[_selection].Select(false);
+        //deselect previous dragon, if one was selected
+        if (_selection < _dragonBtns.Length)
+            _dragonBtns[_selection].Select(false);
         
         //reselect dragon
         _selection = UserData.StartingDragon;
@@ -91,7 +92,8 @@ public class MenuDragons : MonoBehaviour
         // highlight.
         if (dragonNum != _selection)
         {
-            _dragonBtns[_selection].Select(false);
+            if (_selection < _dragonBtns.Length)
+                _dragonBtns[_selection].Select(false);
             _selection = dragonNum;
             SelectDragon();
         }

@@ -76,11 +76,11 @@ public class MenuPause : MonoBehaviour
      */
     void OnPlayerDeath()
     {
-        _playerDead = true;
-
-        //if is paused, need to unpause
+        //if is paused, need to unpause, before the flag so the unpause still hides the menu
         if (GameDelta.g_isPaused)
             GameDelta.Pause(false);
+
+        _playerDead = true;
     }
     /*
      * on game paused

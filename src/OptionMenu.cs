@@ -32,6 +32,7 @@ public class OptionMenu : MonoBehaviour
 		PlayerNameMenu.OnPlayerCreated -= OnPlayerNameCreated;
 		_confirm.OnButtonPress -= OnBtnPress;
 		_music.RemoveSliderListener(OnMusicVolChanged);
+		_sfx.RemoveSliderListener(OnSFXVolChanged);
         UserData.OnDataLoaded -= OnDataLoaded;
 	}
 

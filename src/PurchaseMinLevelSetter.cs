@@ -16,7 +16,7 @@ public class PurchaseMinLevelSetter : MonoBehaviour
 	PurchaseButtonUIItem[] _pbtns;
 
 	new UnityEngine.Transform transform;
-	float _lastPos;
+	float _lastPos = float.NaN; // Differs from any position, so the first Update always checks it
 
 	void Awake()
 	{

@@ -108,6 +108,9 @@ public class TutorialMessagePopup : MonoBehaviour
 
     void Show()
     {
+        // A popup shown again can be hidden again: the reversed clip and the hiding flag are reset.
+        _hiding = false;
+        _anim[_animName].speed = 1;
         NGUITools.SetActive(gameObject, true);
 
         

@@ -41,8 +41,11 @@ public class TweenMoveToTarget : MonoBehaviour {
 	}
 	
 	public void ResetPosition() {
-		// Always sets the world position, even when tweening in local space.
-		transform.position = _startPos;
+		if (_localSpace) {
+			transform.localPosition = _startPos;
+		} else {
+			transform.position = _startPos;
+		}
 	}
 	
 	public void MoveToTarget(Vector3 target, Vector3 startPos) {

@@ -126,8 +126,7 @@ public class UserData : MonoBehaviour
             int spellId = d[i].Spell.SpellID;
             // Key is prefix, id, then player concatenated with no separator; ids 1 and 11 with
             // players 10 and 0 would collide, which is only avoided while players stay 0 to 2.
-            // Only the player selected at startup is read here, and a player switch does not
-            // reload it.
+            // Only the player selected at startup is read here; a player switch reads its own.
             _itemsUnlocked[spellId] = (ItemUnlockedStatus)ObscuredPrefs.GetInt("IS_" + spellId + _playerSelected);
         }
 
@@ -697,12 +696,21 @@ public class UserData : MonoBehaviour
 
         set
         {
-            // Saves the outgoing profile before switching, then loads the new one; setting the
-            // same index does nothing.
+            // Saves the outgoing profile before switching, then loads the new one and its unlock
+            // states; setting the same index does nothing.
             if (value != _playerSelected)
             {
                 SaveData();
                 _playerSelected = value;
+
+                // The new profile's unlock states are read before LoadData, whose listeners check them.
+                Drop_Spell[] d = DropFactory.AllDrops;
+                for (int i = 0; i < d.Length; i++)
+                {
+                    int spellId = d[i].Spell.SpellID;
+                    _itemsUnlocked[spellId] = (ItemUnlockedStatus)ObscuredPrefs.GetInt("IS_" + spellId + _playerSelected);
+                }
+
                 LoadData();
             }
         }

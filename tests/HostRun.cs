@@ -52,6 +52,13 @@ public static class HostRun
         }
     }
 
+    /// <summary>Runs S seconds of frames in this process.</summary>
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < Mathf.RoundToInt(seconds / Engine.FrameStep); i++)
+            Engine.RunFrame();
+    }
+
     /// <summary>The engine stand-in in this process, emptied, with the host's scenes and resources and a new data folder;
     /// the next level's GameSpawner makes the persistent Game objects again, as at a new start.</summary>
     public static void InProcess()

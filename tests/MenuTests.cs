@@ -66,6 +66,26 @@ public class MenuTests
     }
 
     [Fact]
+    public void AConfirmThatAsksAgainLeavesTheNewQuestionOpen()
+    {
+        HostRun.InProcess();
+        ConfirmBox.Open(() => ConfirmBox.Open(null, "Sure?"), "Reset skill points?");
+        GameObject.Find("ConfirmBox(Clone)/Positioner/Yes").SendMessage("OnClick");
+        Assert.True(ConfirmBox.IsOpen);
+        Assert.Equal("Sure?", GameObject.Find("ConfirmBox(Clone)/Positioner/Title").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void ACancelThatAsksAgainLeavesTheNewQuestionOpen()
+    {
+        HostRun.InProcess();
+        ConfirmBox.Open(null, "Quit?", () => ConfirmBox.Open(null, "Really?"));
+        GameObject.Find("ConfirmBox(Clone)/Positioner/No").SendMessage("OnClick");
+        Assert.True(ConfirmBox.IsOpen);
+        Assert.Equal("Really?", GameObject.Find("ConfirmBox(Clone)/Positioner/Title").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void PickedDragonIsSavedAndALockedOneShowsLocked()
     {
         string data = Bob("DUL_20\ti1");
@@ -132,6 +152,29 @@ public class MenuTests
         Assert.Contains("label UI Root/SelectedItem/ItemTitle: ???", screens[3]);
         Assert.Contains("button UI Root/Skills", screens[4]);
         Assert.DoesNotContain("Item1/New", HostRun.Run(data, "wait 3; click Items; wait 4; screen"));
+    }
+
+    [Fact]
+    public void ItemsShowTheSelectedSlotsOwnUnlocks()
+    {
+        string output = HostRun.Run(Bob("IS_10\ti1", "PlayerName1\tsAnn", "V_RESET_1\ti10", "Tutorial1\ti6", "IS_21\ti1"), "wait 3; click Slot2; wait 2; click Items; wait 4; screen");
+        Assert.Contains("label UI Root/Collection/Item1/Locked: Locked", output);
+        Assert.Contains("label UI Root/Collection/Item2/New: New", output);
+    }
+
+    [Fact]
+    public void LeavingTheHoveredItemKeepsItsHighlightAndDescription()
+    {
+        HostRun.InProcess();
+        Engine.LoadFirstScene("ItemsMenu");
+        HostRun.Wait(1f);
+        int shown = 0;
+        Callback<Spell, string> count = (spell, info) => shown++;
+        Messenger<Spell, string>.AddListener(Messages.SPELL_DESCRIPTION_PANEL, count);
+        GameObject.Find("Item1").SendMessage("OnHover", true);
+        GameObject.Find("Item1").SendMessage("OnHover", false);
+        Messenger<Spell, string>.RemoveListener(Messages.SPELL_DESCRIPTION_PANEL, count);
+        Assert.Equal(1, shown);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 /// <summary>One run of Bob, who has played one earlier run (best wave 7): enemies hurt him until he dies, the death
@@ -66,6 +67,24 @@ public class PlayerDeathTests : IClassFixture<DeathRun>
         Assert.Contains("StatsPage/GamesPlayed/Total: 2", _run.Stats);
         Assert.Contains("StatsPage/Deaths/Best: 2", _run.Stats);
         Assert.Contains("StatsPage/Deaths/Total: 2", _run.Stats);
+    }
+
+    [Fact]
+    public void AMessagePostedAfterTheDeathFadesIn()
+    {
+        HostRun.InProcess();
+        GameDelta.InitAllSpeeds();
+        GameObject go = new GameObject("GameMessage");
+        go.SetActive(false);
+        GameMessage message = Build.Add<GameMessage>(go, "_panel", Build.Add<UIPanel>(go), "_label", Build.Label(go.transform, "Text", ""));
+        go.SetActive(true);
+        Messenger<string>.Broadcast(Messages.GAME_MESSAGE, "Wave 1");
+        HostRun.Wait(0.5f);
+        Messenger.Broadcast(Messages.PLAYER_DEATH);
+        Messenger<string>.Broadcast(Messages.GAME_MESSAGE, "Wave 2");
+        HostRun.Wait(0.5f);
+        Assert.Equal("Wave 2", message._label.text);
+        Assert.True(message._panel.alpha > 0f);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class TutorialTests
@@ -41,6 +42,25 @@ public class TutorialTests
         string saved = Saved(data);
         Assert.Contains("Tutorial0\ti1", saved);
         Assert.Contains("GTS_0GamesPlayed\ti0", saved);
+    }
+
+    [Fact]
+    public void AMessageShownAgainHidesAgainOnPause()
+    {
+        HostRun.InProcess();
+        Engine.LoadFirstScene("Tutorial_1");
+        GameObject again = new GameObject("Again");
+        again.AddComponent<Button>();
+        Build.Add<TutorialStepOnUnpause>(again, "_reqStep", TutorialStep.Start_1, "_nextStep", TutorialStep.Start_1);
+        for (int i = 0; i < 2; i++)
+        {
+            HostRun.Wait(5f);
+            Assert.NotNull(GameObject.Find("TutorialUI/MoveMessage"));
+            GameDelta.Pause(true);
+            HostRun.Wait(2f);
+            Assert.Null(GameObject.Find("TutorialUI/MoveMessage"));
+            GameDelta.Pause(false);
+        }
     }
 
     [Fact]
