@@ -80,12 +80,13 @@ public class AttachableStatAdd : MonoBehaviour
 
     public string GetExtraInfoStats(StatBonus bonus)
     {
+        // Read into a local, so the _bonus that OnComplete subtracts stays as attached.
+        int total = _amnt;
         if (_statAddBonus != StatType.None)
         {
-            // This overwrites _bonus, which also changes what OnComplete later subtracts.
-            _bonus = bonus.GetStat(_statAddBonus).Value;
+            total += bonus.GetStat(_statAddBonus).Value;
         }
-        return string.Format(" {0}{1}{2}", _add, _divisor > 0 ? (float)TotalStatAmnt / _divisor : TotalStatAmnt, _unit);
+        return string.Format(" {0}{1}{2}", _add, _divisor > 0 ? (float)total / _divisor : total, _unit);
     }
 
     public string InfoTotalStacks

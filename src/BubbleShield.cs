@@ -40,7 +40,7 @@ public class BubbleShield : MonoBehaviour {
         _initS = transform.localScale;
 
         // _reflectDamage is still 0 at Awake, so this subscription happens only if it was set
-        // beforehand.
+        // beforehand; SpawnBubble subscribes once the bonus grants reflect.
         if (_reflectDamage > 0)
         {
             _obj.OnAttacker += OnAttacker;
@@ -70,10 +70,10 @@ public class BubbleShield : MonoBehaviour {
         _velocity += ((Vector2)_target.position - pos) * GameDelta.g_playerDTime;
         _velocity *= _damp;
         pos += _velocity;
-        // Beyond the size-scaled limit the bubble is clamped, though to the unscaled _maxDistance.
+        // Beyond the size-scaled limit the bubble is clamped to that limit.
         if (Vector2.Distance(_target.position, pos) > _newMaxDistance)
         {
-             pos = _target.position + _maxDistance * Vector3.Normalize(pos - (Vector2)_target.position);
+             pos = _target.position + _newMaxDistance * Vector3.Normalize(pos - (Vector2)_target.position);
         }
         // Z is placed in front of the target by its width times 1.2.
         _transform.position = new Vector3(pos.x, pos.y, _target.position.z - _widthOffset);
@@ -111,6 +111,11 @@ public class BubbleShield : MonoBehaviour {
         {
             _reflectDamage = bonus.GetStat(StatType.BubbleReflect).Value;
             _savedMaxHealth += bonus.GetStat(StatType.BubbleHealth).Value;
+        }
+        _obj.OnAttacker -= OnAttacker;
+        if (_reflectDamage > 0)
+        {
+            _obj.OnAttacker += OnAttacker;
         }
         _tdFlash.StartDelay(FLASH_TIME);
         _velocity = UnityEngine.Vector2.zero;

@@ -263,7 +263,7 @@ public class Bullet : MonoBehaviour
 		// raises no event.
 		if((noReceiver && !CheckOffScreen()) || canContact)
 		{
-			if(OnBulletHit != null)
+			if(OnBulletHit != null && !(noReceiver && CheckOffScreen()))
 				OnBulletHit(new Vector3(hitPos.x,hitPos.y,BULLET_DEPTH));
 			
 			if(_destroyOnContact && canContact)
@@ -301,9 +301,8 @@ public class Bullet : MonoBehaviour
 			_prevPos = transform.position;
 			// Positions use the player's delta time, so bullets follow the player time scale.
 			Vector2 newPos = _prevPos + _velocity*GameDelta.g_playerDTime;
-			// This is the squared step length, but it is passed as the cast distance; it is also
-			// raised to a minimum of 0.33.
-			float dist = (newPos-_prevPos).sqrMagnitude;
+			// The step length is the cast distance, raised to a minimum of 0.33.
+			float dist = (newPos-_prevPos).magnitude;
 			
 			if(dist < MIN_DISTANCE_RAY)
 				dist = MIN_DISTANCE_RAY;

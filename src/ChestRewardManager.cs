@@ -152,9 +152,8 @@ public class ChestRewardManager : MonoBehaviour
     #region Properties
     public static int WaveBonusCount
     {
-        // This counts waves since the first boss. Before any boss kill the base is 0, so it equals
-        // the wave number.
-        get { return EnemyManager.WaveNum - _firstBossWaveNum; }
+        // This counts waves since the first boss, so it is 0 before any boss kill.
+        get { return _firstBossComplete ? EnemyManager.WaveNum - _firstBossWaveNum : 0; }
     }
     #endregion
 

@@ -81,9 +81,9 @@ public class DropChest_Discount : MonoBehaviour
 			_discount = val;
 			RefreshDiscount();
 
-			// If the button is already visible when the discount arrives, the tag is placed at
-			// once instead of waiting for the appear event.
-			if( _drop.ButtonAppeared && !_hasTag )
+			// If the button is already visible when the discount arrives, the tag is placed (or
+			// replaced, showing the new roll) at once instead of waiting for the appear event.
+			if( _drop.ButtonAppeared )
 			{
 				OnButtonAppear( true );
 			}

@@ -198,6 +198,11 @@ public class Drop_Chest : MonoBehaviour
                 _renderer.material = _transparentMat;
                 if (_hasDropInChest && _spellToDrop != null)
                 {
+                    // A label already shown is hidden before its replacement is fetched.
+                    if (_hasSpell)
+                    {
+                        _lastUISpell.gameObject.SetActive(false);
+                    }
                     _lastUISpell = UISpellFactory.GetUISpell(_spellToDrop.Spell.UIDisplay, _itemSpawnPoint, LayerManager._lDrop);
                     _lastUISpell.Scale(0.66f);
                     _hasSpell = true;

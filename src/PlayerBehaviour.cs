@@ -61,7 +61,7 @@ public class PlayerBehaviour : Hitable_Obj {
 	public PlayerInvincibleEffect g_shield
 		{ get { return _playerInvincibility; } }
 	public float TempInvincibility
-		{ get { return _tempInvincibility + (_totalAttributes.GetStat(StatType.Flicker).Value/10); } }
+		{ get { return _tempInvincibility + (_totalAttributes.GetStat(StatType.Flicker).Value/10f); } }
 	public float ShieldInvincibilityTime
 		{ get { return TempInvincibility + (_totalAttributes.GetStat(StatType.ShieldTimeBonus).Value/100f); } }
 

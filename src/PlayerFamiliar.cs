@@ -31,7 +31,10 @@ public class PlayerFamiliar : MonoBehaviour {
         RemovePlayer();
 
         _player = player;
-        SetPlayer();
+        // A disabled familiar subscribes in OnEnable instead.
+        if (isActiveAndEnabled) {
+            SetPlayer();
+        }
 
         if (_isMainDragon) {
             _gun.SetFireInstant = true;

@@ -92,13 +92,14 @@ public class PlayerInvincibleEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// Only re-applies while a shield is up. The new total is added on top of the existing bonus
-    /// without removing the earlier amount.
+    /// Only re-applies while a shield is up: the earlier amount is taken back, then the new total
+    /// added.
     /// </summary>
     private void OnGetShieldAdrenaline(int amnt, int id)
     {
         if (_hasShield)
         {
+            _player.AddStatBonus(StatType.FireRate, -_bonusFireRate, -1);
             _bonusFireRate = _player.g_totalAttributes.GetStat(StatType.ShieldAdrenaline).Value;
             _player.AddStatBonus(StatType.FireRate, _bonusFireRate, -1);
         }
@@ -120,7 +121,7 @@ public class PlayerInvincibleEffect : MonoBehaviour
 
     /// <summary>
     /// healthBonus 0 gives a one-hit shield; 2 gives three layers. Calling again while shielded
-    /// breaks the old shield first.
+    /// breaks the old shield and takes back its fire-rate bonus first.
     /// </summary>
     public void ActivateShields(int healthBonus, bool fireShield)
     {
@@ -130,6 +131,11 @@ public class PlayerInvincibleEffect : MonoBehaviour
         if (_hasShield)
         {
             _shields.BreakShields();
+            if (_bonusFireRate > 0)
+            {
+                _player.AddStatBonus(StatType.FireRate, -_bonusFireRate, -1);
+                _bonusFireRate = 0;
+            }
         }
 
         _shields = GetShield();

@@ -24,6 +24,7 @@ public class PlayerView : MonoBehaviour {
 		_tdLockComplete = TimerManager.AddTimerCallBack<TimeDelayPlayer>(TimeDelayLockComplete, gameObject);
 		transform = base.transform;
 		_initPos = transform.position;
+		_savedLockPos = _initPos;
 		PlayerBehaviour.OnPlayerInstanceSet += OnPlayerInstanceSet;
 		PlayerViewLocked += OnViewLocked;
 		enabled = false;

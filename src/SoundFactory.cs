@@ -112,6 +112,9 @@ public class SoundFactory : MonoBehaviour {
         case SoundCommon.LightBoop:
             PlayAudioClip(_instance._lightBoop);
             break;
+        case SoundCommon.ItemLand:
+            PlayAudioRandClip(_instance._itemLand);
+            break;
         default:
             break;
         }

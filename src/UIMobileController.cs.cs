@@ -39,6 +39,10 @@ public class UIInstantSpellEffect : MonoBehaviour {
 	/// set.
 	/// </summary>
 	private void OnInit(PlayerSpell pb) {
+		// A new init replaces the source, so the previous one is unsubscribed first.
+		if (_playerSpell != null) {
+			_playerSpell.OnSpellCreated -= OnSpellCreated;
+		}
 		_playerSpell = pb;
 		_playerSpell.OnSpellCreated += OnSpellCreated;
 	}

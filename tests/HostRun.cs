@@ -63,4 +63,19 @@ public static class HostRun
         PlayerPrefs.Reload();
         Scenes.Register();
     }
+
+    /// <summary>The Game scene loaded in this process for a player past the tutorial, run until its player has started;
+    /// before runs first, as objects of an earlier scene.</summary>
+    public static PlayerBehaviour InGame(Action before = null)
+    {
+        InProcess();
+        UserData.SetPlayerDataInt(DataInt.Tutorial, 6);
+        if (before != null)
+            before();
+        Engine.LoadFirstScene("Game");
+        for (int i = 0; i < 50 && (PlayerBehaviour.Instance == null || PlayerBehaviour.Instance != UnityEngine.Object.FindObjectOfType<PlayerBehaviour>()); i++)
+            Engine.RunFrame();
+        Assert.Equal(UnityEngine.Object.FindObjectOfType<PlayerBehaviour>(), PlayerBehaviour.Instance);
+        return PlayerBehaviour.Instance;
+    }
 }

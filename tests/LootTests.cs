@@ -180,7 +180,7 @@ public class LootTests
     [Fact]
     public void AnItemBagFromAChestPaysOutItsItems()
     {
-        using (Pilot pilot = new Pilot(HostRun.NewData(true), 17))
+        using (Pilot pilot = new Pilot(HostRun.NewData(true), 4))
         {
             pilot.Do(HostRun.NewRun);
             pilot.Play(w => w.Contains("Chest(Clone)"), name => false);
@@ -343,5 +343,32 @@ public class LootTests
             UserData.SkillAttributes.AddItemAttribute(StatType.MaxGoldCap, -1000);
             UserData.LoadTotalAttributes();
         }
+    }
+
+    /// <summary>A stat spell adds its amount plus the bonus stat it reads while it lasts; reading its info text meanwhile
+    /// with other stats leaves what it takes back at the end as it gave.</summary>
+    [Fact]
+    public void AStatSpellTakesBackWhatItGaveThoughItsInfoIsReadMeanwhile()
+    {
+        PlayerBehaviour player = HostRun.InGame();
+        Spell might = Engine.BuildAsset(() =>
+        {
+            Spell spell = NewSpell("Might", -5, 0, 0f, 5f);
+            Build.Add<AttachableStatAdd>(spell.gameObject, "_stat", StatType.Damage, "_statAddBonus", StatType.Armor, "_id", 9, "_displayPopup", false);
+            return spell;
+        });
+        StatBonus stats = player.g_totalAttributes, bonus = new StatBonus(), other = new StatBonus();
+        int damage = stats.GetStat(StatType.Damage).Value;
+        bonus.AddItemAttribute(StatType.Armor, 2);
+        other.AddItemAttribute(StatType.Armor, 7);
+        PlayerSpell caster = new GameObject("Caster").AddComponent<PlayerSpell>();
+        Spell created = null;
+        caster.OnSpellCreated += (spell, s) => created = spell;
+        caster.ChangeSpell(might, false);
+        caster.Use(player, Vector3.zero, Vector3.up, bonus);
+        Assert.Equal(damage + 3, stats.GetStat(StatType.Damage).Value);
+        Assert.Equal(" +8", created.GetComponent<AttachableStatAdd>().GetExtraInfoStats(other));
+        Wait(5.1f);
+        Assert.Equal(damage, stats.GetStat(StatType.Damage).Value);
     }
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 /// <summary>One run of Bob, who has played one earlier run (best wave 7): enemies hurt him until he dies, the death
@@ -97,5 +98,92 @@ public class PlayerDeathTests : IClassFixture<DeathRun>
         Assert.InRange(drop, 4, 5);
         Assert.Matches(@"drop \S+ at \(0\.\d+, 8\.", worlds[drop]);
         Assert.Contains("RewardType0\ti0", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Mathf.RoundToInt(seconds / Engine.FrameStep); i++)
+            Engine.RunFrame();
+    }
+
+    [Fact]
+    public void FlickerAddsATenthOfASecondOfInvincibilityAPoint()
+    {
+        PlayerBehaviour player = HostRun.InGame();
+        player.g_totalAttributes.AddItemAttribute(StatType.Flicker, 5);
+        player.Damage(1, PopTextType.Damage);
+        Wait(1.3f);
+        Assert.True(player.g_shield.IsFlickering);
+        Wait(0.3f);
+        Assert.False(player.g_shield.IsFlickering);
+    }
+
+    [Fact]
+    public void ShieldAdrenalineRaisesFireRateOnlyWhileAShieldIsUp()
+    {
+        PlayerBehaviour player = HostRun.InGame();
+        StatBonus stats = player.g_totalAttributes;
+        int fireRate = stats.GetStat(StatType.FireRate).Value;
+        stats.AddItemAttribute(StatType.ShieldAdrenaline, 10);
+        player.ActivateShields(true);
+        stats.AddItemAttribute(StatType.ShieldAdrenaline, 10);
+        Assert.Equal(fireRate + 20, stats.GetStat(StatType.FireRate).Value);
+        player.ActivateShields(false);
+        Assert.Equal(fireRate, stats.GetStat(StatType.FireRate).Value);
+    }
+
+    [Fact]
+    public void ShieldsRaisedAgainKeepOneAdrenalineBonus()
+    {
+        PlayerBehaviour player = HostRun.InGame();
+        StatBonus stats = player.g_totalAttributes;
+        int fireRate = stats.GetStat(StatType.FireRate).Value;
+        stats.AddItemAttribute(StatType.ShieldAdrenaline, 10);
+        player.ActivateShields(true);
+        player.ActivateShields(true);
+        Assert.Equal(fireRate + 10, stats.GetStat(StatType.FireRate).Value);
+        player.ActivateShields(false);
+        Assert.Equal(fireRate, stats.GetStat(StatType.FireRate).Value);
+    }
+
+    static Hitable_Obj Hitable(int health, bool bubble)
+    {
+        Hitable_Obj obj = UnityEngine.Object.Instantiate(Engine.BuildAsset(() =>
+        {
+            GameObject go = new GameObject(bubble ? "Bubble" : "Hitable");
+            Build.Add<Renderer>(go);
+            Build.Add<Rigidbody2D>(go, "isKinematic", true, "gravityScale", 0f);
+            Hitable_Obj h = Build.Add<Hitable_Obj>(go, "_maxHealth", health);
+            if (bubble)
+                Build.Add<BubbleShield>(go, "_obj", h);
+            return h;
+        }));
+        obj.ResetHitable();
+        return obj;
+    }
+
+    [Fact]
+    public void ABubbleWithReflectHurtsWhatHitsIt()
+    {
+        PlayerBehaviour player = HostRun.InGame();
+        Hitable_Obj bubble = Hitable(50, true), attacker = Hitable(20, false);
+        StatBonus bonus = new StatBonus();
+        bonus.AddItemAttribute(StatType.BubbleReflect, 50);
+        bubble.GetComponent<BubbleShield>().SpawnBubble(player, bonus);
+        bubble.Hit(10, bubble.ObjectCenter, PopTextType.Damage, attacker);
+        Assert.Equal(40, bubble.g_currentHealth);
+        Assert.Equal(15, attacker.g_currentHealth);
+    }
+
+    [Fact]
+    public void ABubbleKeepsWithinItsLimitScaledByTheTargetsSize()
+    {
+        PlayerBehaviour player = HostRun.InGame();
+        player.CurrentSize = 2f;
+        BubbleShield bubble = Hitable(50, true).GetComponent<BubbleShield>();
+        bubble.SpawnBubble(player, null);
+        player.transform.position += new Vector3(30f, 0f, 0f);
+        Engine.RunFrame();
+        Assert.Equal(10f, Vector2.Distance(player.transform.position, bubble.transform.position), 2);
     }
 }

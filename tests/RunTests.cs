@@ -101,4 +101,49 @@ public class RunTests
         int[] values = UnityEngine.Object.FindObjectsOfType<Drop_Coin>().Where(c => c.gameObject.activeInHierarchy).Select(c => c.Value).OrderBy(v => v).ToArray();
         Assert.Equal(new[] { 1, 1, 5, 5, 25 }, values);
     }
+
+    [Fact]
+    public void ABulletStepLongerThanItsSquareStillHitsWhatItCrosses()
+    {
+        HostRun.InProcess();
+        GameDelta.InitAllSpeeds();
+        GameObject cam = new GameObject("Camera");
+        cam.AddComponent<Camera>();
+        cam.AddComponent<GameCamera>();
+        Build.Add<BoxCollider2D>(Build.Obj("Ledge", null, 0f, 1.43f, LayerManager._lFloor), "size", new Vector2(10f, 0.06f));
+        Bullet bullet = new GameObject("Bullet").AddComponent<Bullet>();
+        bullet.SetCustomBullet(0.01f, 1, 1);
+        bullet.Spawn(new Vector2(0f, 1f), new Vector2(0f, 25f), BulletShooter.Player);
+        Engine.RunFrame();
+        Engine.RunFrame();
+        Assert.False(bullet.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheViewStaysAtItsStartWhileLockedAsThePlayerStarts()
+    {
+        Vector3 start = new Vector3(3f, 4f, 5f);
+        PlayerView view = null;
+        HostRun.InGame(() =>
+        {
+            view = Object.Instantiate(Engine.BuildAsset(() => new GameObject("View").AddComponent<PlayerView>()), start, Quaternion.identity);
+            Object.DontDestroyOnLoad(view.gameObject);
+        });
+        for (int i = 0; i < 50; i++)
+            Engine.RunFrame();
+        Assert.Equal(start, view.transform.position);
+    }
+
+    [Fact]
+    public void ADisabledFamiliarGivenThePlayerDoesNotShoot()
+    {
+        PlayerBehaviour player = HostRun.InGame();
+        PlayerFamiliar familiar = player.Familiar;
+        familiar.enabled = false;
+        familiar.SetFamiliarPlayer(player);
+        player.playerController.ShootPress(true);
+        Assert.False(familiar.Gun.IsShooting);
+        familiar.enabled = true;
+        Assert.True(familiar.Gun.IsShooting);
+    }
 }
