@@ -228,12 +228,6 @@ public class LootTests
         });
     }
 
-    static void Wait(float seconds)
-    {
-        for (int i = 0; i < Mathf.RoundToInt(seconds / Engine.FrameStep); i++)
-            Engine.RunFrame();
-    }
-
     /// <summary>A spell with a cooldown and no life cools down that long, less with the SpellCooldown stat, before it can be
     /// cast again; a stacking spell gains a stack a cast up to its most and loses them all when its life ends.</summary>
     [Fact]
@@ -250,9 +244,9 @@ public class LootTests
         foreach (var (stats, cooldown) in new[] { (new StatBonus(), 4f), (focus, 2f) })
         {
             caster.Use(null, Vector3.zero, Vector3.up, stats);
-            Wait(cooldown - 0.1f);
+            HostRun.Wait(cooldown - 0.1f);
             Assert.Equal(PlayerSpellState.CoolingDown, caster.SpellState);
-            Wait(0.2f);
+            HostRun.Wait(0.2f);
             Assert.True(caster.Deactivated);
         }
 
@@ -263,7 +257,7 @@ public class LootTests
         Assert.Equal(2, created.StackCount);
         Assert.True(PlayerSpellFactory.CheckSpellMaxStacks(berry));
         Assert.Equal(PlayerSpellState.IsActive, caster.SpellState);
-        Wait(10.1f);
+        HostRun.Wait(10.1f);
         Assert.Equal(0, created.StackCount);
         Assert.False(PlayerSpellFactory.CheckSpellMaxStacks(berry));
     }
@@ -368,7 +362,7 @@ public class LootTests
         caster.Use(player, Vector3.zero, Vector3.up, bonus);
         Assert.Equal(damage + 3, stats.GetStat(StatType.Damage).Value);
         Assert.Equal(" +8", created.GetComponent<AttachableStatAdd>().GetExtraInfoStats(other));
-        Wait(5.1f);
+        HostRun.Wait(5.1f);
         Assert.Equal(damage, stats.GetStat(StatType.Damage).Value);
     }
 }

@@ -118,21 +118,15 @@ public class PlayerDeathTests : IClassFixture<DeathRun>
         Assert.Contains("RewardType0\ti0", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
     }
 
-    static void Wait(float seconds)
-    {
-        for (int i = 0; i < Mathf.RoundToInt(seconds / Engine.FrameStep); i++)
-            Engine.RunFrame();
-    }
-
     [Fact]
     public void FlickerAddsATenthOfASecondOfInvincibilityAPoint()
     {
         PlayerBehaviour player = HostRun.InGame();
         player.g_totalAttributes.AddItemAttribute(StatType.Flicker, 5);
         player.Damage(1, PopTextType.Damage);
-        Wait(1.3f);
+        HostRun.Wait(1.3f);
         Assert.True(player.g_shield.IsFlickering);
-        Wait(0.3f);
+        HostRun.Wait(0.3f);
         Assert.False(player.g_shield.IsFlickering);
     }
 

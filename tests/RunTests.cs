@@ -163,8 +163,7 @@ public class RunTests
             view = Object.Instantiate(Engine.BuildAsset(() => new GameObject("View").AddComponent<PlayerView>()), start, Quaternion.identity);
             Object.DontDestroyOnLoad(view.gameObject);
         });
-        for (int i = 0; i < 50; i++)
-            Engine.RunFrame();
+        HostRun.Wait(1f);
         Assert.Equal(start, view.transform.position);
     }
 
