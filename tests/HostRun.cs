@@ -71,6 +71,14 @@ public static class HostRun
         Scenes.Register();
     }
 
+    /// <summary>The work scene in this process, after its first frame.</summary>
+    public static void InWorkScene()
+    {
+        InProcess();
+        Engine.LoadFirstScene("Game_Workscene");
+        Engine.RunFrame();
+    }
+
     /// <summary>The Game scene loaded in this process for a player past the tutorial, run until its player has started;
     /// before runs first, as objects of an earlier scene.</summary>
     public static PlayerBehaviour InGame(Action before = null)

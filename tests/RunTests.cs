@@ -102,18 +102,10 @@ public class RunTests
         Assert.Equal(new[] { 1, 1, 5, 5, 25 }, values);
     }
 
-    /// <summary>The work scene in this process, after its first frame.</summary>
-    static void WorkScene()
-    {
-        HostRun.InProcess();
-        Engine.LoadFirstScene("Game_Workscene");
-        Engine.RunFrame();
-    }
-
     [Fact]
     public void ADashingGhostDashesAgainWhenUnfrozen()
     {
-        WorkScene();
+        HostRun.InWorkScene();
         Abstract_Enemy ghost = EnemyFactory.Instance.GetEnemy(EnemyType.Ghost);
         ghost.ResetHitable();
         ghost.GetComponent<HitableBehaviourManager>().StartBehaviour(HitableBehaviourState.Attack_2);
@@ -126,7 +118,7 @@ public class RunTests
     [Fact]
     public void AnEnemyInAStateWithNoBehavioursCanBePausedFrozenAndHurt()
     {
-        WorkScene();
+        HostRun.InWorkScene();
         Abstract_Enemy enemy = Object.Instantiate(Engine.BuildAsset(() => global::Enemies.Enemy("Still", 20, 100, 1f, true, global::Enemies.Container(HitableBehaviourState.Default))));
         enemy.ResetHitable();
         GameDelta.ForcePause(true);

@@ -21,9 +21,7 @@ public class WorkSceneTests
     [Fact]
     public void LeftClickRaisesARock()
     {
-        HostRun.InProcess();
-        Engine.LoadFirstScene("Game_Workscene");
-        Engine.RunFrame();
+        HostRun.InWorkScene();
         Assert.DoesNotContain(Object.FindObjectsOfType<RockAttack>(), r => r.enabled);
         Input.SetKey(KeyCode.Mouse0, true);
         Engine.RunFrame();
