@@ -38,12 +38,12 @@ public class UIInstantSpellEffect : MonoBehaviour {
 	/// The spell source arrives late, so it is subscribed here and unsubscribed in OnDestroy if
 	/// set.
 	/// </summary>
-	private void OnInit(PlayerSpell pb) {
+	private void OnInit(PlayerSpell playerSpell) {
 		// A new init replaces the source, so the previous one is unsubscribed first.
 		if (_playerSpell != null) {
 			_playerSpell.OnSpellCreated -= OnSpellCreated;
 		}
-		_playerSpell = pb;
+		_playerSpell = playerSpell;
 		_playerSpell.OnSpellCreated += OnSpellCreated;
 	}
 	private void OnSpellCreated(Spell spell, StatBonus stats) {
