@@ -9,13 +9,9 @@ public static class TestClassMidevik
     {
         public static class Drops
         {
-            /// <summary>
-            /// Some names lose letters next to underscores, for example Box_rop for Box_Drop.wav;
-            /// rely on the path, not the name.
-            /// </summary>
-            public const string Box_rop = "Assets/Sounds/Drops/Box_Drop.wav";
-            public const string Box_and = "Assets/Sounds/Drops/Box_Land.mp3";
-            public const string Box_pen = "Assets/Sounds/Drops/Box_Open.mp3";
+            public const string Box_Drop = "Assets/Sounds/Drops/Box_Drop.wav";
+            public const string Box_Land = "Assets/Sounds/Drops/Box_Land.mp3";
+            public const string Box_Open = "Assets/Sounds/Drops/Box_Open.mp3";
             public const string BubbleShieldClose = "Assets/Sounds/Drops/BubbleShieldClose.mp3";
             public const string BubbleShieldOpen = "Assets/Sounds/Drops/BubbleShieldOpen.mp3";
             public const string CoinPickup = "Assets/Sounds/Drops/CoinPickup.mp3";
@@ -54,12 +50,12 @@ public static class TestClassMidevik
         {
             public const string Bubble = "Assets/Sounds/Guns/Bubble.wav";
             public const string Crossbow = "Assets/Sounds/Guns/Crossbow.wav";
-            public const string Egg_rack = "Assets/Sounds/Guns/Egg_crack.ogg";
+            public const string Egg_crack = "Assets/Sounds/Guns/Egg_crack.ogg";
             public const string EnergyGun = "Assets/Sounds/Guns/EnergyGun.wav";
             public const string Fart = "Assets/Sounds/Guns/Fart.mp3";
-            public const string Fast_ullet = "Assets/Sounds/Guns/Fast_Bullet.mp3";
-            public const string Fast_ullet_zi = "Assets/Sounds/Guns/Fast_Bullet_Uzi.mp3";
-            public const string Gun_lick = "Assets/Sounds/Guns/Gun_Click.ogg";
+            public const string Fast_Bullet = "Assets/Sounds/Guns/Fast_Bullet.mp3";
+            public const string Fast_Bullet_Uzi = "Assets/Sounds/Guns/Fast_Bullet_Uzi.mp3";
+            public const string Gun_Click = "Assets/Sounds/Guns/Gun_Click.ogg";
             public const string Reload = "Assets/Sounds/Guns/Reload.mp3";
             public const string Rocket = "Assets/Sounds/Guns/Rocket.mp3";
             public const string Shotgun = "Assets/Sounds/Guns/Shotgun.wav";
@@ -88,12 +84,12 @@ public static class TestClassMidevik
         }
 
         /// <summary>
-        /// Maps to the 1Animal folder; the name drops the leading digit, which cannot start an
-        /// identifier.
+        /// Maps to the 1Animal folder; an underscore stands for the leading digit, which cannot start
+        /// an identifier.
         /// </summary>
-        public static class _nimal
+        public static class _Animal
         {
-            public const string Fart_as = "Assets/Sounds/1Animal/Fart_Gas.ogg";
+            public const string Fart_Gas = "Assets/Sounds/1Animal/Fart_Gas.ogg";
             public const string HitChick = "Assets/Sounds/1Animal/HitChick.mp3";
             public const string HitChicken = "Assets/Sounds/1Animal/HitChicken.mp3";
             public const string HitCow = "Assets/Sounds/1Animal/HitCow.mp3";
