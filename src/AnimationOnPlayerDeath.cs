@@ -21,8 +21,8 @@ public class AnimationOnPlayerDeath : MonoBehaviour
     void Awake()
     {
         _anim = GetComponent<Animation>();
-        // Any saved tutorial value other than 6 counts as tutorial mode.
-        _isTutorial = UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) != 6;
+        // Any saved tutorial value other than Complete counts as tutorial mode.
+        _isTutorial = UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) != (int)TutorialStep.Complete;
         _td = TimerManager.AddTimerCallBack<TimeDelay>(OnDelayReverseAnim, gameObject);
         _tdStopAnimDelay = TimerManager.AddTimerCallBack<TimeDelay>(StopAnimationCulling, gameObject);
 
@@ -40,8 +40,8 @@ public class AnimationOnPlayerDeath : MonoBehaviour
         }
         else
         {
-            // A step value of 0 disables the tutorial trigger.
-            if ((int)_playOnTutorialStep != 0)
+            // A step of None disables the tutorial trigger.
+            if (_playOnTutorialStep != TutorialStep.None)
                 Tutorial_Game.TutorialStepChanged += OnTutorialStep;
         }
     }
@@ -62,7 +62,7 @@ public class AnimationOnPlayerDeath : MonoBehaviour
         }
         else
         {
-            if ((int)_playOnTutorialStep != 0)
+            if (_playOnTutorialStep != TutorialStep.None)
                 Tutorial_Game.TutorialStepChanged -= OnTutorialStep;
         }
     }

@@ -204,7 +204,7 @@ public class Drop_Chest : MonoBehaviour
                         _lastUISpell.gameObject.SetActive(false);
                     }
                     _lastUISpell = UISpellFactory.GetUISpell(_spellToDrop.Spell.UIDisplay, _itemSpawnPoint, LayerManager._lDrop);
-                    _lastUISpell.Scale(0.66f);
+                    _lastUISpell.Scale(Drop_Spell.UISPELL_SIZE);
                     _hasSpell = true;
                 }
             }
@@ -296,10 +296,10 @@ public class Drop_Chest : MonoBehaviour
 
             // The ChestFruit stat is in thousandths. Example: 250 gives a 0.25 amount passed to
             // the common drop factory.
-            float menuPercent = UserData.TotalAttributes.GetStat(StatType.ChestFruit).Value / 1000f;
-            if (menuPercent > 0)
+            float fruitChance = UserData.TotalAttributes.GetStat(StatType.ChestFruit).Value / 1000f;
+            if (fruitChance > 0)
             {
-                BetterList<Drop> fruitDrops = DropFactory.GetDrops(DropType.Common, menuPercent, 1, 0, false);
+                BetterList<Drop> fruitDrops = DropFactory.GetDrops(DropType.Common, fruitChance, 1, 0, false);
                 for (int i = 0; i < fruitDrops.size; i++)
                 {
                     fruitDrops[i].Release(_itemSpawnPoint.position, new Vector2(UnityEngine.Random.Range(minX, maxX), _launchHeight.RandomValue), true);
@@ -315,8 +315,7 @@ public class Drop_Chest : MonoBehaviour
                 Messenger.Broadcast(Messages.CHEST_EMPTY);
                 // The coin count ranges from 1 to ChestPrice - 1. A price of 1 or less makes the
                 // range empty.
-                int num = UnityEngine.Random.Range(1, ChestPrice);
-                DropFactory.DropCoins(num, _itemSpawnPoint.position, new Vector2(-MAX_LAUNCH_X, MAX_LAUNCH_X), new Vector2(_launchHeight.Min, _launchHeight.Max), true, StatType.None);
+                DropFactory.DropCoins(UnityEngine.Random.Range(1, ChestPrice), _itemSpawnPoint.position, new Vector2(-MAX_LAUNCH_X, MAX_LAUNCH_X), new Vector2(_launchHeight.Min, _launchHeight.Max), true, StatType.None);
             }
             //Material change back to non-transparent colouring
             _renderer.material = _initMat;

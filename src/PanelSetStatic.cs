@@ -19,8 +19,8 @@ public class PanelSetStatic : MonoBehaviour
 
 	void Start()
 	{
-        // The static delay only starts when the Tutorial value equals 6.
-        if (UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) == 6)
+        // The static delay only starts when the Tutorial value equals Complete.
+        if (UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) == (int)TutorialStep.Complete)
 			_td.StartDelay(_setStaticDelay);
 	}
 

@@ -131,15 +131,15 @@ public class PlayerBehaviour : Hitable_Obj {
 		// Cash starts each run at CoinStartBonus.
 		UserData.Cash = _totalAttributes.GetStat( StatType.CoinStartBonus ).Value;
 
-		// Below tutorial stage 3 no familiar is spawned and _familiar stays null.
-		if( UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) >= 3 )
+		// Below tutorial stage Tut_Pause_3 no familiar is spawned and _familiar stays null.
+		if( UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) >= (int)TutorialStep.Tut_Pause_3 )
 		{
 			int dragonNo = UserData.StartingDragon;
 			// A locked starting dragon falls back to dragon 0.
 			if( !UserData.CheckDragonUnlocked( dragonNo ) )
 				dragonNo = 0;
 
-			_familiar = (Instantiate(UserData.GetFamiliar( dragonNo ).gameObject, _familiarPos.position, _familiarPos.rotation) as GameObject).GetComponent<PlayerFamiliar>();
+			_familiar = Instantiate(UserData.GetFamiliar( dragonNo ).gameObject, _familiarPos.position, _familiarPos.rotation).GetComponent<PlayerFamiliar>();
 			_familiar.transform.parent = _familiarPos;
 			_familiar.SetFamiliarPlayer(this);
 			_familiar.GetComponent<ComponentEnablerHitableObj>().Init( this );

@@ -177,8 +177,8 @@ public class PlayerGameStats : MonoBehaviour
 
     private void OnPlayerStart()
     {
-        // Stats are only reported when the player's Tutorial value is exactly 6.
-        _tutorialComplete = UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) == 6;
+        // Stats are only reported when the player's Tutorial value is exactly Complete.
+        _tutorialComplete = UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) == (int)TutorialStep.Complete;
 
         _statsSent = false;
         Init();
@@ -202,9 +202,9 @@ public class PlayerGameStats : MonoBehaviour
         ++_stats.Stats[(int)GameStatType.PowerShots];
     }
 
-    private void OnStatusAffect(StatusAffector obj)
+    private void OnStatusAffect(StatusAffector affector)
     {
-        switch (obj.StatusEffect)
+        switch (affector.StatusEffect)
         {
             case StatusEffect.Cursed:
                 // These counters go up by one per activation or refresh of the effect.

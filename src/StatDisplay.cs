@@ -14,8 +14,8 @@ public class StatDisplay : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
-	    // Sort 0 captures the base colour here; it is restored whenever no character is best.
-	    if((int)_statSort == 0)
+	    // The Best sort captures the base colour here; it is restored whenever no character is best.
+	    if(_statSort == GSTSort.Best)
         {
             InitColor();
         }
@@ -46,7 +46,7 @@ public class StatDisplay : MonoBehaviour
 
     public void Refresh(int dragonNum)
     {
-        string text;
+        string statText;
         switch(_statType)
         {
             case GameStatType.BulletHit:
@@ -56,28 +56,28 @@ public class StatDisplay : MonoBehaviour
                 // Guards against zero shots fired. For example, 30 hits from 120 fired shows
                 // "25%".
                 if(bulletFired > 0)
-                     text = string.Format("{0}%", (bulletHit / bulletFired * 100f).ToString("0.#"));               
+                     statText = string.Format("{0}%", (bulletHit / bulletFired * 100f).ToString("0.#"));               
                 else
-                    text = "0%";
+                    statText = "0%";
 
 
                 break;
             case GameStatType.GameTime:
-                text = GetTimeText(UserData.GetGameStat(_statSort, _statType, dragonNum));
+                statText = GetTimeText(UserData.GetGameStat(_statSort, _statType, dragonNum));
                 break;
             default:
-                text = UserData.GetGameStat(_statSort, _statType, dragonNum).ToString();
+                statText = UserData.GetGameStat(_statSort, _statType, dragonNum).ToString();
                 break;
         }
 
-        // Only the overall view of sort 0 recolours by best character; per-character views are
+        // Only the overall view of the Best sort recolours by best character; per-character views are
         // coloured by their caller.
-        if((int)_statSort == 0 && dragonNum == -1)
+        if(_statSort == GSTSort.Best && dragonNum == -1)
         {
             UpdateColors(UserData.GetBestDragonByStat(_statType));
         }
 
-        _stat.text = text;
+        _stat.text = statText;
     }
 
     /// <summary>
@@ -99,25 +99,25 @@ public class StatDisplay : MonoBehaviour
     }
 
     /// <summary>
-    /// For a value of 150, sort 0 gives "2h 30m" and other sorts give "2.5h". Values below 60, such
+    /// For a value of 150, the Best sort gives "2h 30m" and other sorts give "2.5h". Values below 60, such
     /// as 45, give "45m".
     /// </summary>
     string GetTimeText(int time)
     {
-        int secs = time;
-        int hours = Mathf.FloorToInt(secs / 60f);
-        if((int)_statSort == 0 && hours > 0)
+        int minutes = time;
+        int hours = Mathf.FloorToInt(minutes / 60f);
+        if(_statSort == GSTSort.Best && hours > 0)
         {
-            secs = secs % 60;
-            return string.Format("{0}h {1}m", hours, secs);
+            minutes = minutes % 60;
+            return string.Format("{0}h {1}m", hours, minutes);
         }
 
         
         if (hours > 0)
         {
-            return string.Format("{0}h", (secs / 60f).ToString("#.#"));
+            return string.Format("{0}h", (minutes / 60f).ToString("#.#"));
         }
         else
-            return string.Format("{0}m", secs);
+            return string.Format("{0}m", minutes);
     }
 }

@@ -144,8 +144,7 @@ public class Store : MonoBehaviour
 		{
 			SoundFactory.PlayCommonSound(_buySellSound);
 
-			// The literal 1 matches UPGRADE_COST and must stay equal to it.
-			UserData.AddPlayerDataInt(DataInt.SkillPoints, -1, true); // Cost is always 1
+			UserData.AddPlayerDataInt(DataInt.SkillPoints, -PurchaseButton.UPGRADE_COST, true); // Cost is always 1
 			this._pBtnInfo.Purchase();
 		}
 	}

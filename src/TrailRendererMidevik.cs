@@ -49,7 +49,7 @@ public class TrailRendererMidevik : MonoBehaviour {
 		_numWidthSegments = _numSegments-1;
 
 		_widths = new List<float>(_numWidthSegments);
-		_vLine = new VectorLine(string.Empty, 
+		_vLine = new VectorLine(LINE_NAME, 
 								new List<Vector3>(_numSegments), 
 								_tex, 
 								2f, 

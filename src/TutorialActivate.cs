@@ -5,8 +5,8 @@ public class TutorialActivate : MonoBehaviour
     public UISprite _sprite;
 	// Use this for initialization
 	void Awake () {
-        // The sprite is hidden while the saved tutorial value is below 6.
-        if(UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) < 6)
+        // The sprite is hidden while the saved tutorial value is below Complete.
+        if(UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Tutorial) < (int)TutorialStep.Complete)
         {
             _sprite.alpha = 0;
         }

@@ -384,9 +384,9 @@ public class UserData : MonoBehaviour
     private static void LoadDragons()
     {
         _familiars.Reset();
-        int num = _familiars.Familiars.Length;
+        int dragonCount = _familiars.Familiars.Length;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < dragonCount; i++)
         {
             for (int j = 0; j < GameStats.NUM_STATS; j++)
             {
@@ -457,12 +457,12 @@ public class UserData : MonoBehaviour
 
 
     /// <summary>
-    /// Index 1 of the int data is read as the current dragon, matching StartingDragon. Totals
+    /// The StartingDragon int data is read as the current dragon. Totals
     /// accumulate every stat, but only for an unlocked dragon; the event fires either way.
     /// </summary>
     private static void SaveDragonScore(PlayerGameStats stats)
     {
-        int dragon = _dataInts[1];
+        int dragon = _dataInts[(int)DataInt.StartingDragon];
         if (CheckDragonUnlocked(dragon))
         {
             for (int i = 0; i < GameStats.NUM_STATS; i++)
@@ -522,7 +522,7 @@ public class UserData : MonoBehaviour
     {
         get
         {
-            int d = _dataInts[1];
+            int d = _dataInts[(int)DataInt.StartingDragon];
 
             // Not unlocked
             if (!CheckDragonUnlocked(d))
@@ -535,7 +535,7 @@ public class UserData : MonoBehaviour
 
         set
         {
-            _dataInts[1] = value;
+            _dataInts[(int)DataInt.StartingDragon] = value;
         }
     }
 
@@ -656,7 +656,7 @@ public class UserData : MonoBehaviour
     {
         get
         {
-            return _dataStrings[1];
+            return _dataStrings[(int)DataString.LastLeaderboard];
         }
     }
 
@@ -665,7 +665,7 @@ public class UserData : MonoBehaviour
     {
         get
         {
-            return _dataStrings[2];
+            return _dataStrings[(int)DataString.LastLeaderboardPass];
         }
     }
 
@@ -920,8 +920,7 @@ public class UserData : MonoBehaviour
     {
         get
         {
-            // Index 4 of the int data is compared as the level.
-            return _dataInts[4] >= _maxLevel;
+            return _dataInts[(int)DataInt.Level] >= _maxLevel;
         }
     }
 
