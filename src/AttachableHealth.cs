@@ -38,7 +38,7 @@ public class AttachableHealth : MonoBehaviour
 			if (bonus.GetStat(StatType.HealthItemDamage).Value > 0 && _heartOfDoomPossible)
 			{
 				// Enemy damage is regen times HealthItemDamage, e.g. 10 * 2 = 20.
-				Messenger<int>.Broadcast(Messages.DAMAGE_ENEMIES, (int)(regen * bonus.GetStat(StatType.HealthItemDamage).Value));
+				Messenger<int>.Broadcast(Messages.DAMAGE_ENEMIES, regen * bonus.GetStat(StatType.HealthItemDamage).Value);
 			}
         }
         target.AddHealth(regen);

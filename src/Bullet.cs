@@ -23,7 +23,7 @@ public class Bullet : MonoBehaviour
 	public bool _destroyOnContact = true;
 	public bool _contactImmobile = true;
 
-	new public BulletType _bType;
+	public BulletType _bType;
 
 	public float _bulletRadius; //Without StatBonus
 	public bool _passiveBullet;

@@ -184,7 +184,7 @@ public class Game : MonoBehaviour
 
     void SpawnPlayer(Transform pos)
     {
-        PlayerBehaviour player = Instantiate(_playerObject, pos.position, pos.rotation) as PlayerBehaviour;
+        PlayerBehaviour player = Instantiate(_playerObject, pos.position, pos.rotation);
 		// Runs after the player exists and before PlayerStart.
 		Lightning.Init();
 

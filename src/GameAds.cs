@@ -166,6 +166,6 @@ public class GameAds : MonoBehaviour
     }
     static int RewardID
     {
-        get { return (int)UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Reward); }
+        get { return UserData.GetPlayerDataInt(UserData.PlayerSelected, DataInt.Reward); }
     }
 }

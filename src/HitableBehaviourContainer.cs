@@ -16,7 +16,7 @@ public class HitableBehaviourContainer {
 		for(int i = 0; i < _pBehaviours.Length; i++){
 			// Each enemy gets its own clones, kept across scene loads and deactivated by
 			// Root.Init.
-			GameObject clone = GameObject.Instantiate(_pBehaviours[i].gameObject, V_POS, Quaternion.identity) as GameObject;
+			GameObject clone = GameObject.Instantiate(_pBehaviours[i].gameObject, V_POS, Quaternion.identity);
 			_behaviours[i] = clone.GetComponent<HitableBehaviourRoot>();
 			GameObject.DontDestroyOnLoad(clone);
 			_behaviours[i].Init(obj, manager);

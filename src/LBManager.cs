@@ -254,17 +254,17 @@ public class LBManager : MonoBehaviour {
                     form.AddField(FORM_PW, pw);
                     form.AddField(FORM_SORT, order);
 
-                    using (WWW test = new WWW(URL_GET, form))
+                    using (WWW request = new WWW(URL_GET, form))
                     {
                         connectStatus = 3;
 
-                        yield return test;
+                        yield return request;
 
-                        if (test != null && string.IsNullOrEmpty(test.error) == true)
+                        if (request != null && string.IsNullOrEmpty(request.error) == true)
                         {
                             _orderNeedRefresh[(int)_order] = false;
                             connectStatus = 4;
-                            _highscores = test.text;
+                            _highscores = request.text;
                             ToScoreArray();
 
                             connected = true;
@@ -321,14 +321,14 @@ public class LBManager : MonoBehaviour {
                     form.AddField(FORM_BEST, best);
                     form.AddField(FORM_DRAGON, dragon);
                     form.AddField(FORM_TOTAL, total);
-                    using (WWW test = new WWW(URL_ADD, form))
+                    using (WWW request = new WWW(URL_ADD, form))
                     {
-                        yield return test;
+                        yield return request;
 
-                        if (test != null && string.IsNullOrEmpty(test.error) == true)
+                        if (request != null && string.IsNullOrEmpty(request.error) == true)
                         {
                             success = true;
-                            connectStatus = CheckInt(test.text);
+                            connectStatus = CheckInt(request.text);
                             
                             if (connectStatus == 3)
                             {
@@ -383,8 +383,7 @@ public class LBManager : MonoBehaviour {
             return null;
         }
         _highscores = AddSpaces(_highscores);
-        string[] temp = _highscores.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-       return temp;
+        return _highscores.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
     }
 
     static void ToScoreArray()

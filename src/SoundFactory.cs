@@ -51,7 +51,7 @@ public class SoundFactory : MonoBehaviour {
     /// </summary>
     public static void Init() {
         if (_instance == null) {
-            _instance = (Instantiate(Resources.Load("Factories/SoundFactory") as GameObject) as GameObject).GetComponent<SoundFactory>();
+            _instance = Instantiate(Resources.Load("Factories/SoundFactory") as GameObject).GetComponent<SoundFactory>();
 
             DontDestroyOnLoad(_instance.gameObject);
 

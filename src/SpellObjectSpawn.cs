@@ -12,8 +12,7 @@ public class SpellObjectSpawn : SpellAbstract
 
     protected override void Spawned(PlayerBehaviour user, Vector3 startPos, Vector3 target, StatBonus attributes)
     {
-        var obj = GameObjectFactory.GetObjectInstance(_object);
-        obj.transform.position = startPos;
+        GameObjectFactory.GetObjectInstance(_object).transform.position = startPos;
 
         if (_killAfterSpawn)
         {

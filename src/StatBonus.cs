@@ -121,9 +121,8 @@ public class StatBonus
     /// Adds value times numTimes, then passes the new total, not the change, with the id to global
     /// and instance listeners.
     /// </summary>
-    public void AddItemAttribute(StatType sB, int value, int numTimes, int id)
+    public void AddItemAttribute(StatType stat, int value, int numTimes, int id)
     {
-        StatType stat = (StatType)sB;
         _stats[(int)stat].Value += value * numTimes;
         if (_gameStatEvent[(int)stat] != null)
         {

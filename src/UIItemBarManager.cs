@@ -162,7 +162,7 @@ public class UIItemBarManager : MonoBehaviour {
 		//Instantiate
 		if (uiItem == null) {
 			// Bars are never destroyed here; _items only grows and entries are reused by ID.
-			uiItem = ((GameObject)Instantiate(_itemPrefab.gameObject)).GetComponent<UIItemBar>();
+			uiItem = Instantiate(_itemPrefab.gameObject).GetComponent<UIItemBar>();
 			uiItem.transform.parent = _itemHolder;
 			uiItem.transform.localScale = Vector3.one;
 			
