@@ -127,10 +127,10 @@ public class BubbleShield : MonoBehaviour {
         UpdateColor();
     }
 
-    void OnAttacker(int damage, Hitable_Obj obj)
+    void OnAttacker(int damage, Hitable_Obj attacker)
     {
         // Reflected damage is a percentage, e.g. 20 reflect on 50 damage deals 10.
-        obj.Damage((int)(_reflectDamage * damage / 100f), PopTextType.Damage);
+        attacker.Damage((int)(_reflectDamage * damage / 100f), PopTextType.Damage);
     }
 
     void SetFlashColor(float amnt)

@@ -118,7 +118,7 @@ public class BulletCreateBullet : MonoBehaviour
 		
 	}
 
-	private void CreateBullet(BulletObject bulletObj, float seperation, Vector3 pos)
+	private void CreateBullet(BulletObject bulletObj, float angleOffset, Vector3 pos)
 	{
 		Bullet spawnBullet;
 
@@ -136,7 +136,7 @@ public class BulletCreateBullet : MonoBehaviour
 		}
 
 		float angle = Random.Range(bulletObj._bulletAngle._bulletAngleMin,bulletObj._bulletAngle._bulletAngleMax)*Mathf.Deg2Rad;
-		Vector3 direction = new Vector2(Mathf.Cos(angle+seperation), Mathf.Sin(angle+seperation));
+		Vector3 direction = new Vector2(Mathf.Cos(angle+angleOffset), Mathf.Sin(angle+angleOffset));
 
 		float vel = Random.Range((float)bulletObj._velocity.Min,(float)bulletObj._velocity.Max);
 		

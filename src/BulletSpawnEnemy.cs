@@ -57,7 +57,7 @@ public class BulletSpawnEnemy : MonoBehaviour {
 		SpawnEnemy();
 	}
 
-	void OnBHit (Vector3 obj)
+	void OnBHit (Vector3 pos)
 	{
 		SpawnEnemy();
 	}

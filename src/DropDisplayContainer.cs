@@ -6,8 +6,8 @@ public class DropDisplayContainer : MonoBehaviour
     public Spell[] _spells;
 	// Use this for initialization
 	void Start () {
-        DropDisplay[] drop = GetComponentsInChildren<DropDisplay>();
-        InitObjects(drop);
+        DropDisplay[] displays = GetComponentsInChildren<DropDisplay>();
+        InitObjects(displays);
     }
 
     /// <summary>
@@ -16,9 +16,9 @@ public class DropDisplayContainer : MonoBehaviour
     /// </summary>
     void InitObjects(DropDisplay[] display)
     {
-        int num = _spells.Length;
+        int spellCount = _spells.Length;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < spellCount; i++)
         {
             display[i].Init(_spells[i]);
 

@@ -14,7 +14,7 @@ public class DropOnStatAndDispose : MonoBehaviour
 
     public Hitable_Obj _obj;
 
-    private Drop _dropHolder;
+    private Drop _spawnedDrop;
     
     private void Awake()
     {
@@ -40,11 +40,11 @@ public class DropOnStatAndDispose : MonoBehaviour
         if (UserData.TotalAttributes.GetStat(_stat).Value > _minValue)
         {
             _targetSpawn.gameObject.SetActive(false);
-            _dropHolder = GameObjectFactory.GetObjectInstance(_drop.gameObject).GetComponent<Drop>();
-            _dropHolder.transform.rotation = _targetSpawn.rotation;
+            _spawnedDrop = GameObjectFactory.GetObjectInstance(_drop.gameObject).GetComponent<Drop>();
+            _spawnedDrop.transform.rotation = _targetSpawn.rotation;
             // Horizontal speed is scaled 0.66 to 1.25 times and vertical speed 0.15 to 0.45 times
             // the object's velocity.
-            _dropHolder.Release(_targetSpawn.position, new Vector2(vel.x * Random.Range(0.66f, 1.25f), vel.y * Random.Range(0.45f, 0.15f)), false);
+            _spawnedDrop.Release(_targetSpawn.position, new Vector2(vel.x * Random.Range(0.66f, 1.25f), vel.y * Random.Range(0.45f, 0.15f)), false);
         }
     }
 }

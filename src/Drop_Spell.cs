@@ -123,12 +123,12 @@ public class Drop_Spell : MonoBehaviour
 		}
 	}
 
-	private void OnItemPickedUp( PlayerBehaviour obj )
+	private void OnItemPickedUp( PlayerBehaviour pb )
 	{
-		obj.PickupItem( this, _drop._pickUpType );
+		pb.PickupItem( this, _drop._pickUpType );
 		if( _drop._pickUpType != PickUpType.UseableItem )
 		{
-			obj.UseSpell( _spell, transform.position );
+			pb.UseSpell( _spell, transform.position );
 		}
 		else
 		{

@@ -15,7 +15,7 @@ public class EnemyManager : MonoBehaviour, IWaveListener {
 	private const float ENEMY_SPAWN_ADD = 0.05f;
 
 	private static float _waveDifficultyMultiplier = 1f;
-	private static float _enemySpawnDelayMultiplier = 1f;
+	private static float _enemySpawnMultiplier = 1f;
 	private static bool _playerAlive = true;
 
 	public static bool IsPlayerAlive { get { return _playerAlive; } }
@@ -55,7 +55,7 @@ public class EnemyManager : MonoBehaviour, IWaveListener {
 		_currentWaveNum = 0;
 		_indexWaveMgr = 0;
 		_waveDifficultyMultiplier = 1f;
-		_enemySpawnDelayMultiplier = 1f;
+		_enemySpawnMultiplier = 1f;
 		// Zero delay defers the first wave to the timer callback instead of starting inside this
 		// call.
 		_td.StartDelay(0);
@@ -75,7 +75,7 @@ public class EnemyManager : MonoBehaviour, IWaveListener {
 			// 1.075, 1.15, 1.225 and spawn 1.05, 1.10, 1.15.
 			if(_currentWaveNum > ENEMY_SCALE_START) {
 				_waveDifficultyMultiplier += WAVE_DIFFICULTY_ADD;
-				_enemySpawnDelayMultiplier += ENEMY_SPAWN_ADD;
+				_enemySpawnMultiplier += ENEMY_SPAWN_ADD;
 			}
 		}
 	}
@@ -86,5 +86,5 @@ public class EnemyManager : MonoBehaviour, IWaveListener {
 
 	public static float WaveDifficultyMultiplier { get { return _waveDifficultyMultiplier; } }
 
-	public static float EnemySpawnMultiplier { get { return _enemySpawnDelayMultiplier; } }
+	public static float EnemySpawnMultiplier { get { return _enemySpawnMultiplier; } }
 }

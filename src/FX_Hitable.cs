@@ -51,8 +51,8 @@ public class FX_Hitable : MonoBehaviour {
 	private void OnObjDisposed(){
 		ParticleFactory.CreateParticle(_vfxDisposed,_obj.ObjectCenter + _centerOffset,_obj.CurrentSize);
 		for(int i = 0; i < _objSpawnOnDispose.Length; i++){
-			GameObject obj = GameObjectFactory.GetObjectInstance(_objSpawnOnDispose[i].gameObject);
-			obj.transform.position = _obj.ObjectCenter + _centerOffset;
+			GameObject spawned = GameObjectFactory.GetObjectInstance(_objSpawnOnDispose[i].gameObject);
+			spawned.transform.position = _obj.ObjectCenter + _centerOffset;
 		}
 	}
 	

@@ -18,14 +18,14 @@ public class FlickerVFX : MonoBehaviour
 		Renderer[] all = GetComponentsInChildren<Renderer>();
 		_tdFlicker = TimerManager.AddTimerCallBack<TimeDelayPlayer>( Flicker, gameObject );
 
-		int num = 0;
+		int enabledCount = 0;
 		for( int i = 0; i < all.Length; i++ )
 		{
 			if( all[i].enabled )
-				num++;
+				enabledCount++;
 		}
 
-		_renderers = new Renderer[num];
+		_renderers = new Renderer[enabledCount];
 		int index = 0;
 		for( int i = 0; i < all.Length; i++ )
 		{

@@ -11,7 +11,7 @@ public class Hitable_ObjCheckVisible : MonoBehaviour
     public event System.Action OnFirstBecameVisible;
     
     private Hitable_Obj _obj;
-    private float _initWidth;
+    private float _halfWidth;
 
     private void Awake()
     {
@@ -22,7 +22,7 @@ public class Hitable_ObjCheckVisible : MonoBehaviour
     private void Start()
     {
         // Measured in Start because the object's width is set in Awake.
-        _initWidth = _obj.ObjWidth * 0.5f;
+        _halfWidth = _obj.ObjWidth * 0.5f;
     }
 
     private void OnDestroy()
@@ -32,7 +32,7 @@ public class Hitable_ObjCheckVisible : MonoBehaviour
 
     private void OnObjReset()
     {
-        _initWidth = _obj.ObjWidth * 0.5f;
+        _halfWidth = _obj.ObjWidth * 0.5f;
         _hasAppearedOnce = false;
         // Re-enabling resumes the per-frame check for the next life.
         this.enabled = true;
@@ -64,7 +64,7 @@ public class Hitable_ObjCheckVisible : MonoBehaviour
         float x =_obj.RigidBody.position.x;
         // Checks x only, widened by half the object's width each side, so a partly visible object
         // counts.
-        if (x > GameCamera.Instance.MinX-_initWidth && x < GameCamera.Instance.MaxX+_initWidth)
+        if (x > GameCamera.Instance.MinX-_halfWidth && x < GameCamera.Instance.MaxX+_halfWidth)
         {
             return true;
         }

@@ -19,12 +19,12 @@ public class LightningOnHit : MonoBehaviour {
 		_bullet.OnBulletHitTarget -= OnHitTarget;
 	}
 
-	private void OnHitTarget(Hitable_Obj obj){
+	private void OnHitTarget(Hitable_Obj target){
 		if(_canGenerate){
 			_canGenerate = false;
 
 			Lightning light = GameObjectFactory.GetObjectInstance(_lightning.gameObject).GetComponent<Lightning>();
-			light.ShowLightning(_bullet.Position,obj.ObjectCenter);
+			light.ShowLightning(_bullet.Position,target.ObjectCenter);
 		}
 	}
 }

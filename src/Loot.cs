@@ -25,12 +25,12 @@ public class Loot
 		
 	}
 	
-	public void InitLoot( int num )
+	public void InitLoot( int poolSize )
 	{
 		for( int i = 0; i < _drops.Length; i++ )
 		{
-			GameObjectFactory.ForceInitPooledObjectsPersist( _drops[i].gameObject, num );
-			GameObjectFactory.ForceInitPooledObjectsPersist( _drops[i].Spell.UIDisplay.gameObject, num );
+			GameObjectFactory.ForceInitPooledObjectsPersist( _drops[i].gameObject, poolSize );
+			GameObjectFactory.ForceInitPooledObjectsPersist( _drops[i].Spell.UIDisplay.gameObject, poolSize );
 			GameObjectFactory.ForceInitPooledObjectsPersist( _drops[i].Spell.gameObject, 1  );
 		}
 	}

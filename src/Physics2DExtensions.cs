@@ -37,14 +37,13 @@ public static class Physics2DExtensions
         Vector2 dist = heading;
         dist.y = 0;
         float headingY = heading.y;
-        // Despite its name, this holds the horizontal distance.
-        float distY = Mathf.Abs(dist.x);
+        float distX = Mathf.Abs(dist.x);
 
         // The initial vertical speed comes from y = vy0*t - 0.5*g*t^2 solved for vy0, with a
         // negative dropSpeed sign as the downward term.
         float vy0 = headingY / timeToTarget + 0.5f * -dropSpeed * timeToTarget;
 
-        float mag = distY / timeToTarget;
+        float mag = distX / timeToTarget;
         Vector2 result = dist.normalized;
         result *= mag;
 

@@ -11,7 +11,7 @@ public class PlayerShieldsUI : MonoBehaviour
     public PlayerShieldsUIShields _shieldSprite;
 
     private bool _active;
-    private PlayerBehaviour _obj;
+    private PlayerBehaviour _player;
     private TimeDelayPlayer _tdPlayer;
 
     private void Awake()
@@ -22,10 +22,10 @@ public class PlayerShieldsUI : MonoBehaviour
     private void OnDestroy()
     {
         // Unsubscribes only if SetPlayer was called.
-        if (_obj != null)
+        if (_player != null)
         {
-            _obj.g_shield.ShieldHealthUpdate -= OnShieldUpdate;
-            _obj.g_shield.ShieldClose -= OnShieldClose;
+            _player.g_shield.ShieldHealthUpdate -= OnShieldUpdate;
+            _player.g_shield.ShieldClose -= OnShieldClose;
         }
     }
 
@@ -42,9 +42,9 @@ public class PlayerShieldsUI : MonoBehaviour
 
     public void SetPlayer(PlayerBehaviour p)
     {
-        _obj = p;
-        _obj.g_shield.ShieldHealthUpdate += OnShieldUpdate;
-        _obj.g_shield.ShieldClose += OnShieldClose;
+        _player = p;
+        _player.g_shield.ShieldHealthUpdate += OnShieldUpdate;
+        _player.g_shield.ShieldClose += OnShieldClose;
     }
 
     private void OnShieldUpdate(int health)
@@ -56,10 +56,10 @@ public class PlayerShieldsUI : MonoBehaviour
             _countDownBar.value = 1.0f;
             _active = true;
             NGUITools.SetActive(_container, true);
-            _tdPlayer.StartDelay(_obj.ShieldInvincibilityTime);
+            _tdPlayer.StartDelay(_player.ShieldInvincibilityTime);
         }
 
-        _shieldSprite.UpdateShields(health, _obj.g_totalAttributes.GetStat(StatType.FireShields).Value > 0);
+        _shieldSprite.UpdateShields(health, _player.g_totalAttributes.GetStat(StatType.FireShields).Value > 0);
 
         // Health 0 means the shield broke, which raises no ShieldClose, so the UI hides itself.
         if (health == 0)

@@ -107,9 +107,9 @@ public class PlayerSpell : MonoBehaviour
         }
     }
 
-    private void StartSpellLength(float cooldown)
+    private void StartSpellLength(float spellLength)
     {
-        _tdelayCooldown.StartDelay(cooldown);
+        _tdelayCooldown.StartDelay(spellLength);
         ChangeState(PlayerSpellState.IsActive);
     }
 

@@ -34,9 +34,9 @@ public static class PlayerSpellFactory {
     public static bool CheckSpellMaxStacks(Spell spell) {
         // An active instance of the spell prefab decides the answer; only with none active does
         // the drop stack count apply, and MaxStacksInit of zero or less means unlimited.
-        GameObject obj = GameObjectFactory.GetActiveObjectInstance(spell.gameObject);
-        if (obj != null) {
-            return obj.GetComponent<Spell>().HasMaxStacks;
+        GameObject activeObj = GameObjectFactory.GetActiveObjectInstance(spell.gameObject);
+        if (activeObj != null) {
+            return activeObj.GetComponent<Spell>().HasMaxStacks;
         }
         else if (spell.MaxStacksInit > 0 && Drop_Spell.ActiveStackCount(spell.SpellID) >= spell.MaxStacksInit) {
             return true;

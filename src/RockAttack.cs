@@ -76,9 +76,9 @@ public class RockAttack : MonoBehaviour {
         _status = RockAttackStatus.Underground;
 
         _startPos = pos;
-        Transform dropTransform = GetComponent<Transform>();
-        dropTransform.position = new Vector3(_startPos, _startHeight, zPos);
-        dropTransform.rotation = Quaternion.Euler(new Vector3(0, Random.Range(0f, 360f), 0));
+        Transform rockTransform = GetComponent<Transform>();
+        rockTransform.position = new Vector3(_startPos, _startHeight, zPos);
+        rockTransform.rotation = Quaternion.Euler(new Vector3(0, Random.Range(0f, 360f), 0));
 
         // The timer starts before the component is enabled, so the first FixedUpdate reads a fresh
         // percentage.

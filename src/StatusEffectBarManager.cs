@@ -49,8 +49,8 @@ public class StatusEffectBarManager : MonoBehaviour {
 		Vector2 pos = _obj.TransformContainer.position;
 		// Converts the target's x from the main camera's view into this UI camera's world space so
 		// the stack tracks the character horizontally.
-		float zVal = _cam.ViewportToWorldPoint(GameCamera.Instance.MainCam.WorldToViewportPoint(new Vector2(pos.x, 0f))).x;
-		transform.position = new Vector2(zVal, transform.position.y);
+		float xPos = _cam.ViewportToWorldPoint(GameCamera.Instance.MainCam.WorldToViewportPoint(new Vector2(pos.x, 0f))).x;
+		transform.position = new Vector2(xPos, transform.position.y);
 		if(_tdReposition.g_isRunning)
 			UpdatePositionPercent(EaseFunctions.EaseQuad(_tdReposition.g_timer, _tdReposition.g_initTime, EaseType.EaseOut));
 	}
@@ -115,17 +115,17 @@ public class StatusEffectBarManager : MonoBehaviour {
 
 	void Reposition()
 	{
-		int num = _activeBars.size;
-		if(num > 0)
+		int barCount = _activeBars.size;
+		if(barCount > 0)
 		{
 			UpdateBarsDepth();
 			// Centres the stack on zero: with 3 bars and offset 10, total is 10 and targets are
 			// 10, 0, -10.
-			float total = (num - 1) * _heightOffset / 2;
-			for(int i = 0; i < num; i ++)
+			float total = (barCount - 1) * _heightOffset / 2;
+			for(int i = 0; i < barCount; i ++)
 			{
 				// The first active bar sits highest.
-				_activeBars[i].SetTargetHeight(_heightOffset * (num - i - 1) - total);
+				_activeBars[i].SetTargetHeight(_heightOffset * (barCount - i - 1) - total);
 			}
 			// When the panel is hidden, bars snap to their targets instead of animating in.
 			if(!gameObject.activeSelf)

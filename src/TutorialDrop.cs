@@ -20,7 +20,7 @@ public class TutorialDrop : MonoBehaviour
         _drop.OnItemPickedUp -= OnPickedUp;
     }
 
-    void OnPickedUp(PlayerBehaviour obj)
+    void OnPickedUp(PlayerBehaviour player)
     {
         if(OnTutorialStep != null)
         {

@@ -33,9 +33,9 @@ public class TutorialMessagePopup : MonoBehaviour
 	void Awake () {
         // The timers sit on a separate object because this popup's own GameObject is deactivated
         // by the hide timer.
-        GameObject obj = new GameObject("Tut TimerMGR");
-        _tdHide = TimerManager.AddTimerCallBack<TimeDelay>(delegate() { NGUITools.SetActive(gameObject, false); }, obj);
-        _tdTutStep = TimerManager.AddTimerCallBack<TimeDelay>(Show, obj);
+        GameObject timerObj = new GameObject("Tut TimerMGR");
+        _tdHide = TimerManager.AddTimerCallBack<TimeDelay>(delegate() { NGUITools.SetActive(gameObject, false); }, timerObj);
+        _tdTutStep = TimerManager.AddTimerCallBack<TimeDelay>(Show, timerObj);
 
         _animLength = _anim.clip.length;
         _animName = _anim.clip.name;
@@ -86,17 +86,17 @@ public class TutorialMessagePopup : MonoBehaviour
         }
     }
 
-    void OnBtnPress(bool obj)
+    void OnBtnPress(bool press)
     {
-        if(obj)
+        if(press)
         {
             Hide();   
         }
     }
 
-    void OnTutorialStep(TutorialStep obj)
+    void OnTutorialStep(TutorialStep step)
     {
-        if(obj == _step)
+        if(step == _step)
         {
             _tdTutStep.StartDelay(_showDelay);
         }

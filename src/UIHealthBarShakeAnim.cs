@@ -27,7 +27,7 @@ public class UIHealthBarShakeAnim : MonoBehaviour {
 			_pb.OnObjectDamaged -= OnDamaged;
 	}
 
-	void OnDamaged (int arg1, Vector3 arg2, PopTextType arg3) {
+	void OnDamaged (int dmg, Vector3 pos, PopTextType pType) {
 		// Only switch culling when no shake is running; a hit mid-shake just restarts the clip and
 		// timer.
 		if (!_td.g_isRunning)

@@ -108,9 +108,9 @@ public class UIPlayer : MonoBehaviour {
 		}
 	}
 
-	private void OnObjDamaged (int arg1, Vector3 arg2, PopTextType arg3) {
+	private void OnObjDamaged (int dmg, Vector3 pos, PopTextType pType) {
 		//Color Widgets on dmg
-		switch (arg3) {
+		switch (pType) {
 		case PopTextType.Amplified:
 			_lastDmgColor = _colAmp;
 			break;
