@@ -107,14 +107,14 @@ public class StatBonus
         }
     }
 
-    public void AddItemAttribute(StatType sB, int value)
+    public void AddItemAttribute(StatType stat, int value)
     {
-        AddItemAttribute(sB, value, 1, NO_ID);
+        AddItemAttribute(stat, value, 1, NO_ID);
     }
 
-    public void AddItemAttribute(StatType sB, int value, int numTimes)
+    public void AddItemAttribute(StatType stat, int value, int numTimes)
     {
-        AddItemAttribute(sB, value, numTimes, NO_ID);
+        AddItemAttribute(stat, value, numTimes, NO_ID);
     }
 
     /// <summary>
